@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members of its own.
+/// </summary>
+public class ToFx : MonoBehaviour {}
