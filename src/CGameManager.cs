@@ -1232,7 +1232,7 @@ public class CGameManager : MonoBehaviour
 
     // 모험에서 온 경우 조련실로 보낸다
     // ok
-    public void InsertWaitRoom(CatSlot kCat, VoidCallbackFunction _func)
+    public void InsertWaitRoom(CatSlot kCat, VoidCallbackFunction _func = null)
     {
         kVoidCallbackFunction = _func;
         RoomData FromRoom = Find_RoomArray(kCat.iLocation);
@@ -1410,7 +1410,7 @@ public class CGameManager : MonoBehaviour
     /// Same as InsertRoom, but the cat goes to a given 1-based floor. Each floor owns the two slots
     /// floor*2-2 and floor*2-1. Example: floor 3 uses slots 4 and 5.
     /// </summary>
-    public void InsertRoom(CatSlot _kCatSlot, int RoomType, int floor, VoidCallbackFunction _func) // 고양이 위치. 삽입할 방 타입.
+    public void InsertRoom(CatSlot _kCatSlot, int RoomType, int floor, VoidCallbackFunction _func = null) // 고양이 위치. 삽입할 방 타입.
     {
         if (_kCatSlot.iLocation == RoomType)
         {

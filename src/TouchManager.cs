@@ -1,5 +1,4 @@
 using UnityEngine;
-using CodeStage;
 
 /// <summary>
 /// Turns touch or left-mouse input into Down, Move and Up raycasts and routes them by the current

@@ -4,52 +4,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-/// <summary>
-/// Drives the event minigame. SetEventMode runs one-time setup for a mode, and Update calls the
-/// matching per-frame handler each frame.
-/// </summary>
-public class _SceneEvent : MonoBehaviour
-{
-# region	public
-
-
-	/// <summary>
-	/// Mode ids dispatched by SetEventMode and UpdateEventMode. They run from Quest through Init,
-	/// Ready and Play to End, then Bonus or Result.
-	/// </summary>
-	private const int iEventMode_Quest		= 1;
-	private const int iEventMode_Init		= 2;
-	private const int iEventMode_Ready		= 3;
-	private const int iEventMode_Play		= 4;
-	private const int iEventMode_End		= 5;
-	private const int iEventMode_Bonus		= 6;
-	private const int iEventMode_Result		= 7;
-
-    //GameObject
-    //-------------------------------------------------------
-	public TapjoyCallbackFunction	kTapjoyCallbackFunction;
-
-	public GameObject				Camera_00;
-	public GameObject				Camera_01;
-	public GameObject				Camera_02;
-	public GameObject				Camera_03;
-
-	Camera							TouchCamera;
-
-	public Transform				nGui_Root;
-
-	Ray								ray;
-	RaycastHit						hit;
-	Touch							touch;
-
-	public GameObject				CatBig_Parent;
-	public Transform				CatGrp;
-	cCatController					kCatBig;
-
-	Animation						kAniCatBig;
-
-					//UIControl
-					//-------------------------------------------------------
 					public	class	AutoSortunitClass_ulong
 					{
 						public	ulong		m_value		{ get; set; }
@@ -124,6 +78,53 @@ public class _SceneEvent : MonoBehaviour
 							return iResult;
 						}
 					}
+
+/// <summary>
+/// Drives the event minigame. SetEventMode runs one-time setup for a mode, and Update calls the
+/// matching per-frame handler each frame.
+/// </summary>
+public class _SceneEvent : MonoBehaviour
+{
+# region	public
+
+
+	/// <summary>
+	/// Mode ids dispatched by SetEventMode and UpdateEventMode. They run from Quest through Init,
+	/// Ready and Play to End, then Bonus or Result.
+	/// </summary>
+	private const int iEventMode_Quest		= 1;
+	private const int iEventMode_Init		= 2;
+	private const int iEventMode_Ready		= 3;
+	private const int iEventMode_Play		= 4;
+	private const int iEventMode_End		= 5;
+	private const int iEventMode_Bonus		= 6;
+	private const int iEventMode_Result		= 7;
+
+    //GameObject
+    //-------------------------------------------------------
+	public TapjoyCallbackFunction	kTapjoyCallbackFunction;
+
+	public GameObject				Camera_00;
+	public GameObject				Camera_01;
+	public GameObject				Camera_02;
+	public GameObject				Camera_03;
+
+	Camera							TouchCamera;
+
+	public Transform				nGui_Root;
+
+	Ray								ray;
+	RaycastHit						hit;
+	Touch							touch;
+
+	public GameObject				CatBig_Parent;
+	public Transform				CatGrp;
+	cCatController					kCatBig;
+
+	Animation						kAniCatBig;
+
+					//UIControl
+					//-------------------------------------------------------
 					
 					int iSortMode = 1;
 					int	iSortMode2 = 1;

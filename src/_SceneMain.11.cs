@@ -1,13 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using WsStructDef;
 using System.Collections.Generic;
-using Facebook.MiniJSON;
-using RewardZINC;
 
-using UnityEngine.Purchasing;
-using UnityEngine.Advertisements;
 
 public partial class _SceneMain : MonoBehaviour
 {

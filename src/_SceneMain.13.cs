@@ -358,6 +358,7 @@ public partial class _SceneMain : MonoBehaviour
     int ProduceFloorSet(int _Floor, GameObject kGo)
     {
         CFloorObject CFloorCS = kGo.GetComponent<CFloorObject>();
+        RoomData kFloorRoom = (GetCurrentView() == (int)ROOM_INDEX.TEMPLE) ? TempleRoom : FishRoom;
 
         GameObject kCouple = kGo.transform.FindChild("img_couple").gameObject;
 
@@ -471,7 +472,7 @@ public partial class _SceneMain : MonoBehaviour
             kCat_02 = Cat_12;
         }
 
-        if (FishRoom.iUserCatID[iIndex] != 0)
+        if (kFloorRoom.iUserCatID[iIndex] != 0)
         {
             // A null here is only logged. The next line still dereferences it.
             if (kCat_01 == null)
@@ -481,7 +482,7 @@ public partial class _SceneMain : MonoBehaviour
 
             kCat_01.SetActive(true);
             CCatObject ccs1 = kCat_01.GetComponent<CCatObject>();
-            ccs1.SetCatSlot(kDef.FindCatSlot(FishRoom.iUserCatID[iIndex]));
+            ccs1.SetCatSlot(kDef.FindCatSlot(kFloorRoom.iUserCatID[iIndex]));
 
             first = ccs1.GetCatSlot();
             com_01 = kCat_01.GetComponent<cCatController>();
@@ -510,7 +511,7 @@ public partial class _SceneMain : MonoBehaviour
             kCat_01.SetActive(false);
         }
 
-        if (FishRoom.iUserCatID[iIndex + 1] != 0)
+        if (kFloorRoom.iUserCatID[iIndex + 1] != 0)
         {
             if (kCat_02 == null)
             {   // 바인딩이 안되 있을수 있음.
@@ -518,7 +519,7 @@ public partial class _SceneMain : MonoBehaviour
             }
             kCat_02.SetActive(true);
             CCatObject ccs2 = kCat_02.GetComponent<CCatObject>();
-            ccs2.SetCatSlot(kDef.FindCatSlot(FishRoom.iUserCatID[iIndex + 1]));
+            ccs2.SetCatSlot(kDef.FindCatSlot(kFloorRoom.iUserCatID[iIndex + 1]));
 
             second = ccs2.GetCatSlot();
             com_02 = kCat_02.GetComponent<cCatController>();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Data;
 
 // 主場景的核心功能
 

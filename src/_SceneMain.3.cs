@@ -5,7 +5,6 @@ using System.Collections.Generic;
  
 public partial class _SceneMain : MonoBehaviour
 {
-    public delegate void VoidCallbackFunction();
 
     // ---- 통합 버튼 리스너 ---------------------------------------------------------
     void Invoke_btn_sound_option(GameObject kGo)

@@ -5,7 +5,6 @@ using UnityEngine;
 public partial class _SceneMain : MonoBehaviour
 {
 	//팻업 끝나고 기능 호출
-	public delegate void VoidCallbackFunction();
 
 	// ---------- <  FUNCTION > --------- //
 
@@ -1014,7 +1013,7 @@ public partial class _SceneMain : MonoBehaviour
 	/// <returns><c>true</c>, if can love was ised, <c>false</c> otherwise.</returns>
 	/// <param name="kCat_01">Cat kCat_01.</param>
 	/// <param name="kCat_02">Cat kCat_02.</param>
-	private bool IsCanLove(CatSlot kCat_01 , CatSlot kCat_02)
+	private bool IsCanLove(CatSlot kCat_01 , CatSlot kCat_02 = null)
 	{
 		bool material_1 = false;
 		bool material_2 = false;

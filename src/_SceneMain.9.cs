@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-using Stores;
 
 public partial class _SceneMain : MonoBehaviour {
 

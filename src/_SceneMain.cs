@@ -3,8 +3,6 @@ using System.Collections;
 
 using UnityEngine.SocialPlatforms;
 
-using PN_JSON;
-using GameData;
 
 public partial class _SceneMain : MonoBehaviour
 {

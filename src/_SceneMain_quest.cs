@@ -1062,4 +1062,113 @@ public partial class _SceneMain : MonoBehaviour
 			UIEventListener.Get(kPopupExpansionInfoBtn).onClick += Invoke_btn_expansion_under;
 		}
 	}
+
+	void Invoke_btn_expansion_under(GameObject kGo)
+	{
+		if (bPopup) return;
+
+		SetExpandPop(Expansion_direction_under);
+	}
+
+	void Expansion_direction_under()
+	{
+		StartCoroutine(Coroutine_Expansion_Under());
+	}
+
+	IEnumerator Coroutine_Expansion_Under()
+	{
+		yield return kWait_05sec;
+
+		// 확장 연출 재생
+		if (iActivate_number == 0)
+		{
+			expansion_ani_floor_01_under.Play("expansion_open");
+		}
+		else if (iActivate_number == 1)
+		{
+			expansion_ani_floor_02_under.Play("expansion_open");
+		}
+		else if (iActivate_number == 2)
+		{
+			expansion_ani_floor_03_under.Play("expansion_open");
+		}
+
+		yield return kWait_05sec;
+		yield return kWait_05sec;
+		yield return kWait_05sec;
+		yield return kWait_05sec;
+
+		if (iActivate_number == 0)
+		{
+			under_bg_floor_expansion_01.SetActive(false);
+		}
+		else if (iActivate_number == 1)
+		{
+			under_bg_floor_expansion_02.SetActive(false);
+		}
+		else if (iActivate_number == 2)
+		{
+			under_bg_floor_expansion_03.SetActive(false);
+		}
+
+		yield return kWait_05sec;
+		yield return kWait_05sec;
+		yield return kWait_05sec;
+		yield return kWait_05sec;
+
+		bPopup = false;
+
+		InserRoomRefresh();
+	}
+
+	GameObject FindUnderExpansionBtn(GameObject kGo)
+	{
+		return kGo.transform.FindChild("expansion").gameObject;
+	}
+
+	public void SetUnderRoom()
+	{
+		iActivate_number = 0;
+
+		// Same stances as the grove: 1 holds floors 1–3, 2 holds 4–6 and 3 holds 7–9.
+		if (FloorStance == 1)
+		{
+			iActivate_number += ProduceFloorSet(1, under_floor_01);
+			iActivate_number += ProduceFloorSet(2, under_floor_02);
+			iActivate_number += ProduceFloorSet(3, under_floor_03);
+
+			bg_under_01.SetActive(true);
+			bg_under_02.SetActive(false);
+		}
+		else if (FloorStance == 2)
+		{
+			iActivate_number += ProduceFloorSet(4, under_floor_01);
+			iActivate_number += ProduceFloorSet(5, under_floor_02);
+			iActivate_number += ProduceFloorSet(6, under_floor_03);
+
+			bg_under_01.SetActive(false);
+			bg_under_02.SetActive(true);
+		}
+		else if (FloorStance == 3)
+		{
+			iActivate_number += ProduceFloorSet(7, under_floor_01);
+			iActivate_number += ProduceFloorSet(8, under_floor_02);
+			iActivate_number += ProduceFloorSet(9, under_floor_03);
+		}
+
+		SetUnderRoomEntry(iActivate_number);
+
+		iScrollMode = 1;
+		SetFaceGrid(iScrollMode, iSortMode, iSortMode2);
+
+		under_text_max.text = CGame.ConvertToString(TempleRoom.iAccumulated_Max);
+	}
+
+	void Update_under_bar()
+	{
+		if (!bResourceGet)
+			under_bar_storage.value = (float)TempleRoom.iAccumulatedGoods / (float)TempleRoom.iAccumulated_Max;
+		if (under_bar_storage.value == 1)
+			under_bar_text_count.text = "100%";
+	}
 }

@@ -56,7 +56,7 @@ public class m_ComicBook : MonoBehaviour {
     public bool isUdate;
 
     public string[] comic_paths;
-    public int[] unlock_num;
+    public ulong[] unlock_num;
     public string comic_lock_main_path;
     public string comic_lock_path;
 

@@ -1,0 +1,55 @@
+// Stand-in for NGUI's event side (UICamera, UIEventListener, NGUITools): the host sends a click,
+// press, drop or drag to an object as NGUI's camera would, and the listener's delegates run.
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	public int eventReceiverMask = -1;
+
+	static readonly System.Collections.Generic.List<UICamera> list = new System.Collections.Generic.List<UICamera>();
+	void OnEnable() { list.Add(this); }
+	void OnDisable() { list.Remove(this); }
+
+	/// <summary>Host side: sends an NGUI event (OnClick, OnPress, OnDrop, OnDrag) to an active object, unless a camera blocks input.</summary>
+	public static bool Notify(GameObject go, string funcName, object obj)
+	{
+		if (go == null || !go.activeInHierarchy)
+			return false;
+		foreach (UICamera cam in list)
+			if (cam.eventReceiverMask == 0)
+				return false;
+		go.SendMessage(funcName, obj);
+		return true;
+	}
+}
+
+public class UIEventListener : MonoBehaviour
+{
+	public delegate void VoidDelegate(GameObject go);
+	public delegate void BoolDelegate(GameObject go, bool state);
+	public delegate void ObjectDelegate(GameObject go, GameObject obj);
+	public delegate void VectorDelegate(GameObject go, Vector2 delta);
+
+	public VoidDelegate onClick;
+	public BoolDelegate onPress;
+	public ObjectDelegate onDrop;
+	public VectorDelegate onDrag;
+
+	void OnClick() { if (onClick != null) onClick(gameObject); }
+	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
+	void OnDrop(GameObject go) { if (onDrop != null) onDrop(gameObject, go); }
+	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
+
+	public static UIEventListener Get(GameObject go)
+	{
+		UIEventListener listener = null;
+		foreach (Component c in go.GetComponentsInChildren<UIEventListener>(true))
+			if (c.gameObject == go) { listener = (UIEventListener)c; break; }
+		return listener ?? go.AddComponent<UIEventListener>();
+	}
+}
+
+public static class NGUITools
+{
+	public static Camera FindCameraForLayer(int layer) { return Camera.main; }
+}
