@@ -60,8 +60,8 @@ public class GoogleCloudSave : MonoBehaviour {
 			return;
 		}
 
+		// RestoreCloudData also saves the restored state here.
 		CGame.kDef.RestoreCloudData(sData);
-		CGame.kDef.SaveDatabase();
 		CGame.DisplaySystemPop("Load Complete");
 
 		// The scene is built from the save, so it is opened again on the loaded state.

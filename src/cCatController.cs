@@ -12,7 +12,7 @@ public class cCatController : MonoBehaviour
 	public Animation kTail_Animator;	// 꼬리 애니메이션 (model/tail)
 
 	// iModelID_01..06 parts, children of "model"
-	static readonly string[] sPartName = { "body", "face", "color", "tail", "back", "head" };
+	static readonly string[] sPartName = { "body", "face", "pattern", "tail", "ear", "head" };
 	const string sModelPath = "cat/";	// 모델 텍스쳐 경로
 
 	CatSlot kCat;
@@ -26,8 +26,8 @@ public class cCatController : MonoBehaviour
 
 	Transform kModel;
 	Renderer[] kPart = new Renderer[6];
+	Renderer kBack;						// 등 아이템 (worn only)
 	Renderer kHeadColor;
-	GameObject kEar;
 	Transform kDummyRoot;
 	ArrayList kDummyOn = new ArrayList();	// dummies shown by the current animation
 	GameObject kFxLvMax;
@@ -62,8 +62,8 @@ public class cCatController : MonoBehaviour
 		if (kTail_Animator == null)
 			kTail_Animator = kPart[3].GetComponent<Animation>();
 
+		kBack = kModel.FindChild("back").GetComponent<Renderer>();
 		kHeadColor = kModel.FindChild("head_color").GetComponent<Renderer>();
-		kEar = kModel.FindChild("ear").gameObject;
 		kDummyRoot = kModel.FindChild("dummy");
 		kFxLvMax = transform.FindChild("fx_lvmax").gameObject;
 	}
@@ -138,28 +138,30 @@ public class cCatController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Parts 01..06 from the cat's model ids. A worn item replaces its part: color -> 03,
-	/// tail -> 04, back -> 05, hair -> 06. A head whose model has iColor 1 gets the colour layer
-	/// tinted with the hex of _color; iShowEar 0 hides the ears.
+	/// Parts 01..06 (body, face, pattern, tail, ear, head) from the cat's model ids. A worn item
+	/// replaces its part: color -> body, tail -> tail, hair -> head; a back item has its own part.
+	/// A head whose model has iColor 1 gets the colour layer tinted with the hex of _color;
+	/// iShowEar 0 hides the ears.
 	/// </summary>
 	void DisplayModel(int _color_item, int _hair, int _back, int _tail, int _color)
 	{
 		int[] iModel = { kCat.iModelID_01, kCat.iModelID_02, kCat.iModelID_03, kCat.iModelID_04, kCat.iModelID_05, kCat.iModelID_06 };
 
-		if (_color_item != 0) iModel[2] = _color_item;
+		if (_color_item != 0) iModel[0] = _color_item;
 		if (_tail != 0) iModel[3] = _tail;
-		if (_back != 0) iModel[4] = _back;
 		if (_hair != 0) iModel[5] = _hair;
-
-		for (int i = 0; i < kPart.Length; i++)
-			SetPart(kPart[i], iModel[i]);
-
-		kFaceTexture = kPart[1].material.mainTexture;
 
 		TableInfo_model kHeadT = GetModel(iModel[5]);
 		TableInfo_model kColorT = GetModel(_color);
 
-		kEar.SetActive(kHeadT == null || kHeadT.iShowEar != 0);
+		if (kHeadT != null && kHeadT.iShowEar == 0)
+			iModel[4] = 0;
+
+		for (int i = 0; i < kPart.Length; i++)
+			SetPart(kPart[i], iModel[i]);
+		SetPart(kBack, _back);
+
+		kFaceTexture = kPart[1].material.mainTexture;
 
 		if (kHeadT != null && kHeadT.iColor == 1 && kColorT != null)
 		{
@@ -218,8 +220,8 @@ public class cCatController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The renderers of the cat (parts, colour layer, ears and prop dummies), for the zoom layer
-	/// switch.
+	/// The renderers of the cat (parts, back item, colour layer and prop dummies), for the zoom
+	/// layer switch.
 	/// </summary>
 	public ArrayList GetAllRenderObject()
 	{
@@ -227,8 +229,8 @@ public class cCatController : MonoBehaviour
 		ArrayList kList = new ArrayList();
 		for (int i = 0; i < kPart.Length; i++)
 			kList.Add(kPart[i].gameObject);
+		kList.Add(kBack.gameObject);
 		kList.Add(kHeadColor.gameObject);
-		kList.Add(kEar);
 		foreach (Transform kDummy in kDummyRoot)
 			kList.Add(kDummy.gameObject);
 		return kList;
