@@ -36,10 +36,17 @@ public static class Host
 		return null;
 	}
 
+	// name[n]: the n-th active child of that name (a grid's clones all share one name).
 	static Transform Child(Transform t, string name)
 	{
+		int n = 0, at = name.EndsWith("]") ? name.LastIndexOf('[') : -1;
+		if (at > 0)
+		{
+			n = int.Parse(name.Substring(at + 1, name.Length - at - 2));
+			name = name.Substring(0, at);
+		}
 		foreach (Transform c in t)
-			if (c.name == name && c.gameObject.activeSelf)
+			if (c.name == name && c.gameObject.activeSelf && n-- == 0)
 				return c;
 		foreach (Transform c in t)
 			if (c.name == name)
@@ -70,7 +77,8 @@ public static class Host
 			case "click":
 			case "press":
 			case "release":
-				if ((go = Need(args, 1, output)) == null)
+				// A path may hold a space (btn_power up): the rest of the line is the path.
+				if ((go = Need(new[] { args[0], string.Join(" ", args, 1, args.Length - 1) }, 1, output)) == null)
 					break;
 				if (args[0] == "click")
 				{
@@ -82,6 +90,11 @@ public static class Host
 				else
 					UICamera.Notify(go, "OnPress", args[0] == "press");
 				Engine.Step(Frame);
+				break;
+			case "type":
+				// Text typed into an NGUI input field: its label holds what was typed.
+				if ((go = Need(args, 1, output)) != null)
+					go.GetComponent<UILabel>().text = args.Length > 2 ? args[2] : "";
 				break;
 			case "touch":
 				if ((go = Need(args, 1, output)) == null)

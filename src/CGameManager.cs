@@ -2421,11 +2421,11 @@ public class CGameManager : MonoBehaviour
                     if (_kCatSlot.iSameBuff % 10 == 1)
                     {
                         // 궁합 버프가 걸린 경우다.
-                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((double)(((float)kRoom.iGetExpPerHour + ((float)kRoom.iGetExpPerHour * kSysT.fCoupleBonusExp)) / (1800.0f * fRatio) * _Sec));
+                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((double)(((float)kRoom.iGetExpPerHour + ((float)kRoom.iGetExpPerHour * kSysT.fCoupleBonusExp)) / 1800.0f * fRatio * _Sec));
                     }
                     else
                     {
-                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((double)((float)kRoom.iGetExpPerHour / (1800.0f * fRatio) * _Sec));
+                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((double)((float)kRoom.iGetExpPerHour / 1800.0f * fRatio * _Sec));
                     }
 
                     if (kGrowT.iSumExp <= _kCatSlot.iExp_Cur)
@@ -2559,7 +2559,7 @@ public class CGameManager : MonoBehaviour
                             {
                                 if (kMain.GetCurrentView() == 2)
                                 {
-                                    kMain.Invoke_btn_storage_under(null);
+                                    kMain.Invoke_btn_storage_produce(null);
                                 }
                                 else
                                 {
@@ -2639,11 +2639,11 @@ public class CGameManager : MonoBehaviour
                     if (_kCatSlot.iSameBuff % 10 == 1)
                     {
                         // 궁합 버프가 걸린 경우다.
-                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((double)(((float)kRoom.iGetExpPerHour + ((float)kRoom.iGetExpPerHour * kSysT.fCoupleBonusExp)) / (1800.0f * fRatio) * _Sec));
+                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((double)(((float)kRoom.iGetExpPerHour + ((float)kRoom.iGetExpPerHour * kSysT.fCoupleBonusExp)) / 1800.0f * fRatio * _Sec));
                     }
                     else
                     {
-                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((double)((float)kRoom.iGetExpPerHour / (1800.0f * fRatio) * _Sec));
+                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((double)((float)kRoom.iGetExpPerHour / 1800.0f * fRatio * _Sec));
                     }
 
                     if (kGrowT.iSumExp <= _kCatSlot.iExp_Cur)
@@ -3116,7 +3116,7 @@ public class CGameManager : MonoBehaviour
                     {
                         szResult = fResult.ToString("00.00") + kT.szAbb;
                     }
-                    else if(fResult > 1)
+                    else if(fResult >= 1)
                     {
                         szResult = fResult.ToString("0.000") + kT.szAbb;
                     }

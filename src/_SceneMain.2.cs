@@ -210,7 +210,7 @@ public partial class _SceneMain : MonoBehaviour
 		UIEventListener.Get(btn_popup_gift_no).onClick += Invoke_btn_gift_no;
 
 		m_popup_levelup = popup_grp.FindChild("m_popup_levelup").gameObject;
-		text_popup_gift_question = m_popup_levelup.transform.FindChild("text_question").GetComponent<UILabel>();
+		text_popup_levelup_question = m_popup_levelup.transform.FindChild("text_question").GetComponent<UILabel>();
 				
 		btn_popup_levelup_yes = m_popup_levelup.transform.FindChild("btn_yes").gameObject;
 		UIEventListener.Get(btn_popup_levelup_yes).onClick -= Invoke_btn_levelup_yes;

@@ -17,6 +17,9 @@ public partial class _SceneMain : MonoBehaviour
 
         if (CGame.kSndManager.fVolume_fx== 0) btn_sound_option.spriteName = "img_icon_hungry";
         else btn_sound_option.spriteName = "img_icon_full";
+
+        kDef.fVolum_Sound = CGame.kSndManager.fVolume_fx;
+        kDef.SaveDatabase();
     }
 
     void Invoke_btn_code_option(GameObject kGo)

@@ -242,7 +242,7 @@ public partial class _SceneMain : MonoBehaviour
 							kLoveRoomArray[ i ].bComplete = true;
 						}
 						
-					}else if( CGame.FindFloor_Cat( _kCat ) > 4 && FloorStance == 2 ){
+					}else if( CGame.FindFloor_Cat( _kCat ) > 3 && FloorStance == 2 ){
 
 						if( !kLoveRoomArray[i].bComplete ){
 							StartCoroutine( Coroutine_LoveStep4( i ) );

@@ -133,7 +133,7 @@ public partial class _SceneMain : MonoBehaviour
 		yield return kWait_05sec;
 		yield return kWait_05sec;
 
-		string leader_board_ID = "YOUR_LEADERBOARD_ID";
+		string leader_board_ID = "LEADERBOARD_ID";
 		
 		// Fame exp is sent as the score, cast to long. The callback ignores the result, so a
 		// failed report has no effect here.

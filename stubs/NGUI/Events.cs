@@ -16,7 +16,7 @@ public class UICamera : MonoBehaviour
 		if (go == null || !go.activeInHierarchy)
 			return false;
 		foreach (UICamera cam in list)
-			if (cam.eventReceiverMask == 0)
+			if (cam != null && cam.eventReceiverMask == 0)
 				return false;
 		go.SendMessage(funcName, obj);
 		return true;

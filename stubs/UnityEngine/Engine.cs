@@ -40,6 +40,7 @@ namespace UnityEngine
 			s_invokes.Clear(); s_destroy.Clear(); s_scenes.Clear(); s_methods.Clear();
 			s_pendingLevel = -1;
 			Application.loadedLevel = -1;
+			Application.quitRequested = false;
 			Time.Reset();
 			Input.Clear();
 			PlayerPrefs.Reload();
@@ -138,10 +139,8 @@ namespace UnityEngine
 
 		internal static void ScheduleDestroy(Object obj, float t)
 		{
-			if (t <= 0 && !s_inFrame)
-				DestroyNow(obj);
-			else
-				s_destroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+			// At the frame's end, as in Unity, even when a host event between frames asks.
+			s_destroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
 		}
 
 		internal static void DestroyNow(Object obj)

@@ -99,7 +99,7 @@ namespace UnityEngine
 			GameObject root = CopyTree(src, null, map);
 			root.name = src.name + "(Clone)";
 			foreach (var pair in map)
-				if (pair.Key is Component c)
+				if (pair.Key is Component c && !(c is Transform))
 					CopyFields(c, (Component)pair.Value, map);
 			if (root.activeInHierarchy)
 				Engine.Activate(root);

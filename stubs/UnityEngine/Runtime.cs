@@ -110,7 +110,7 @@ namespace UnityEngine
 		public static void CaptureScreenshot(string file) { Console.WriteLine("[screenshot] " + file); }
 
 		/// <summary>The host ends the program when this is set.</summary>
-		public static bool quitRequested { get; private set; }
+		public static bool quitRequested { get; internal set; }
 		public static void Quit() { quitRequested = true; Console.WriteLine("[quit]"); }
 	}
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Transform: parent and children, positions (no rotation applied to children),
-// scale, rotation; Find/FindChild make a blank placeholder child where the scene would have one.
+// scale, rotation; Find/FindChild (and GetChild on a placeholder) make a blank placeholder child where the scene would have one.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -52,7 +52,17 @@ namespace UnityEngine
 
 		public Transform root { get { return m_parent == null ? this : m_parent.root; } }
 		public int childCount { get { return m_children.Count; } }
-		public Transform GetChild(int index) { return m_children[index]; }
+		public Transform GetChild(int index)
+		{
+			while (gameObject.m_placeholder && m_children.Count <= index)
+			{
+				var go = new GameObject(m_children.Count.ToString()) { m_placeholder = true };
+				go.transform.SetParentRaw(this);
+				if (go.activeInHierarchy)
+					Engine.Activate(go);
+			}
+			return m_children[index];
+		}
 		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
 		Vector3 Scale { get { return m_parent == null ? Vector3.one : m_parent.lossyScale; } }
