@@ -1,17 +1,9 @@
 // Stand-in for the AppLovin Unity SDK (its legacy static API): a rewarded interstitial is loaded on request and, shown, plays to its end; the SDK's events go to the listener object by message, as UnitySendMessage does.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class AppLovin
 {
-	/// <summary>The reward set up for the rewarded ads on the network's side, sent with REWARDAPPROVEDINFO.</summary>
-	public static double rewardAmount = 1;
-	public static string rewardCurrency = "reward";
-
-	/// <summary>Every event the SDK has sent, in order.</summary>
-	public static readonly List<string> events = new List<string>();
-
 	static string s_listener;
 	static bool s_initialized;
 	static bool s_loaded;
@@ -56,13 +48,12 @@ public static class AppLovin
 		Send("DISPLAYEDREWARDED");
 		Send("VIDEOBEGAN");
 		Send("VIDEOSTOPPED");
-		Send("REWARDAPPROVEDINFO|" + rewardAmount.ToString(System.Globalization.CultureInfo.InvariantCulture) + "|" + rewardCurrency);
+		Send("REWARDAPPROVEDINFO|1|reward");
 		Send("HIDDENREWARDED");
 	}
 
 	static void Send(string ev)
 	{
-		events.Add(ev);
 		if (s_listener == null)
 			return;
 		GameObject.Find(s_listener).SendMessage("onAppLovinEventReceived", ev);
