@@ -44,13 +44,16 @@ public class GameRun : IDisposable
 	/// <summary>Boots again on the same device: the save is what remains.</summary>
 	public void Restart()
 	{
+		Assert.Equal(0, Engine.exceptionCount);
 		Engine.Reset();
 		Host.Boot();
 	}
 
 	public void Dispose()
 	{
+		int iExceptions = Engine.exceptionCount;
 		Engine.Reset();
 		try { Directory.Delete(sDataPath, true); } catch (IOException) { }
+		Assert.Equal(0, iExceptions);
 	}
 }

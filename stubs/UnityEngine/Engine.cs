@@ -39,6 +39,7 @@ namespace UnityEngine
 			s_objects.Clear(); s_awake.Clear(); s_started.Clear(); s_coroutines.Clear();
 			s_invokes.Clear(); s_destroy.Clear(); s_scenes.Clear(); s_methods.Clear();
 			s_pendingLevel = -1;
+			exceptionCount = 0;
 			Application.loadedLevel = -1;
 			Application.quitRequested = false;
 			Time.Reset();
@@ -90,9 +91,19 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				Report(e.InnerException);
 				return null;
 			}
+		}
+
+		/// <summary>How many exceptions the game's scripts have thrown since the last Reset.</summary>
+		public static int exceptionCount { get; private set; }
+
+		// As in the Unity player, a script's exception is logged and the frame goes on.
+		static void Report(Exception e)
+		{
+			exceptionCount++;
+			Console.Error.WriteLine("[exception] " + e);
 		}
 
 		static void Message(MonoBehaviour mb, string name)
@@ -208,11 +219,12 @@ namespace UnityEngine
 			{
 				more = co.m_routine.MoveNext();
 			}
-			catch
+			catch (Exception e)
 			{
 				co.m_done = true;
 				s_coroutines.Remove(co);
-				throw;
+				Report(e);
+				return;
 			}
 			if (!more)
 			{
