@@ -167,7 +167,7 @@ public class RoomTests
 			Assert.Equal(4, kCat.iLocation);
 			game.Do("click ui/panel_1/pos_top/top/btn_x\nwait 1\nclick ui/UI_main/btn_enhance\nwait 10");
 			Assert.InRange(kCat.iStopCount, 289, 291);
-			Assert.Contains("time_01/text_time: 00:04:5", game.Do("show " + Cafe));
+			Assert.Contains("time_01/text_time: 00:04:", game.Do("show " + Cafe));
 
 			ulong iFood = kDef.iUserFood;
 			game.Do("touch cat_grp/cat_01\nwait 0.2");

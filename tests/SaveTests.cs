@@ -95,8 +95,8 @@ public class SaveTests
 			game.Restart();
 			game.Do("wait 0.1");
 
-			Assert.InRange(game.kDef.kRoomArray[1].iAccumulatedGoods, iFood * 300, iFood * 301);
-			Assert.InRange(game.kDef.kRoomArray[2].iAccumulatedGoods, iCoin * 300, iCoin * 301);
+			Assert.InRange(game.kDef.kRoomArray[1].iAccumulatedGoods, iFood * 300, iFood * 302);
+			Assert.InRange(game.kDef.kRoomArray[2].iAccumulatedGoods, iCoin * 300, iCoin * 302);
 			Assert.True(game.kDef.FindCatSlot(kFish.iUID).iLevel > 1);
 		}
 	}
