@@ -28,4 +28,14 @@ public class StartTests
 			Assert.Contains("wait/pos_list/list/btn_slot/text_count: 3 / 20", shown);
 		}
 	}
+
+	[Fact]
+	public void ClosingTheBannerOpensTheLobbyAtOnce()
+	{
+		using (var game = new GameRun())
+		{
+			game.Do("wait 2.1\nkey\nwait 0.5\nclick banner/btn_close");
+			Assert.Equal(2, Application.loadedLevel);
+		}
+	}
 }
