@@ -80,8 +80,6 @@ namespace UnityEngine
 		public int cullingMask = -1;
 		public static Camera main { get { return (Camera)Object.FindObjectOfType(typeof(Camera)); } }
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(p, Vector3.forward); }
-		public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
-		public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
 	}
 
 	/// <summary>Hits what the host says is under the finger (and its point), whatever the ray.</summary>

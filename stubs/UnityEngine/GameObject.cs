@@ -46,8 +46,6 @@ namespace UnityEngine
 				Engine.Deactivate(this);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{
@@ -82,12 +80,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T GetComponentInChildren<T>() where T : Component
-		{
-			foreach (T c in GetComponentsInChildren<T>())
-				return c;
-			return m_placeholder ? GetComponent<T>() : null;
-		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
@@ -133,14 +125,6 @@ namespace UnityEngine
 					return go;
 			var made = new GameObject(parts[0]) { m_placeholder = true };
 			return parts.Length == 1 ? made : made.transform.Find(string.Join("/", parts, 1, parts.Length - 1)).gameObject;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject go in Engine.AllObjects())
-				if (go.tag == tag && go.activeInHierarchy)
-					return go;
-			return null;
 		}
 
 		// A loaded prefab is an asset, not a scene object: kept out of Find and of scene loads.

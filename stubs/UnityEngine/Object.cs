@@ -41,7 +41,6 @@ namespace UnityEngine
 				return;
 			Engine.ScheduleDestroy(obj, t);
 		}
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object obj)
 		{
@@ -166,6 +165,4 @@ namespace UnityEngine
 			return v;
 		}
 	}
-
-	public enum HideFlags { None = 0 }
 }

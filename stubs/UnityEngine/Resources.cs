@@ -10,7 +10,6 @@ namespace UnityEngine
 		static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static Object Load(string path, Type type)
 		{
 			if (type == typeof(Object) || type == typeof(TextAsset))
@@ -36,7 +35,6 @@ namespace UnityEngine
 		readonly string m_text;
 		public TextAsset(string text) { m_text = text; }
 		public string text { get { return m_text; } }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(m_text); } }
 	}
 
 	public class Texture : Object

@@ -13,15 +13,13 @@ namespace UnityEngine
 		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float realtimeSinceStartup { get { return time; } }
 		public static float timeScale = 1f;
-		public static int frameCount { get; private set; }
 
 		internal static void Advance(float dt)
 		{
 			deltaTime = dt;
 			time += dt;
-			frameCount++;
 		}
-		internal static void Reset() { time = 0; deltaTime = 0; frameCount = 0; timeScale = 1f; }
+		internal static void Reset() { time = 0; deltaTime = 0; timeScale = 1f; }
 	}
 
 	public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13, Menu = 319, Home = 278 }
@@ -47,7 +45,6 @@ namespace UnityEngine
 		public static bool anyKeyDown { get { return s_anyDown || s_mouseDown[0]; } }
 		public static bool anyKey { get { return s_anyDown || s_held.Count > 0 || s_mouse[0]; } }
 		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
-		public static bool GetKey(KeyCode key) { return s_held.Contains(key) || s_down.Contains(key); }
 		public static bool GetMouseButtonDown(int b) { return s_mouseDown[b]; }
 		public static bool GetMouseButton(int b) { return s_mouse[b]; }
 		public static bool GetMouseButtonUp(int b) { return s_mouseUp[b]; }
@@ -114,12 +111,6 @@ namespace UnityEngine
 		public static void Quit() { quitRequested = true; Console.WriteLine("[quit]"); }
 	}
 
-	public static class Screen
-	{
-		public static int width = 720;
-		public static int height = 1280;
-	}
-
 	public static class Debug
 	{
 		/// <summary>The game's log lines are shown only when the environment variable UNITY_LOG is set.</summary>
@@ -139,7 +130,6 @@ namespace UnityEngine
 			return true;
 		}
 		public static bool PlayFullScreenMovie(string path) { return PlayFullScreenMovie(path, Color.black, FullScreenMovieControlMode.Full); }
-		public static void Vibrate() { Console.WriteLine("[vibrate]"); }
 	}
 
 	/// <summary>A web request: the stand-in reaches no server, so it finishes at once with an error.</summary>
