@@ -368,6 +368,7 @@ public class cCatController : MonoBehaviour
 	public void AutoPlayWork()
 	{
 		Init();
+		gameObject.SetActive(true);	// a cat hidden for a zoom comes back to work
 		if (kCat == null)
 			return;
 

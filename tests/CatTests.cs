@@ -61,6 +61,11 @@ public class CatTests
 			Assert.False(Active(Zoom));
 			Assert.Equal(2, kCat.iCatStatus);
 
+			CatSlot kSecond = game.kDef.FindCatSlot(game.kDef.kRoomArray[1].iUserCatID[1]);
+			shown = game.Do("touch cat_grp/cat_02\nwait 0.5\nshow " + Zoom);
+			Assert.Contains("custom/name/text_name: " + game.CGame.GetText_CatName(kSecond.iCatNameID), shown);
+			game.Do("click " + Zoom + "custom/pos_top/top/btn_x\nwait 0.5");
+
 			game.Do("touch cat_grp/cat_01\nwait 0.5\nkey escape\nwait 0.5");
 			Assert.False(Active(Zoom));
 		}
