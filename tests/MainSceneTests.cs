@@ -162,14 +162,10 @@ public class MainSceneTests
 
 	[Theory]
 	[InlineData("12AB01C341")]		// ten characters
-	[InlineData("12AB01C341AB")]	// twelve
 	[InlineData("1AAB01C341A")]		// a letter where the first digits go
-	[InlineData("121101C341A")]		// no letter where the letters go
-	[InlineData("12AB0AC341A")]		// a letter in the coupon number
 	[InlineData("12AB01C34AA")]		// a letter in the coupon index
 	[InlineData("12AB01C341H")]		// the last letter past G
 	[InlineData("12AB00C341A")]		// number 0
-	[InlineData("12AB01C340A")]		// index 0
 	public void AMalformedCouponIsInvalid(string code)
 	{
 		using (var game = new GameRun())

@@ -10,7 +10,7 @@ public class UICamera : MonoBehaviour
 	void OnEnable() { list.Add(this); }
 	void OnDisable() { list.Remove(this); }
 
-	/// <summary>Host side: sends an NGUI event (OnClick, OnPress, OnDrop, OnDrag) to an active object, unless a camera blocks input.</summary>
+	/// <summary>Host side: sends an NGUI event (OnClick, OnPress, OnDrop) to an active object, unless a camera blocks input.</summary>
 	public static bool Notify(GameObject go, string funcName, object obj)
 	{
 		if (go == null || !go.activeInHierarchy)
@@ -28,17 +28,14 @@ public class UIEventListener : MonoBehaviour
 	public delegate void VoidDelegate(GameObject go);
 	public delegate void BoolDelegate(GameObject go, bool state);
 	public delegate void ObjectDelegate(GameObject go, GameObject obj);
-	public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
 	public VoidDelegate onClick;
 	public BoolDelegate onPress;
 	public ObjectDelegate onDrop;
-	public VectorDelegate onDrag;
 
 	void OnClick() { if (onClick != null) onClick(gameObject); }
 	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
 	void OnDrop(GameObject go) { if (onDrop != null) onDrop(gameObject, go); }
-	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
 
 	public static UIEventListener Get(GameObject go)
 	{

@@ -71,8 +71,6 @@ public class UIProgressBar : MonoBehaviour
 	}
 }
 
-public class UISlider : UIProgressBar { }
-
 public class UIGrid : MonoBehaviour
 {
 	/// <summary>The children that are still there, in order.</summary>
@@ -90,6 +88,5 @@ public class UIScrollView : MonoBehaviour { }
 
 public class UICenterOnChild : MonoBehaviour
 {
-	public GameObject centeredObject { get; private set; }
-	public void CenterOn(Transform target) { centeredObject = target != null ? target.gameObject : null; }
+	public void CenterOn(Transform target) { }
 }

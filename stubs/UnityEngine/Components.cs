@@ -7,14 +7,10 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material material = new Material();
 	}
 
-	public class Collider : Component
-	{
-		public bool enabled = true;
-	}
+	public class Collider : Component { }
 	public class BoxCollider : Collider { }
 
 	public class TextMesh : Component
@@ -26,28 +22,19 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public string playing { get; private set; }
-		public readonly List<string> played = new List<string>();
 
-		public bool Play() { return Play("default"); }
 		public bool Play(string clip)
 		{
 			playing = clip;
-			played.Add(clip);
 			return true;
 		}
 		public void PlayQueued(string clip) { Play(clip); }
-		public void Stop() { playing = null; }
-		public bool isPlaying { get { return false; } }
-		public bool IsPlaying(string clip) { return false; }
 	}
 
 	public class ParticleSystem : Component
 	{
 		public float emissionRate;
 		public Color startColor = Color.white;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class AudioSource : Behaviour
@@ -56,10 +43,7 @@ namespace UnityEngine
 		public bool loop;
 		public bool playOnAwake = true;
 		public float volume = 1f;
-		public bool mute;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
 	}
 
 	public struct Ray
@@ -77,7 +61,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public int cullingMask = -1;
 		public static Camera main { get { return (Camera)Object.FindObjectOfType(typeof(Camera)); } }
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(p, Vector3.forward); }
 	}

@@ -22,7 +22,7 @@ namespace UnityEngine
 		static int s_pendingLevel = -1;
 		static bool s_inFrame;
 
-		class InvokeCall { public MonoBehaviour owner; public string method; public float time; public float repeat; }
+		class InvokeCall { public MonoBehaviour owner; public string method; public float time; }
 
 		/// <summary>Registers what scene n holds: run after the old scene's objects are gone.</summary>
 		public static void RegisterScene(int level, Action setup) { s_scenes[level] = setup; }
@@ -110,7 +110,7 @@ namespace UnityEngine
 		{
 			object r = CallMessage(mb, name, null);
 			if (r is IEnumerator e)
-				StartCoroutine(mb, e, null);
+				StartCoroutine(mb, e);
 		}
 
 		// Awake (and OnEnable) of one component on an active object.
@@ -179,7 +179,7 @@ namespace UnityEngine
 						Message(mb, "OnDestroy");
 					}
 					StopCoroutines(mb, x => true);
-					CancelInvoke(mb, null);
+					CancelInvoke(mb);
 					s_awake.Remove(mb);
 					s_started.Remove(mb);
 				}
@@ -191,9 +191,9 @@ namespace UnityEngine
 				obj.m_destroyed = true;
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			var co = new Coroutine { m_routine = routine, m_owner = owner, m_name = name };
+			var co = new Coroutine { m_routine = routine, m_owner = owner };
 			s_coroutines.Add(co);
 			Advance(co);
 			return co;
@@ -236,7 +236,7 @@ namespace UnityEngine
 			if (y is WaitForSeconds w)
 				co.m_wait = Time.time + w.m_seconds;
 			else if (y is IEnumerator nested)
-				co.m_wait = StartCoroutine(co.m_owner, nested, null);
+				co.m_wait = StartCoroutine(co.m_owner, nested);
 			else
 				co.m_wait = y;
 		}
@@ -252,17 +252,13 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour mb, string method, float time)
 		{
-			s_invokes.Add(new InvokeCall { owner = mb, method = method, time = Time.time + time, repeat = repeat });
+			s_invokes.Add(new InvokeCall { owner = mb, method = method, time = Time.time + time });
 		}
-		internal static void CancelInvoke(MonoBehaviour mb, string method)
+		internal static void CancelInvoke(MonoBehaviour mb)
 		{
-			s_invokes.RemoveAll(i => i.owner == (object)mb && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour mb, string method)
-		{
-			return s_invokes.Any(i => i.owner == (object)mb && (method == null || i.method == method));
+			s_invokes.RemoveAll(i => i.owner == (object)mb);
 		}
 
 		static IEnumerable<MonoBehaviour> Live()
@@ -290,25 +286,19 @@ namespace UnityEngine
 					if (!mb.m_destroyed && s_started.Contains(mb))
 						CallMessage(mb, "Update", null);
 				foreach (Coroutine co in s_coroutines.ToArray())
-					if (!co.m_done && !co.m_owner.m_destroyed && !(co.m_wait is WaitForEndOfFrame) && Ready(co))
+					if (!co.m_done && !co.m_owner.m_destroyed && Ready(co))
 						Advance(co);
 				foreach (InvokeCall call in s_invokes.ToArray())
 				{
 					if (call.time > Time.time || !s_invokes.Contains(call))
 						continue;
-					if (call.repeat >= 0)
-						call.time += Math.Max(call.repeat, 0.0001f);
-					else
-						s_invokes.Remove(call);
+					s_invokes.Remove(call);
 					if (!call.owner.m_destroyed)
 						CallMessage(call.owner, call.method, null);
 				}
 				foreach (MonoBehaviour mb in Live())
 					if (!mb.m_destroyed && s_started.Contains(mb))
 						CallMessage(mb, "LateUpdate", null);
-				foreach (Coroutine co in s_coroutines.ToArray())
-					if (!co.m_done && co.m_wait is WaitForEndOfFrame)
-						Advance(co);
 			}
 			finally
 			{

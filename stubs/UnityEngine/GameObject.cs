@@ -98,7 +98,6 @@ namespace UnityEngine
 				Collect(ch.gameObject, list, includeInactive);
 		}
 
-		public void SendMessage(string method) { SendMessage(method, null); }
 		public void SendMessage(string method, object value)
 		{
 			foreach (Component c in m_components.ToArray())

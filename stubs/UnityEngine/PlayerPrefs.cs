@@ -27,7 +27,6 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
 
 		public static void SetString(string key, string value) { Values[key] = value; Save(); }
@@ -36,8 +35,5 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int def) { return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : def; }
-		public static void SetFloat(string key, float value) { SetString(key, value.ToString("R")); }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float def) { return Values.TryGetValue(key, out string v) && float.TryParse(v, out float f) ? f : def; }
 	}
 }

@@ -22,7 +22,7 @@ namespace UnityEngine
 		internal static void Reset() { time = 0; deltaTime = 0; timeScale = 1f; }
 	}
 
-	public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13, Menu = 319, Home = 278 }
+	public enum KeyCode { None = 0, Escape = 27 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
@@ -116,7 +116,6 @@ namespace UnityEngine
 		/// <summary>The game's log lines are shown only when the environment variable UNITY_LOG is set.</summary>
 		static readonly bool s_show = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_LOG"));
 		public static void Log(object message) { if (s_show) Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { if (s_show) Console.Error.WriteLine("warning: " + message); }
 		public static void LogError(object message) { if (s_show) Console.Error.WriteLine("error: " + message); }
 	}
 
@@ -129,14 +128,12 @@ namespace UnityEngine
 			Console.WriteLine("[movie] " + path);
 			return true;
 		}
-		public static bool PlayFullScreenMovie(string path) { return PlayFullScreenMovie(path, Color.black, FullScreenMovieControlMode.Full); }
 	}
 
 	/// <summary>A web request: the stand-in reaches no server, so it finishes at once with an error.</summary>
 	public class WWW
 	{
-		public WWW(string url) { this.url = url; }
-		public string url { get; }
+		public WWW(string url) { }
 		public bool isDone { get { return true; } }
 		public string error { get { return "no network"; } }
 		public string text { get { return string.Empty; } }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Transform: parent and children, positions (no rotation applied to children),
-// scale, rotation; Find/FindChild (and GetChild on a placeholder) make a blank placeholder child where the scene would have one.
+// scale, local rotation; Find/FindChild (and GetChild on a placeholder) make a blank placeholder child where the scene would have one.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -65,27 +65,21 @@ namespace UnityEngine
 		}
 		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
-		Vector3 Scale { get { return m_parent == null ? Vector3.one : m_parent.lossyScale; } }
-		public Vector3 lossyScale { get { return Vector3.Scale(Scale, m_localScale); } }
+		Vector3 WorldScale { get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.WorldScale, m_localScale); } }
 
 		public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
 		public Vector3 position
 		{
-			get { return m_parent == null ? m_localPosition : m_parent.position + Vector3.Scale(m_parent.lossyScale, m_localPosition); }
+			get { return m_parent == null ? m_localPosition : m_parent.position + Vector3.Scale(m_parent.WorldScale, m_localPosition); }
 			set
 			{
 				if (m_parent == null) { m_localPosition = value; return; }
-				Vector3 s = m_parent.lossyScale, d = value - m_parent.position;
+				Vector3 s = m_parent.WorldScale, d = value - m_parent.position;
 				m_localPosition = new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
 			}
 		}
 		public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
 		public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; } }
-		public Quaternion rotation
-		{
-			get { return m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation; }
-			set { m_localRotation = value; }
-		}
 
 		public void Translate(Vector3 v) { m_localPosition += v; }
 
