@@ -23,7 +23,7 @@ public static class Host
 	public static GameObject Find(string path)
 	{
 		string[] parts = path.Trim('/').Split('/');
-		foreach (GameObject go in Roots())
+		foreach (GameObject go in Engine.Roots())
 		{
 			if (go.name != parts[0])
 				continue;
@@ -53,8 +53,6 @@ public static class Host
 				return c;
 		return null;
 	}
-
-	static GameObject[] Roots() { return Engine.Roots(); }
 
 	public static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
 

@@ -1,5 +1,5 @@
 // Stand-in for NGUI's event side (UICamera, UIEventListener, NGUITools): the host sends a click,
-// press, drop or drag to an object as NGUI's camera would, and the listener's delegates run.
+// press or drop to an object as NGUI's camera would, and the listener's delegates run.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -39,10 +39,7 @@ public class UIEventListener : MonoBehaviour
 
 	public static UIEventListener Get(GameObject go)
 	{
-		UIEventListener listener = null;
-		foreach (Component c in go.GetComponentsInChildren<UIEventListener>(true))
-			if (c.gameObject == go) { listener = (UIEventListener)c; break; }
-		return listener ?? go.AddComponent<UIEventListener>();
+		return go.GetComponent<UIEventListener>() ?? go.AddComponent<UIEventListener>();
 	}
 }
 

@@ -61,7 +61,7 @@ namespace UnityEngine
 			object r = Engine.CallMessage(this, methodName, value);
 			return r is IEnumerator e ? Engine.StartCoroutine(this, e) : null;
 		}
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
+		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 

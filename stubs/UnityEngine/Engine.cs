@@ -139,7 +139,7 @@ namespace UnityEngine
 			foreach (Component c in go.m_components.ToArray())
 				if (c is MonoBehaviour mb && s_awake.Contains(mb))
 				{
-					StopCoroutines(mb, x => true);
+					StopCoroutines(mb);
 					if (mb.m_enabled)
 						Message(mb, "OnDisable");
 				}
@@ -178,7 +178,7 @@ namespace UnityEngine
 							Message(mb, "OnDisable");
 						Message(mb, "OnDestroy");
 					}
-					StopCoroutines(mb, x => true);
+					StopCoroutines(mb);
 					CancelInvoke(mb);
 					s_awake.Remove(mb);
 					s_started.Remove(mb);
@@ -199,10 +199,10 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in s_coroutines.ToArray())
-				if (co.m_owner == (object)owner && which(co))
+				if (co.m_owner == (object)owner)
 				{
 					co.m_done = true;
 					s_coroutines.Remove(co);
