@@ -72,10 +72,8 @@ public class GoogleCloudSave : MonoBehaviour {
 	public int GetEventCheck() {
 		if(Login() == false)
 			return 0;
-		string sData = SavedGames.LoadString(sEventSlot);
 		int iCheck = 0;
-		if(sData != null)
-			int.TryParse(sData, out iCheck);
+		int.TryParse(SavedGames.LoadString(sEventSlot), out iCheck);
 		return iCheck;
 	}
 

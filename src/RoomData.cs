@@ -12,34 +12,32 @@ public class RoomData
 	public ulong iAccumulated_Max;		// storage cap
 	public ulong iGetExpPerHour;		// exp per hour of each working cat
 
-	// First free slot; a cat already in the room is not added twice.
+	// First free slot.
 	public void InsertMember(int _uid)
+	{
+		InsertMemberAt(_uid, 0, iUserCatID.Length);
+	}
+
+	// A free slot of that floor.
+	public void InsertMember(int _uid, int _floor)
+	{
+		if (_floor < 1)
+		{
+			return;
+		}
+
+		InsertMemberAt(_uid, _floor * 2 - 2, _floor * 2);
+	}
+
+	// The first free slot of _from.._to - 1; a cat already in the room is not added twice.
+	void InsertMemberAt(int _uid, int _from, int _to)
 	{
 		if (_uid == 0 || IsMember(_uid))
 		{
 			return;
 		}
 
-		for (int i = 0; i < iUserCatID.Length; i++)
-		{
-			if (iUserCatID[i] == 0)
-			{
-				iUserCatID[i] = _uid;
-				iCurrentCatCnt++;
-				return;
-			}
-		}
-	}
-
-	// A free slot of that floor.
-	public void InsertMember(int _uid, int _floor)
-	{
-		if (_uid == 0 || _floor < 1 || IsMember(_uid))
-		{
-			return;
-		}
-
-		for (int i = _floor * 2 - 2; i < _floor * 2 && i < iUserCatID.Length; i++)
+		for (int i = _from; i < _to && i < iUserCatID.Length; i++)
 		{
 			if (iUserCatID[i] == 0)
 			{

@@ -1123,7 +1123,7 @@ public partial class _SceneMain : MonoBehaviour
 
 	GameObject FindUnderExpansionBtn(GameObject kGo)
 	{
-		return kGo.transform.FindChild("expansion").gameObject;
+		return FindProduceExpansionBtn(kGo);
 	}
 
 	public void SetUnderRoom()

@@ -416,19 +416,11 @@ public class cCatController : MonoBehaviour
 	{
 		Init();
 
-		int iRow = 0;
-		if (_ani == (int)PLAY_ANIMATION.IDLE) iRow = 1;
-		else if (_ani == (int)PLAY_ANIMATION.NORMAL) iRow = 2;
-		else if (_ani == (int)PLAY_ANIMATION.GOOD) iRow = 3;
-		else if (_ani == (int)PLAY_ANIMATION.FAIL) iRow = 4;
-		else if (_ani == (int)PLAY_ANIMATION.TOUCH) iRow = 5;
-		else if (_ani == (int)PLAY_ANIMATION.TOUCH_BADD) iRow = 6;
-
 		bool bIdle = (_ani == (int)PLAY_ANIMATION.IDLE);
 		if (bIdle && iPlayAni == _ani)
 			return;
 
-		TableInfo_animation kAniT = CGameManager.Instance.kTable.GetTableInfo_animation(2000 + (int)CAT_STATUS.PLAY * 100 + iRow);
+		TableInfo_animation kAniT = GetPlayAniRow(_ani);
 		if (kAniT == null)
 		{
 			print("ERROR cCatController play animation : " + _ani);
@@ -439,12 +431,18 @@ public class cCatController : MonoBehaviour
 		PlayAniRow(kAniT, bIdle);
 	}
 
+	// PLAY_ANIMATION n is the row 2401 + n
+	TableInfo_animation GetPlayAniRow(int _ani)
+	{
+		return CGameManager.Instance.kTable.GetTableInfo_animation(2000 + (int)CAT_STATUS.PLAY * 100 + _ani + 1);
+	}
+
 	// 쓰다듬기 : a touch reaction, back to its work clip after, and the material pop of the scene
 	public void CatTouchEvent()
 	{
 		Init();
 
-		TableInfo_animation kAniT = CGameManager.Instance.kTable.GetTableInfo_animation(2000 + (int)CAT_STATUS.PLAY * 100 + 5);
+		TableInfo_animation kAniT = GetPlayAniRow((int)PLAY_ANIMATION.TOUCH);
 		if (kAniT != null)
 			PlayAniRow(kAniT, false);
 		if (sWorkAni != string.Empty)
