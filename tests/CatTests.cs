@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 /// <summary>A cat up close: its card, the zoom, play, customizing, sharing and the tap rewards.</summary>
 public class CatTests
@@ -8,8 +9,6 @@ public class CatTests
 	const string Popup = "ui/panel_2/popup/popup_grp/";
 	const string Zoom = "ui/panel_1/zoom/";
 	const string Items = Zoom + "custom/item/pos_list/list/";
-
-	static bool Active(string path) { return Host.Find(path).activeInHierarchy; }
 
 	/// <summary>The lobby, then the grove with the waiting cats placed; the first on cat_01.</summary>
 	static GameRun Grove(out CatSlot kCat)

@@ -24,6 +24,9 @@ public class GameRun : IDisposable
 	public CGameDef kDef { get { return CGameManager.Instance.kDef; } }
 	public _SceneMain kMain { get { return _SceneMain.Instance; } }
 
+	/// <summary>The object at this path is there and shown.</summary>
+	public static bool Active(string path) { return Host.Find(path).activeInHierarchy; }
+
 	/// <summary>Runs host commands, one a line; returns what they showed.</summary>
 	public string Do(string commands)
 	{

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 /// <summary>The working rooms: placing cats, production, storage, upgrades, the café and the waiting room.</summary>
 public class RoomTests
@@ -21,8 +22,6 @@ public class RoomTests
 		game.Do("key\nwait 3.1");
 		return game;
 	}
-
-	static bool Active(string path) { return Host.Find(path).activeInHierarchy; }
 
 	[Fact]
 	public void CatsArePlacedByAutoByDragAndSentBackByHolding()
