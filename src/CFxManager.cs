@@ -85,7 +85,7 @@ public class CFxManager : MonoBehaviour
     {
         // if the instance reference is not null and
         // this instance is different from the one that reference points to
-        if (s_Instance != null)
+        if (s_Instance != null && s_Instance != this)
         {
             // show an error in the console
             Debug.LogError("Cannot have two instances of CFxManager.");

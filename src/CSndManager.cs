@@ -180,7 +180,7 @@ public class CSndManager : MonoBehaviour
     void Awake()
     {
         // A second instance only logs and stays in the scene.
-        if (s_instance != null)
+        if (s_instance != null && s_instance != this)
         {
             Debug.LogError("Cannot have two instances of CSndManager.");
             return;
@@ -289,6 +289,7 @@ public class CSndManager : MonoBehaviour
         if (p.GetComponent<AudioSource>().clip == null)
         {
             Debug.Log("ERROR: Load Failed: " + strFileName);
+            Destroy(p);
             return null;
         }
         p.GetComponent<AudioSource>().playOnAwake = false;
@@ -431,7 +432,10 @@ public class CSndManager : MonoBehaviour
         }
         // Music loops at the music volume and replaces any previous track.
         kBgm = PlaySound(iSourceId, Vector3.zero, true, fVolume_bgm);
-        kBgm.transform.parent = gameObject.transform;
+        if (kBgm != null)
+        {
+            kBgm.transform.parent = gameObject.transform;
+        }
     }
 
     public void StopBGM()

@@ -86,9 +86,9 @@ public class CatFaceObject : MonoBehaviour
 				if(kTableModelHead.iColor == 1)
 				{
 					img_head_color.spriteName = kTableHead.sResoureName + "_color";
-					img_head_color.gameObject.SetActive(true);
 					if(kTableModelColor != null)
 					{						
+						img_head_color.gameObject.SetActive(true);
 						// Tint colour comes from the hex string of the model named by iModelID_07.
 						img_head_color.color = CGameManager.Instance.HexToColor(kTableModelColor.sResourceName,1.0f);
 					}
@@ -145,12 +145,15 @@ public class CatFaceObject : MonoBehaviour
 			img_attr.color = Color.green;
 		}
 
-		// The grade label is only turned on in view 5 and is never turned off here, so it stays
-		// shown after leaving that view.
+		// The grade label is shown only in view 5.
 		if(CGameManager.Instance.GetMainCS().GetCurrentView() == 5)
 			{
 				text_legend_per.gameObject.SetActive(true);
 				text_legend_per.text = kCat.iGrade.ToString();
+			}
+		else
+			{
+				text_legend_per.gameObject.SetActive(false);
 			}
 	}
 	

@@ -47,8 +47,12 @@ public class EventChecker : MonoBehaviour
         }
 
         string xml_str = www.text.Trim();
-        // Expects at least four lines of text.
+        // Expects at least four lines of text; a shorter notice is skipped.
         string[] xml_Parse = xml_str.Split('\n');
+		if (xml_Parse.Length < 4)
+		{
+			yield break;
+		}
 
 		print (xml_Parse[0]);
 		print (xml_Parse[1]);

@@ -118,12 +118,12 @@ public class TouchManager : MonoBehaviour
 
 			if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
 			{
-                DoRayCast(Input.mousePosition, TouchManager.StatInput.Move);
+                DoRayCast(touch.position, TouchManager.StatInput.Move);
 			}
 
 			if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 			{
-				DoRayCast(Input.mousePosition, TouchManager.StatInput.Up);
+				DoRayCast(touch.position, TouchManager.StatInput.Up);
 			}
 		}
 	}
@@ -473,9 +473,8 @@ public class TouchManager : MonoBehaviour
 							if(Select_Cat.iLevel == 5)
 							{
 								int CatFloor = hit.collider.transform.parent.parent.parent.GetComponent<CFloorObject>().GetFloor();
-								// This return skips the shared reset at the end of the method.
-								if(Select_Cat.iStopCount > 0)	return;
-								kMain.InsertLoveSlot(CatFloor, Select_Cat, kMain.InserRoomRefresh);
+								// A stopped cat is not taken.
+								if(Select_Cat.iStopCount <= 0)	kMain.InsertLoveSlot(CatFloor, Select_Cat, kMain.InserRoomRefresh);
 							}
 							else
 							{
@@ -485,8 +484,7 @@ public class TouchManager : MonoBehaviour
 						else
 						{
 							int CatFloor = hit.collider.transform.parent.parent.parent.GetComponent<CFloorObject>().GetFloor();
-							if(Select_Cat.iStopCount > 0)	return;
-							kMain.InsertLoveSlot(CatFloor, Select_Cat, kMain.InserRoomRefresh);							
+							if(Select_Cat.iStopCount <= 0)	kMain.InsertLoveSlot(CatFloor, Select_Cat, kMain.InserRoomRefresh);							
 						}
 						Select_Cat = null;
 					}
@@ -499,7 +497,6 @@ public class TouchManager : MonoBehaviour
 							{
 								// 긴급 요양소에 보낸다.
 								kMain.LoveRoomOutCat(Select_Cat);
-								return;
 							}
 							// 식당 청소캣 이라면
 							else if(kMain.GetCurrentView() == 4)

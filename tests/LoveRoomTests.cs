@@ -237,4 +237,29 @@ public class LoveRoomTests
 			Assert.True(Host.Find(Floor + "complete/quest").activeSelf);
 		}
 	}
+
+	// A tap that sends a cat out, or a stopped cat refused by a slot, leaves nothing held for the next floor.
+	[Fact]
+	public void ACatLeftInTheLoveRoomIsNotPlacedByTheNextFloorTap()
+	{
+		using (var game = new GameRun())
+		{
+			ToLoveRoom(game);
+			game.kDef.iTuto_Fruit = game.kDef.iTuto_QuestIcon = 1;
+			RoomData kFish = game.kDef.kRoomArray[1];
+			const string ToGrove = "click ui/panel_1/pos_top/top/btn_x\nwait 1\nclick ui/UI_main/btn_produce\nwait 1\ntouch ui/UI_grove/UI_grp/floor_01\nwait 1";
+			game.Do("drag " + Grid + "0 " + Floor + "love/slot_01/bg\nwait 1\ntouch cat_grp/cat_01\nwait 1");
+			Assert.Null(game.kMain.kLoveRoomArray[0].kPromoteCat);
+			game.Do(ToGrove);
+			Assert.Equal(0, kFish.iCurrentCatCnt);
+
+			game.Do("click ui/panel_1/pos_top/top/btn_x\nwait 1\nclick ui/UI_main/btn_promote\nwait 1");
+			CatSlot kStopped = game.kDef.FindCatSlot(3);
+			kStopped.iStopCount = 300;
+			game.Do("drag " + Grid + "0 " + Floor + "love/slot_01/bg\nwait 1");
+			Assert.Null(game.kMain.kLoveRoomArray[0].kPromoteCat);
+			game.Do(ToGrove);
+			Assert.Equal(0, kFish.iCurrentCatCnt);
+		}
+	}
 }
