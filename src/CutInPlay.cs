@@ -660,10 +660,12 @@ public class CutInPlay : MonoBehaviour
 		}
 		MonoBehaviour.print("cutin : " + _filepath);
 		this.kCutinTable = CGameManager.Instance.kTable.LoadDataTable_CutinTable_tuto(this.sFilePath);
-		// A missing table is only logged; NextProcess then indexes a null table.
+		// A missing table is logged and finishes through the skip path, as a path of "0" does.
 		if (this.kCutinTable == null)
 		{
 			MonoBehaviour.print("ERROR ERROR: ReadData_CutinTable " + this.sFilePath);
+			this.Invoke_skip(this.btn_skip.gameObject);
+			return;
 		}
 		// Clears wait and typing flags and old text so the state from a previous cut-in does not
 		// carry over before the first step runs.

@@ -233,11 +233,11 @@ public class TableInfo : MonoBehaviour
 	{
 		// Returns the last row whose iID is not greater than iZeroCnt. This assumes rows are
 		// sorted by ascending iID. Example: with ids 0, 3, 6, an input of 4 gives the row with id
-		// 3, and an input below the first id gives the first row. If no id exceeds the input, the
-		// loop ends without a match and null is returned.
+		// 3, and an input below the first id gives the first row. The null slot of the empty last
+		// line ends the rows, so an input at or above the last id gives the last row.
 		for(int i = 0; i < kInfo_number.Length ; i++)
 		{
-            if(kInfo_number[i].iID > iZeroCnt )
+            if(kInfo_number[i] == null || kInfo_number[i].iID > iZeroCnt )
 			{
 				if(i == 0)
 					return kInfo_number[i];
@@ -670,7 +670,7 @@ public class TableInfo : MonoBehaviour
 		// order up to 5. Other ids are skipped.
 		for(int i = 0; i < kInfo_growth.Length ; i++)
 		{
-			if(kInfo_growth[i].iID == iSourceID)
+			if(kInfo_growth[i] != null && kInfo_growth[i].iID == iSourceID)
 			{
 				if(kInfo_growth[i].iLevel == _level)
 					return kInfo_growth[i];
@@ -711,7 +711,7 @@ public class TableInfo : MonoBehaviour
 		TableInfo_catname[] array = new TableInfo_catname[size];
 		for(int i = 0; i <  kInfo_catname.Length ; i++)
 		{
-			if( kInfo_catname == null )
+			if( kInfo_catname[i] == null )
 				break;
 				
 			// Copies a block of that many consecutive rows starting at the first match, so all
@@ -945,7 +945,7 @@ public class TableInfo : MonoBehaviour
 		{
 			
 			char stream = text.ElementAt(i);
-			if (stream == '"') 
+			if (stream == '"' && i + 1 < text.Length) 
 			{
 				// Reads one character ahead to tell a doubled quote from a block boundary. The
 				// character after a lone quote is consumed here together with the quote.
@@ -2555,11 +2555,14 @@ pInfo[i].iTouchCostFood=		ulong.Parse(lineValue[8]);
 	/// <summary>
 	/// Loads a tab-separated cut-in script from Resources/table_cut-in through LineSplit. Record 0
 	/// is a header and is skipped. Row i is stored at index i-1, so the last slot of the returned
-	/// array stays null. Rows whose first cell is empty also leave a null slot.
+	/// array stays null. Rows whose first cell is empty also leave a null slot. A script that does
+	/// not load gives null.
 	/// </summary>
 	public TableInfo_cutin[] LoadDataTable_CutinTable_tuto(string txtFilePath) 
 	{
 		TextAsset txtAsset = Resources.Load("table_cutin/" + txtFilePath) as TextAsset;
+		if(txtAsset == null)
+			return null;
 
 		List<string> records = LineSplit (txtAsset.text);
 

@@ -72,6 +72,24 @@ public class TutorialTests
 	}
 
 	[Fact]
+	public void ACutInWhoseScriptIsMissingFinishesAtOnce()
+	{
+		using (var game = new GameRun())
+		{
+			game.ToLobby();
+			GameObject go = GameObject.Placeholder("cutin");
+			go.SetActive(false);
+			go.transform.SetParent(Host.Find("ui/panel_2").transform, false);
+			CutInPlay kCutIn = go.AddComponent<CutInPlay>();
+			go.SetActive(true);
+			int iResult = -1;
+			kCutIn.Play("cutin/table/cutin_none", r => iResult = r);
+			Assert.Equal(0, iResult);
+			Assert.False(go.activeSelf);
+		}
+	}
+
+	[Fact]
 	public void TheLoveRoomSwitchesTheMusicAndTheLobbySwitchesItBack()
 	{
 		using (var game = new GameRun())
