@@ -383,20 +383,20 @@ public partial class _SceneMain : MonoBehaviour
         cCatController com_01 = null;
         cCatController com_02 = null;
 
-        // story_rearrange maps a floor to its follow and feel widget set. Floors 1–3 map to sets
-        // 1–3, and floors 4–6 map to 5, 2 and 3, because 4 % 4 + 1 = 1 + ... gives floor 4 → 1,
-        // floor 5 → 2, floor 6 → 3. Floors 7 and above leave it at 0, so no widget set is bound
-        // for them.
+        // story_rearrange maps a floor to its follow and feel widget set, its row on the screen.
+        // Floors 1–3 map to sets 1–3, and floors 4–6 and 7–9 map to 1, 2 and 3 again, e.g.
+        // floor 8 → (8 - 1) % 3 + 1 = 2.
         if (_Floor / 4 == 0)
         {
             story_rearrange = _Floor % 4;
         }
         else if (_Floor / 4 == 1)
         {
-            story_rearrange = _Floor % 4 + 1;
+            story_rearrange = (_Floor - 1) % 3 + 1;
         }
         else if (_Floor / 4 == 2)
         {
+            story_rearrange = (_Floor - 1) % 3 + 1;
         }
 
         // A locked floor hides its sign, couple image and particles and returns 0, so it adds
@@ -438,8 +438,8 @@ public partial class _SceneMain : MonoBehaviour
         CFloorCS.text_floor.text = _Floor.ToString();
 
         // Each floor owns two consecutive slots: floor 1 uses slots 0 and 1, and floor 3 uses
-        // slots 4 and 5. Only floors 1–6 are mapped to cat objects, so kCat_01 and kCat_02 stay
-        // null for higher floors.
+        // slots 4 and 5. Floors 7–9 reuse the cat objects of floors 4–6, as only three floors
+        // are on screen at once.
         iIndex = _Floor * 2 - 2;
         if (iIndex == 0)
         {
@@ -456,17 +456,17 @@ public partial class _SceneMain : MonoBehaviour
             kCat_01 = Cat_05;
             kCat_02 = Cat_06;
         }
-        if (iIndex == 6)
+        if (iIndex == 6 || iIndex == 12)
         {
             kCat_01 = Cat_07;
             kCat_02 = Cat_08;
         }
-        if (iIndex == 8)
+        if (iIndex == 8 || iIndex == 14)
         {
             kCat_01 = Cat_09;
             kCat_02 = Cat_10;
         }
-        if (iIndex == 10)
+        if (iIndex == 10 || iIndex == 16)
         {
             kCat_01 = Cat_11;
             kCat_02 = Cat_12;

@@ -666,15 +666,15 @@ public partial class _SceneMain : MonoBehaviour
 		GameObject slot_02 = kGo.transform.FindChild("slot_02").gameObject;
 		GameObject ready = kGo.transform.FindChild("ready").gameObject;
 
-		if(_floor == 1)
+		if(_floor % 3 == 1)
 		{
 			kAniLoveFloor_01.Play("love_ready");
 		}
-		else if(_floor == 2)
+		else if(_floor % 3 == 2)
 		{
 			kAniLoveFloor_02.Play("love_ready");
 		}
-		else if(_floor == 3)
+		else if(_floor % 3 == 0)
 		{
 			kAniLoveFloor_03.Play("love_ready");
 		}
@@ -717,8 +717,8 @@ public partial class _SceneMain : MonoBehaviour
 		img_legend_material.SetActive(false);
 
 		GameObject cat = null;
-		// The promoted cat uses the odd-numbered cat objects (floor n uses Cat_(2n-1)); the even
-		// ones are kept for the material cat.
+		// The promoted cat uses the odd-numbered cat objects (floor n uses Cat_(2n-1), and floors 7
+		// to 9 reuse those of floors 4 to 6); the even ones are kept for the material cat.
 		switch( _floor )
 		{
 		case 1:
@@ -731,12 +731,15 @@ public partial class _SceneMain : MonoBehaviour
 			cat = Cat_05;
 			break;
 		case 4:
+		case 7:
 			cat = Cat_07;
 			break;
 		case 5:
+		case 8:
 			cat = Cat_09;
 			break;
 		case 6:
+		case 9:
 			cat = Cat_11;
 			break;
  
@@ -887,14 +890,17 @@ public partial class _SceneMain : MonoBehaviour
 			cat_material = Cat_06;  
 			break;
 		case 4:
+		case 7:
 			cat = Cat_07;
 			cat_material = Cat_08;  
 			break;
 		case 5:
+		case 8:
 			cat = Cat_09;
 			cat_material = Cat_10;  
 			break;
 		case 6:
+		case 9:
 			cat = Cat_11;
 			cat_material = Cat_12;  
 			break;
@@ -1127,15 +1133,15 @@ public partial class _SceneMain : MonoBehaviour
 			img_icon.spriteName = "img_love_icon_fusion";
 		}
 
-		if(floor == 1)
+		if(floor % 3 == 1)
 		{
 			love_bg_floor_expansion_01.SetActive(true);
 		}
-		else if(floor == 2)
+		else if(floor % 3 == 2)
 		{
 			love_bg_floor_expansion_02.SetActive(true);
 		}
-		else if(floor == 3)
+		else if(floor % 3 == 0)
 		{
 			love_bg_floor_expansion_03.SetActive(true);
 		}

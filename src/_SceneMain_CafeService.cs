@@ -114,13 +114,13 @@ public partial class _SceneMain : MonoBehaviour {
 
 
 
-		// Maps the absolute floor to its screen row 1-3. For example, floors 1-3 give 1-3 and
-		// floors 4-6 give 4%4+1=1 through 6%4+1=3.
+		// Maps the absolute floor to its screen row 1-3. For example, floors 1-3 give 1-3, and
+		// floors 4-6 and 7-9 give (4-1)%3+1=1 through (9-1)%3+1=3.
 		if (_Floor / 4 == 0) {
 			Floor = _Floor % 4;
 		}
-		else if (_Floor / 4 == 1) {
-			Floor = _Floor % 4 + 1;
+		else {
+			Floor = (_Floor - 1) % 3 + 1;
 		}
 
 
@@ -213,8 +213,8 @@ public partial class _SceneMain : MonoBehaviour {
 		}	
 
 		// Floors 4-6 reuse the time bars of rows 1-3, because only three floors are on screen at
-		// once. The cat objects stay separate per floor.
-		if(Table == 6){
+		// once. The cat objects stay separate for floors 1-6, and floors 7-9 reuse those of 4-6.
+		if(Table == 6 || Table == 12){
 			
 			time_grp_0 = time_bar_01.transform;
 			time_grp_1 = time_bar_02.transform;
@@ -223,7 +223,7 @@ public partial class _SceneMain : MonoBehaviour {
 			kObj_1 = Cat_08;
 		}
 
-		if(Table == 8){
+		if(Table == 8 || Table == 14){
 			
 			time_grp_0 = time_bar_03.transform;
 			time_grp_1 = time_bar_04.transform;
@@ -232,7 +232,7 @@ public partial class _SceneMain : MonoBehaviour {
 			kObj_1 = Cat_10;
 		}	
 		
-		if(Table == 10){
+		if(Table == 10 || Table == 16){
 			
 			time_grp_0 = time_bar_05.transform;
 			time_grp_1 = time_bar_06.transform;
