@@ -1351,7 +1351,7 @@ public class _SceneEvent : MonoBehaviour
 				
 				// The sort list holds only cats whose iUID is above 0.
 				if(kArrayList_Sort.Count <= 0)
-						return (CatSlot)kArrayList[0];
+						return null;
 				
 				kArrayList_Sort.Sort(new AutoSortunitClassCompare_ulong());
 				
@@ -1390,6 +1390,10 @@ public class _SceneEvent : MonoBehaviour
 						if(iCount >= iGetCatCount)
 								break;
 				}
+				
+				// Every cat already seated leaves the seat empty.
+				if(kArrayList.Count <= 0)
+						return null;
 				
 				return (CatSlot)kArrayList[0];
 		}
@@ -1851,8 +1855,9 @@ public class _SceneEvent : MonoBehaviour
 			}
 
 			// kQuestT is already set only when a quest is being re-rolled. Picking again until the
-			// id differs keeps a refresh from returning the quest already shown.
-			if(kQuestT != null)
+			// id differs keeps a refresh from returning the quest already shown; a band of one
+			// quest has no other to pick.
+			if(kQuestT != null && kQuestArray.Length > 1)
 			{
 				int iRand_2 = 0;
 
@@ -2029,7 +2034,7 @@ public class _SceneEvent : MonoBehaviour
 										img_pupkin.spriteName	= "img_event_pumpkin_02";
 								}
 					
-								if(fCure_Time == 27)
+								if(Mathf.Abs(fCure_Time - 27) < 0.025f)
 								{
 										CGame.kSndManager.PlaySound(20503);
 								}
@@ -2253,7 +2258,7 @@ public class _SceneEvent : MonoBehaviour
 							{
 									fruit_in_grp[iNum].startColor = Color.yellow;
 									
-									// A wrong-turn throw scores 0.
+									// A wrong-turn throw scores 0 and takes its value off the score.
 									fruit_label_grp[iNum].text = "0";
 									
 									if(iEventScore < iThrow_Product_Value_Food)
@@ -2262,6 +2267,8 @@ public class _SceneEvent : MonoBehaviour
 									}
 									else
 									{
+										iEventScore -= iThrow_Product_Value_Food;
+										
 										if(iEventScore < iEventScorePrev)
 										{
 											iEventSocreMax = iEventScorePrev;
@@ -2279,6 +2286,10 @@ public class _SceneEvent : MonoBehaviour
 											{
 												iEventScorePrev = kContestT.iRequireScore;
 											}
+											
+											kContestT = CGame.kTable.GetTableInfo_contest(iConTestID);
+											
+											DisplayPotion();
 										}
 									}
 									CGame.kSndManager.PlaySound(20502);
@@ -2390,6 +2401,8 @@ public class _SceneEvent : MonoBehaviour
 									}
 									else
 									{
+										iEventScore -= iThrow_Product_Value_Coin;
+										
 										if(iEventScore < iEventScorePrev)
 										{
 											iEventSocreMax = iEventScorePrev;
@@ -2403,6 +2416,10 @@ public class _SceneEvent : MonoBehaviour
 											{
 												iEventScorePrev = kContestT.iRequireScore;
 											}
+											
+											kContestT = CGame.kTable.GetTableInfo_contest(iConTestID);
+											
+											DisplayPotion();
 										}
 									}
 									

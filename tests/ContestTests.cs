@@ -30,7 +30,7 @@ public class ContestTests
 
 			game.Do("click " + Quest + "btn_start\nwait 8");
 			for (int i = 0; i < 10; i++)
-				game.Do("click ui/UI_main/btn_left\nclick ui/UI_main/btn_right\nwait 1");
+				Throw(game, true);
 			string shown = game.Do("wait 25\nshow " + Finish);
 			Assert.Contains(Finish + "list_02/text_count: x2", shown);
 
@@ -71,6 +71,34 @@ public class ContestTests
 			string shown = Throw(game, true);
 			Assert.Contains("score/text_score: 12", shown);
 			Assert.Contains("pot/text_lv: 2", shown);
+		}
+	}
+
+	/// <summary>Waits for a fruit (or coin) turn with over 1.5 s left, throws fruit (or coins) and lets it land.</summary>
+	static string ThrowOn(GameRun game, bool bFruitTurn, bool bFruit)
+	{
+		while (Host.Find("ui/UI_main/guide/fruit").activeSelf != bFruitTurn || Host.Find("ui/UI_main/guide/coin").activeSelf == bFruitTurn
+			|| Host.Find("ui/UI_main/pot/text_time_turn").GetComponent<UILabel>().text.CompareTo("2") < 0)
+			game.Do("wait 0.05");
+		return game.Do("click ui/UI_main/" + (bFruit ? "btn_left" : "btn_right") + "\nwait 1.1\nshow ui/UI_main");
+	}
+
+	[Fact]
+	public void AThrowOfTheOtherKindTakesItsValueOffAndDropsTheLevelBelowItsFloor()
+	{
+		using (var game = new GameRun())
+		{
+			ToQuest(game);
+			game.Do("click " + Quest + "btn_start\nwait 8");
+			for (int i = 0; i < 3; i++)
+				Throw(game, true);
+			string shown = ThrowOn(game, false, true);
+			Assert.Contains("score/text_score: 8", shown);
+			Assert.Contains("pot/text_lv: 1", shown);
+			Assert.Contains("pot/text_lv: 2", Throw(game, true));
+			shown = ThrowOn(game, true, false);
+			Assert.Contains("score/text_score: 8", shown);
+			Assert.Contains("pot/text_lv: 1", shown);
 		}
 	}
 
@@ -133,6 +161,20 @@ public class ContestTests
 			string shown = game.Do("click " + LoveRoomTests.Floor + "complete/quest/btn_quest\nwait 1\nclick " + LoveRoomTests.Popup + "popup_09/btn_yes\nwait 0.5\nshow");
 			Assert.Equal(2, Application.loadedLevel);
 			Assert.Contains("[system] " + game.CGame.GetText(400051), shown);
+		}
+	}
+
+	[Fact]
+	public void WithTooFewCatsTheSeatsAutoFillLeavesOneEmpty()
+	{
+		using (var game = new GameRun())
+		{
+			ToQuest(game);
+			game.kDef.KickCat(game.kDef.FindCatSlot(3));
+			game.Do("click " + Quest + "btn_start\nwait 1");
+			Assert.Equal(3, Application.loadedLevel);
+			Assert.True(GameRun.Active("ui/UI_select/slot_right"));
+			Assert.False(GameRun.Active("ui/UI_select/btn_start"));
 		}
 	}
 
