@@ -165,8 +165,8 @@ public class CGameManager : MonoBehaviour
 
     /// <summary>
     /// The popup blocks all UI input for 1.5 s: three 0.5 s waits with eventReceiverMask set to 0,
-    /// then the mask is restored to -1 (everything). If the coroutine is stopped early, for example
-    /// by StopAllCoroutines on pause, input stays masked.
+    /// then the mask is restored to -1 (everything). Stopped early by StopAllCoroutines on pause,
+    /// it starts again on resume.
     /// </summary>
     IEnumerator Coroutine_System_Popup()
     {
@@ -240,7 +240,7 @@ public class CGameManager : MonoBehaviour
         {
             if (ISNumber(value_3) == true)
             {
-                iNumber_01 = int.Parse(value_3);
+                int.TryParse(value_3, out iNumber_01);
             }
             else
             {
@@ -253,7 +253,7 @@ public class CGameManager : MonoBehaviour
             {
                 if (ISNumber(value_6) == true)
                 {
-                    iNumber_02 = int.Parse(value_6);
+                    int.TryParse(value_6, out iNumber_02);
                 }
                 else
                 {
@@ -436,6 +436,11 @@ public class CGameManager : MonoBehaviour
         }
         else
         {
+            // A system popup cut short by the pause runs again, so its input mask is lifted.
+            if (System_Popup.activeSelf)
+            {
+                StartCoroutine(Coroutine_System_Popup());
+            }
             AwakeCatWork();
         }
     }
@@ -484,9 +489,8 @@ public class CGameManager : MonoBehaviour
             fPer += (kT[i].fRandomPer * 100.0f);
             if (fPer >= iRand)
             {
-                // Drawing the quest already active re-rolls recursively, so a level with a single
-                // eligible quest recurses without end.
-                if (kQuestListT == kT[i])
+                // Drawing the quest already active re-rolls, unless it is the level's only quest.
+                if (kQuestListT == kT[i] && kT.Length > 1)
                 {
                     print("QuestTableReFresh");
                     QuestTableReFresh();
@@ -985,37 +989,37 @@ public class CGameManager : MonoBehaviour
 
                 // 여기에 오면 다른 종류의 상품이다.
                 // 아이템인지 고양이인지 체크해 본다. 체크하고 넣고 없으면 리턴
-                if (kQuestListT.iReward_01 == 4201)
+                if (kQuestListT.iReward_02 == 4201)
                 {
-                    kDef.AddProduct(4201, (int)kQuestListT.iReward_Count_01);     // 아이템
+                    kDef.AddProduct(4201, (int)kQuestListT.iReward_Count_02);     // 아이템
                 }
-                else if (kQuestListT.iReward_01 == 4202)
+                else if (kQuestListT.iReward_02 == 4202)
                 {
-                    kDef.AddProduct(4202, (int)kQuestListT.iReward_Count_01);     // 아이템
+                    kDef.AddProduct(4202, (int)kQuestListT.iReward_Count_02);     // 아이템
                 }
-                else if (kQuestListT.iReward_01 == 4203)
+                else if (kQuestListT.iReward_02 == 4203)
                 {
-                    kDef.AddProduct(4203, (int)kQuestListT.iReward_Count_01);     // 아이템
+                    kDef.AddProduct(4203, (int)kQuestListT.iReward_Count_02);     // 아이템
                 }
-                else if (kQuestListT.iReward_01 == 4204)
+                else if (kQuestListT.iReward_02 == 4204)
                 {
-                    kDef.AddProduct(4204, (int)kQuestListT.iReward_Count_01);     // 아이템
+                    kDef.AddProduct(4204, (int)kQuestListT.iReward_Count_02);     // 아이템
                 }
-                else if (kQuestListT.iReward_01 == 4205)
+                else if (kQuestListT.iReward_02 == 4205)
                 {
-                    kDef.AddProduct(4205, (int)kQuestListT.iReward_Count_01);     // 아이템
+                    kDef.AddProduct(4205, (int)kQuestListT.iReward_Count_02);     // 아이템
                 }
-                else if (kQuestListT.iReward_01 == 4206)
+                else if (kQuestListT.iReward_02 == 4206)
                 {
-                    kDef.AddProduct(4206, (int)kQuestListT.iReward_Count_01);     // 아이템
+                    kDef.AddProduct(4206, (int)kQuestListT.iReward_Count_02);     // 아이템
                 }
-                else if (kQuestListT.iReward_01 == 4207)
+                else if (kQuestListT.iReward_02 == 4207)
                 {
-                    kDef.AddProduct(4207, (int)kQuestListT.iReward_Count_01);     // 아이템
+                    kDef.AddProduct(4207, (int)kQuestListT.iReward_Count_02);     // 아이템
                 }
-                else if (kQuestListT.iReward_01 == 4208)
+                else if (kQuestListT.iReward_02 == 4208)
                 {
-                    kDef.AddProduct(4208, (int)kQuestListT.iReward_Count_01);     // 아이템
+                    kDef.AddProduct(4208, (int)kQuestListT.iReward_Count_02);     // 아이템
                 }
 
 
@@ -2989,7 +2993,7 @@ public class CGameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The threshold grows with each touch by fTouchAccident × iPlayTouchCount. A roll at or above
+    /// The threshold grows with each touch by fTouchAccident × iPlayTouchCount. A roll at or under
     /// the threshold returns true and resets the counter. Otherwise the counter increments.
     /// </summary>
     private bool ISPlayCat_Break(CatSlot kCat, RoomData kRoom)
@@ -3004,7 +3008,7 @@ public class CGameManager : MonoBehaviour
         iFinalPer = Mathf.RoundToInt((kCat.fAccidentPer + kRoomT.fAccidentRate) * 100);
         iFinalPer += Mathf.RoundToInt(kSysT.fTouchAccident * kDef.iPlayTouchCount);
 
-        if (iPer >= iFinalPer)
+        if (iPer <= iFinalPer)
         {
             kDef.iPlayTouchCount = 0;
             return true;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Text;				// StringBuilder 选择
+using System.Globalization;
 
 #region CTimePoint - Application 촬桿1 솥旒菱땡젼鑒
 /// <summary>
@@ -71,9 +72,9 @@ public class CTimePoint
         m_TimePoint_time = _timepoint_time;
         m_TimePoint_cur = _timepoint_cur;           // '퍅뭐頓貢쭹' serverDate써監珂쇌혤돨離빈뫄포
         m_TimePoint_max = _timepoint_max;
-        // ParseExact throws FormatException unless the string matches datePatt exactly. The null
-        // provider means the current culture.
-        m_timepoint_lasttime = DateTime.ParseExact(_lasttime, datePatt, null);
+        // ParseExact throws FormatException unless the string matches datePatt exactly. The
+        // invariant culture keeps ':' and the Gregorian calendar whatever the device's culture.
+        m_timepoint_lasttime = DateTime.ParseExact(_lasttime, datePatt, CultureInfo.InvariantCulture);
 
         TimeSpan spanTime = DateTime.Now - m_timepoint_lasttime;
         // Worked example: with an interval of 10 s and 35 s elapsed since lasttime, different_sec
@@ -101,8 +102,8 @@ public class CTimePoint
         m_TimePoint_time = _timepoint_time;
         m_TimePoint_cur = _timepoint_cur;           // '퍅뭐頓貢쭹' serverDate써監珂쇌혤돨離빈뫄포
         m_TimePoint_max = _timepoint_max;
-        m_timepoint_lasttime = DateTime.ParseExact(_lasttime, datePatt, null);
-        m_timepoint_addtime = DateTime.ParseExact(_addtime, datePatt, null);
+        m_timepoint_lasttime = DateTime.ParseExact(_lasttime, datePatt, CultureInfo.InvariantCulture);
+        m_timepoint_addtime = DateTime.ParseExact(_addtime, datePatt, CultureInfo.InvariantCulture);
     }
 
 
@@ -202,7 +203,7 @@ public class CTimeState
         m_time_start = System.DateTime.Now;
         m_time_goal = System.DateTime.Now.AddSeconds(_sec);
         // Returns the start time in datePatt format, for storing and later parsing.
-        string out_string = System.DateTime.Now.ToString(CTimeState.datePatt);
+        string out_string = System.DateTime.Now.ToString(CTimeState.datePatt, CultureInfo.InvariantCulture);
         return out_string;                                                  // '퍅뭐돔놔'
 	}
 
@@ -438,7 +439,7 @@ public class CGameTime : MonoBehaviour
     /// </returns>
     public string GetNowTime()
     {
-        return System.DateTime.Now.ToString(datePatt);
+        return System.DateTime.Now.ToString(datePatt, CultureInfo.InvariantCulture);
     }
 
     /// <summary>
@@ -449,7 +450,7 @@ public class CGameTime : MonoBehaviour
     /// </returns>
     public string DateToString(System.DateTime _date)
     {
-        return _date.ToString(datePatt);
+        return _date.ToString(datePatt, CultureInfo.InvariantCulture);
     }
 
     /// <summary>
@@ -464,7 +465,7 @@ public class CGameTime : MonoBehaviour
     public System.DateTime StringToDate(string _string)
     {
         // Throws FormatException on a string not in datePatt.
-        return System.DateTime.ParseExact(_string, datePatt, null);
+        return System.DateTime.ParseExact(_string, datePatt, CultureInfo.InvariantCulture);
     }
 
     /// <summary>

@@ -164,6 +164,8 @@ public class MainSceneTests
 	[InlineData("12AB01C341")]		// ten characters
 	[InlineData("1AAB01C341A")]		// a letter where the first digits go
 	[InlineData("12AB01C34AA")]		// a letter in the coupon index
+	[InlineData("12AB#1C341A")]		// a symbol in the number
+	[InlineData("12AB01C34#A")]		// a symbol in the coupon index
 	[InlineData("12AB01C341H")]		// the last letter past G
 	[InlineData("12AB00C341A")]		// number 0
 	public void AMalformedCouponIsInvalid(string code)
@@ -172,6 +174,18 @@ public class MainSceneTests
 		{
 			Assert.Contains("[system] 無効なクーポンです。", Coupon(Lobby(game), code));
 			Assert.Equal(300, game.kDef.iUserGem);
+		}
+	}
+
+	[Fact]
+	public void APopupCutShortByAPauseStillGivesBackTheInput()
+	{
+		using (var game = new GameRun())
+		{
+			Lobby(game).Do("click " + Top + "/lobby/btn_option\ntype " + Option + "/coupon/bg_coupon/text_code 12AB01C341A\nclick " + Option + "/coupon/btn_ok\nwait 0.5\npause\nresume\nwait 2");
+			Assert.DoesNotContain("[system]", game.Do("show"));
+			Assert.DoesNotContain("not clickable", game.Do("click " + Top + "/btn_quest\nwait 1"));
+			Assert.True(GameRun.Active("ui/panel_2/popup/popup_grp/popup_quest"));
 		}
 	}
 

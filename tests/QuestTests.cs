@@ -81,6 +81,43 @@ public class QuestTests
 	}
 
 	[Fact]
+	public void ABonusItemIsPaidAsItsOwnItem()
+	{
+		using (var game = new GameRun().ToLobby())
+		{
+			// Quest 101 with two of item 4203 for its bonus.
+			game.CGame.kQuestListT.iReward_02 = 4203;
+			game.CGame.kQuestListT.iReward_Count_02 = 2;
+			game.Do(Open + "\nclick " + Quest + "btn_complete\nwait 5");
+			Assert.Equal(2, game.kDef.GetCountProduct(4203));
+			Assert.Equal(5200UL, game.kDef.iUserCoin);
+		}
+	}
+
+	[Fact]
+	public void TheOnlyQuestOfItsLevelComesAgainOnceDone()
+	{
+		using (var game = new GameRun().ToLobby())
+		{
+			// Level 20, the last, keeps quest 2001 alone: 1000 food and one item 4204.
+			TableInfo_questlist kT = game.CGame.kTable.GetTableInfo_questlist(2001);
+			kT.iGroupCnt = 1;
+			kT.fRandomPer = 1.0f;
+			game.CGame.kTable.GetTableInfo_questlist(2002).iLevel = 99;
+			game.kDef.iUserLevel = 20;
+			game.kDef.AddProduct(4204, 1);
+			game.Do(Open + "\nclick " + Quest + "btn_change\nwait 1");
+			Assert.Equal(2001, game.CGame.kQuestListT.iID);
+
+			game.kDef.iQuestQuality = 100;
+			game.Do("click " + Quest + "btn_complete\nwait 5");
+			Assert.Equal(20, game.kDef.iUserLevel);
+			Assert.Equal(2001, game.CGame.kQuestListT.iID);
+			Assert.InRange(game.kDef.iQuestQuality, 1790, 1800);
+		}
+	}
+
+	[Fact]
 	public void EachGoalIsCheckedAndConsumedOnItsOwn()
 	{
 		using (var game = new GameRun().ToLobby())
