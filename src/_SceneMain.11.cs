@@ -338,14 +338,21 @@ public partial class _SceneMain : MonoBehaviour
     void Invoke_btn_cat_info_share(GameObject kGo)
     {
         // The share path assumes CaptureScreenshot writes the relative name under
-        // persistentDataPath. The capture is written at the end of the frame, after Share is
-        // called here.
+        // persistentDataPath. The capture is written at the end of the frame, so Share waits
+        // for the next one.
         string path = Application.persistentDataPath + "/image.png";
         Debug.Log("ScreenShot");
         Application.CaptureScreenshot("image.png");
 
-        SocialConnector.Share("마냥좋아~\n", "https://play.google.com/store/apps/details?id=com.nornezo.neko", path);
+        StartCoroutine(Coroutine_Share(path));
 
+    }
+
+    IEnumerator Coroutine_Share(string path)
+    {
+        yield return null;
+
+        SocialConnector.Share("마냥좋아~\n", "https://play.google.com/store/apps/details?id=com.nornezo.neko", path);
     }
 
     void PopLevelUp()

@@ -245,6 +245,7 @@ public partial class _SceneMain : MonoBehaviour
         for (int i = 0; i < kDef.kRoomArray[4].iUserCatID.Length; i++)
         {
             if (kDef.kRoomArray[4].iUserCatID[i] == 0) continue;
+            if (kDef.FindCatSlot(kDef.kRoomArray[4].iUserCatID[i]) == null) continue;
             sBuilder.Append(kDef.FindCatSlot(kDef.kRoomArray[4].iUserCatID[i]).iCatID.ToString());
             sBuilder.Append("||");
         }

@@ -207,6 +207,7 @@ public partial class _SceneMain : MonoBehaviour
 			}
 			
 			GameObject kGo = GameObject.Instantiate(WaitFaceCatClone);
+			SetWaitCatFace( kGo, kCat, _mode );
 			kGo.transform.parent = Wait_Grid_lobby.transform;
 			kGo.transform.localPosition = Vector3.zero;
 			kGo.transform.localScale = Vector3.one;

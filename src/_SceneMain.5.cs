@@ -328,7 +328,7 @@ public partial class _SceneMain : MonoBehaviour
 		TableInfo_skill kSkillCat = null;
 		int iLookID = 0;
 		
-		if ( iRandom <= iHeroRate )
+		if ( iRandom < iHeroRate )
 		{
 			// The look ID is (grade + 1) * 1000 plus a variant of 1..3, with 100 added on the hero
 			// roll. From grade 2, that gives 3001..3003, or 3101..3103 on a hero roll.

@@ -880,6 +880,10 @@ public partial class _SceneMain : MonoBehaviour {
 	#endregion 슬롯확장
 	#region WAITROOM_FIX
 	void Invoke_btn_full_yes(GameObject kGo) {
+
+		if(bDoubleTouch == true) return;
+		bDoubleTouch = true;
+
 		CGame.kSndManager.PlaySound(20103);
 		
 		// Views 2, 3 and 4 are the fish room, the temple and the recovery room. Any other view

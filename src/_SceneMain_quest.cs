@@ -199,8 +199,8 @@ public partial class _SceneMain : MonoBehaviour
 	{
 		if(QuestPage == 0)
 		{
-			story_parent.GetComponent<UICenterOnChild>().CenterOn(list_parent);
-			story_parent.GetComponent<Animation>().Play("quest_on");
+			list_parent.GetComponent<UICenterOnChild>().CenterOn(list_parent);
+			list_parent.GetComponent<Animation>().Play("quest_on");
 
 			QuestPage ++;
 			CGame.kSndManager.PlaySound(20109);

@@ -233,11 +233,11 @@ public class m_ComicBook : MonoBehaviour {
     {
         if (kDef.iFameExp >= unlock_num[0])
         {
-            // The index is stored before the range check, so it stays changed even when the
-            // chapter does not open.
-            iComic_index = 1;
-            if (iComic_index <= iComic_max / 2)
+            // The index is stored only when the chapter opens, so a button past the last
+            // chapter leaves the chapter on display.
+            if (1 <= iComic_max / 2)
             {
+                iComic_index = 1;
                 SetComicBook(iComic_index);
             }
            
@@ -249,9 +249,9 @@ public class m_ComicBook : MonoBehaviour {
 
         if (kDef.iFameExp >= unlock_num[1])
         {
-            iComic_index = 2;
-            if (iComic_index <= iComic_max / 2)
+            if (2 <= iComic_max / 2)
             {
+                iComic_index = 2;
                 SetComicBook(iComic_index);
             }
         }
@@ -261,9 +261,9 @@ public class m_ComicBook : MonoBehaviour {
 
         if (kDef.iFameExp >= unlock_num[2])
         {
-            iComic_index = 3;
-            if (iComic_index <= iComic_max / 2)
+            if (3 <= iComic_max / 2)
             {
+                iComic_index = 3;
                 SetComicBook(iComic_index);
             }
         }
@@ -272,9 +272,9 @@ public class m_ComicBook : MonoBehaviour {
     {
         if (kDef.iFameExp >= unlock_num[3])
         {
-            iComic_index = 4;
-            if (iComic_index <= iComic_max / 2)
+            if (4 <= iComic_max / 2)
             {
+                iComic_index = 4;
                 SetComicBook(iComic_index);
             }
         }
@@ -284,9 +284,9 @@ public class m_ComicBook : MonoBehaviour {
 
         if (kDef.iFameExp >= unlock_num[4])
         {
-            iComic_index = 5;
-            if (iComic_index <= iComic_max / 2)
+            if (5 <= iComic_max / 2)
             {
+                iComic_index = 5;
                 SetComicBook(iComic_index);
             }
         }
@@ -296,9 +296,9 @@ public class m_ComicBook : MonoBehaviour {
       
         if (kDef.iFameExp >= unlock_num[5])
         {
-            iComic_index = 6;
-            if (iComic_index <= iComic_max / 2)
+            if (6 <= iComic_max / 2)
             {
+                iComic_index = 6;
                 SetComicBook(iComic_index);
             }
         }
@@ -308,9 +308,9 @@ public class m_ComicBook : MonoBehaviour {
       
         if (kDef.iFameExp >= unlock_num[6])
         {
-            iComic_index = 7;
-            if (iComic_index <= iComic_max / 2)
+            if (7 <= iComic_max / 2)
             {
+                iComic_index = 7;
                 SetComicBook(iComic_index);
             }
         }
@@ -320,9 +320,9 @@ public class m_ComicBook : MonoBehaviour {
       
         if (kDef.iFameExp >= unlock_num[7])
         {
-            iComic_index = 8;
-            if (iComic_index <= iComic_max / 2)
+            if (8 <= iComic_max / 2)
             {
+                iComic_index = 8;
                 SetComicBook(iComic_index);
             }
         }
@@ -332,9 +332,9 @@ public class m_ComicBook : MonoBehaviour {
       
         if (kDef.iFameExp >= unlock_num[8])
         {
-            iComic_index = 9;
-            if (iComic_index <= iComic_max / 2)
+            if (9 <= iComic_max / 2)
             {
+                iComic_index = 9;
                 SetComicBook(iComic_index);
             }
         }
@@ -344,9 +344,9 @@ public class m_ComicBook : MonoBehaviour {
        
         if (kDef.iFameExp >= unlock_num[9])
         {
-            iComic_index = 10;
-            if (iComic_index <= iComic_max / 2)
+            if (10 <= iComic_max / 2)
             {
+                iComic_index = 10;
                 SetComicBook(iComic_index);
             }
         }

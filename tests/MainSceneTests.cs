@@ -235,4 +235,25 @@ public class MainSceneTests
 			Assert.False(Host.Find("ui/panel_2/m_comic").activeSelf);
 		}
 	}
+
+	[Fact]
+	public void AComingSoonChapterLeavesTheBookOnTheChapterShown()
+	{
+		using (var game = new GameRun())
+		{
+			const string Comic = "ui/panel_2/m_comic/popup_grp";
+			Lobby(game);
+			// A book of three chapters: buttons 4 to 10 are coming soon.
+			Host.Find("ui/panel_2/m_comic").GetComponent<m_ComicBook>().iComic_max = 6;
+			game.kDef.iFameExp = 90;
+			game.Do("click " + Top + "/lobby/m_btn_comic\nclick " + Comic + "/btn_tap_02");
+			UITexture kPage = Host.Find(Comic + "/main_comic_1").GetComponent<UITexture>();
+			Assert.Equal("comic_03", kPage.mainTexture.name);
+			Assert.Equal("Coming\nSoon", Host.Find(Comic + "/btn_tap_05/text").GetComponent<UILabel>().text);
+			game.Do("click " + Comic + "/btn_tap_05");
+			Assert.Equal("comic_03", kPage.mainTexture.name);
+			game.Do("click " + Comic + "/btn_previous");
+			Assert.Equal("comic_01", kPage.mainTexture.name);
+		}
+	}
 }
