@@ -343,7 +343,7 @@ public class CGameTime : MonoBehaviour
 	private void Awake()
 	{
 		// A second instance only logs. It stays in the scene and skips the initialisation below.
-		if (s_instance != null)
+		if (s_instance != null && s_instance != this)
 		{
 			Debug.LogError("Cannot have two instances of CGameTime.");
 			return;

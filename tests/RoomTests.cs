@@ -171,34 +171,12 @@ public class RoomTests
 			ulong iFood = kDef.iUserFood;
 			game.Do("touch cat_grp/cat_01\nwait 0.2");
 			string sCost = Host.Find(Popup + "popup_08/cost/text_cost").GetComponent<UILabel>().text;
-			game.Do("click " + Popup + "popup_08/btn_yes\nwait 0.5");
+			// A double tap pays once.
+			game.Do("click " + Popup + "popup_08/btn_yes\nclick " + Popup + "popup_08/btn_yes\nwait 0.5");
 			Assert.Equal(1, kCat.iLocation);
 			Assert.Equal(0, kCat.iStopCount);
 			Assert.Equal(iFood - ulong.Parse(sCost), kDef.iUserFood);
 			Assert.True(iFood > kDef.iUserFood);
-		}
-	}
-
-	[Fact]
-	public void ARecoveryPaidWithADoubleTapIsPaidOnce()
-	{
-		using (var game = Lobby())
-		{
-			CGameDef kDef = game.kDef;
-			game.Do("click ui/UI_main/btn_produce\nwait 0.5\nclick " + Wait + "btn_auto\nwait 0.5");
-			CatSlot kCat = kDef.FindCatSlot(kDef.kRoomArray[1].iUserCatID[0]);
-			kCat.fAccidentPer = 1f;
-			kCat.iHp_Cur = 1;
-			game.Do("wait 2\ntouch cat_grp/cat_01\nwait 0.2\nclick " + Popup + "popup_04/btn_yes\nwait 0.5");
-			game.Do("click ui/panel_1/pos_top/top/btn_x\nwait 1\nclick ui/UI_main/btn_enhance\nwait 1");
-			Assert.Equal(4, kCat.iLocation);
-
-			ulong iFood = kDef.iUserFood;
-			game.Do("touch cat_grp/cat_01\nwait 0.2");
-			ulong iCost = ulong.Parse(Host.Find(Popup + "popup_08/cost/text_cost").GetComponent<UILabel>().text);
-			game.Do("click " + Popup + "popup_08/btn_yes\nclick " + Popup + "popup_08/btn_yes\nwait 0.5");
-			Assert.Equal(1, kCat.iLocation);
-			Assert.Equal(iFood - iCost, kDef.iUserFood);
 		}
 	}
 

@@ -36,19 +36,27 @@ public class TutorialTests
 		}
 	}
 
-	// Nothing in the game plays a cut-in yet: it is attached as a scene would hold it, and plays the shipped script.
+	// Nothing in the game plays a cut-in yet: it is attached as a scene would hold it.
+	static CutInPlay AttachCutIn()
+	{
+		GameObject go = GameObject.Placeholder("cutin");
+		go.SetActive(false);
+		go.transform.SetParent(Host.Find("ui/panel_2").transform, false);
+		CutInPlay kCutIn = go.AddComponent<CutInPlay>();
+		kCutIn.ui_camera_root = Host.Find("Camera_Parent");
+		go.SetActive(true);
+		return kCutIn;
+	}
+
+	// The shipped script plays to its end.
 	[Fact]
 	public void TheIntroCutInPlaysToItsEndWithKeyPresses()
 	{
 		using (var game = new GameRun())
 		{
 			game.ToLobby();
-			GameObject go = GameObject.Placeholder("cutin");
-			go.SetActive(false);
-			go.transform.SetParent(Host.Find("ui/panel_2").transform, false);
-			CutInPlay kCutIn = go.AddComponent<CutInPlay>();
-			kCutIn.ui_camera_root = Host.Find("Camera_Parent");
-			go.SetActive(true);
+			CutInPlay kCutIn = AttachCutIn();
+			GameObject go = kCutIn.gameObject;
 			int iResult = -1;
 			kCutIn.Play(kCutIn.sFilePath, r => iResult = r);
 
@@ -77,11 +85,8 @@ public class TutorialTests
 		using (var game = new GameRun())
 		{
 			game.ToLobby();
-			GameObject go = GameObject.Placeholder("cutin");
-			go.SetActive(false);
-			go.transform.SetParent(Host.Find("ui/panel_2").transform, false);
-			CutInPlay kCutIn = go.AddComponent<CutInPlay>();
-			go.SetActive(true);
+			CutInPlay kCutIn = AttachCutIn();
+			GameObject go = kCutIn.gameObject;
 			int iResult = -1;
 			kCutIn.Play("cutin/table/cutin_none", r => iResult = r);
 			Assert.Equal(0, iResult);
