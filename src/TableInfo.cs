@@ -187,7 +187,7 @@ public class TableInfo : MonoBehaviour
 	/// </summary>
 	public TableInfo_questlist[] GetTableInfo_questlistArray(int _level)
 	{
-		int index = 0;
+		int size = 0;
 		int arrayIndex = 0;
 
 		// tb_questlist 항목의 개수를 받는다.
@@ -195,13 +195,13 @@ public class TableInfo : MonoBehaviour
 		{
 			if(kInfo_questlist[i].iLevel == _level)
 			{
-				index = kInfo_questlist[i].iGroupCnt;
+				size = kInfo_questlist[i].iGroupCnt;
 				break;
 			}
 		}
 
 		// tb_questlist 테이블의 항목 개수만큼 array 를 생성한다.
-		TableInfo_questlist[] array = new TableInfo_questlist[index];
+		TableInfo_questlist[] array = new TableInfo_questlist[size];
 
         // This pass stops at the first null slot, so an empty line in the file ends the search
         // there.
@@ -219,7 +219,7 @@ public class TableInfo : MonoBehaviour
 
 				// Stops once the array is full. Extra rows of the same level beyond iGroupCnt are
 				// ignored.
-				if(arrayIndex == index)
+				if(arrayIndex == size)
 				{
 					break;
 				}
