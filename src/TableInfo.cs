@@ -922,8 +922,7 @@ public class TableInfo : MonoBehaviour
 	private TextAsset LoadTextAsset(string _txtFile)
 	{
 		
-		TextAsset txtAsset = Resources.Load(  "table/"+ _txtFile ) as TextAsset;
-		return  txtAsset;
+		return Resources.Load(  "table/"+ _txtFile ) as TextAsset;
 	}
 	
 	
