@@ -200,8 +200,7 @@ public class HelpBook : MonoBehaviour {
 	Texture ImgLoader(string _resource)
 	{
 		// Loads from Resources/tuto/. A missing asset gives a null texture.
-		Texture _t = Resources.Load("tuto/" + _resource) as Texture;
-		return _t;
+		return Resources.Load("tuto/" + _resource) as Texture;
 	}
 
 	void Start () {

@@ -585,9 +585,7 @@ public class m_ComicBook : MonoBehaviour {
     /// </summary>
     private Texture ImgLoader(string _resource)
     {
-        Texture imgTexture = (Texture)Resources.Load(_resource);
-
-        return imgTexture;
+        return (Texture)Resources.Load(_resource);
     }
 
 
