@@ -479,7 +479,7 @@ public class m_ComicBook : MonoBehaviour {
         Debug.Log(_index);
         iComic_index = _index;
 
-        // Below the first threshold no chapter can be viewed. Index 0 makes SetHelpImg show the
+        // Below the first threshold no chapter can be viewed. Index 0 makes SetComicImg show the
         // lock page.
         if (kDef.iFameExp < unlock_num[0])
         {
@@ -528,12 +528,12 @@ public class m_ComicBook : MonoBehaviour {
         }
 
 
-        SetHelpImg();
+        SetComicImg();
 
     }
 
 
-    private void SetHelpImg()
+    private void SetComicImg()
     {
         Debug.Log(iComic_index);
         // Chapter 3 shows comic_paths[4] and comic_paths[5], which are "comic/comic_05" and
