@@ -450,7 +450,7 @@ public class CGameManager : MonoBehaviour
     /// </summary>
     public void StartWorkRoutine()
     {
-        StartCoroutine("Coroutine_Work_10Sec");
+        StartCoroutine("Coroutine_Work_2Sec");
         StartCoroutine("Coroutine_Work_Sec");
     }
 
@@ -1781,7 +1781,7 @@ public class CGameManager : MonoBehaviour
     /////////////////////////////////////////////////////////////
 
     // 재생 코루틴
-    IEnumerator Coroutine_Work_10Sec()
+    IEnumerator Coroutine_Work_2Sec()
     {
         yield return new WaitForSeconds(1.0f);
 
