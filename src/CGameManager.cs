@@ -512,15 +512,15 @@ public class CGameManager : MonoBehaviour
     // 퀘스트를 풀수 있는 상황인지 확인.
     public bool ISQuestSuccess()
     {
-        bool binstant = false;
         bool bItem01 = false;
         bool bItem02 = false;
+        bool bItem03 = false;
 
-        binstant = ISQuestSuccess_01();
-        bItem01 = ISQuestSuccess_02();
-        bItem02 = ISQuestSuccess_03();
+        bItem01 = ISQuestSuccess_01();
+        bItem02 = ISQuestSuccess_02();
+        bItem03 = ISQuestSuccess_03();
 
-        if (binstant && bItem01 && bItem02)
+        if (bItem01 && bItem02 && bItem03)
         {
             return true;
         }
