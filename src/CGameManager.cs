@@ -360,14 +360,12 @@ public class CGameManager : MonoBehaviour
 
     public Texture2D GetRes_map_img_cutin_cilent(string _name)
     {
-        Texture2D _image = (Texture2D)Resources.Load(_name, typeof(Texture2D));   ///  img
-        return _image;
+        return (Texture2D)Resources.Load(_name, typeof(Texture2D));   ///  img
     }
 
     public Texture2D GetRes_card_img_cilent(string _name)
     {
-        Texture2D _image = (Texture2D)Resources.Load("character/" + _name, typeof(Texture2D));   ///  img
-        return _image;
+        return (Texture2D)Resources.Load("character/" + _name, typeof(Texture2D));   ///  img
     }
 
     public void AutoSaveCloudData()
@@ -2323,9 +2321,7 @@ public class CGameManager : MonoBehaviour
 
         if (System.DateTime.Compare(System.DateTime.Parse(kCat.sHappyCoolTime), System.DateTime.Now) > 0)
         {
-            int iTotalSec = (int)(System.DateTime.Parse(kCat.sHappyCoolTime) - System.DateTime.Now).TotalSeconds;
-
-            kCat.iHappyCount = iTotalSec;
+            kCat.iHappyCount = (int)(System.DateTime.Parse(kCat.sHappyCoolTime) - System.DateTime.Now).TotalSeconds;
 
             return;
         }
