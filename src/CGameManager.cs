@@ -2421,11 +2421,11 @@ public class CGameManager : MonoBehaviour
                     if (_kCatSlot.iSameBuff % 10 == 1)
                     {
                         // 궁합 버프가 걸린 경우다.
-                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((double)(((float)kRoom.iGetExpPerHour + ((float)kRoom.iGetExpPerHour * kSysT.fCoupleBonusExp)) / 1800.0f * fRatio * _Sec));
+                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((kRoom.iGetExpPerHour + (kRoom.iGetExpPerHour * kSysT.fCoupleBonusExp)) / 1800.0f * fRatio * _Sec);
                     }
                     else
                     {
-                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((double)((float)kRoom.iGetExpPerHour / 1800.0f * fRatio * _Sec));
+                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate(kRoom.iGetExpPerHour / 1800.0f * fRatio * _Sec);
                     }
 
                     if (kGrowT.iSumExp <= _kCatSlot.iExp_Cur)
@@ -2607,7 +2607,7 @@ public class CGameManager : MonoBehaviour
             if (kRoom.iAccumulatedGoods < kRoom.iAccumulated_Max)
             {
                 // 증가 값.
-                kRoom.iAccumulatedGoods += (ulong)((float)_kCatSlot.iProduceCoinHour_Cur * fRatio * (uint)_Sec);
+                kRoom.iAccumulatedGoods += (ulong)(_kCatSlot.iProduceCoinHour_Cur * fRatio * (uint)_Sec);
 
                 if (_kCatSlot.iHappyCount <= 0)
                 {
@@ -2639,11 +2639,11 @@ public class CGameManager : MonoBehaviour
                     if (_kCatSlot.iSameBuff % 10 == 1)
                     {
                         // 궁합 버프가 걸린 경우다.
-                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((double)(((float)kRoom.iGetExpPerHour + ((float)kRoom.iGetExpPerHour * kSysT.fCoupleBonusExp)) / 1800.0f * fRatio * _Sec));
+                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((kRoom.iGetExpPerHour + (kRoom.iGetExpPerHour * kSysT.fCoupleBonusExp)) / 1800.0f * fRatio * _Sec);
                     }
                     else
                     {
-                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((double)((float)kRoom.iGetExpPerHour / 1800.0f * fRatio * _Sec));
+                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate(kRoom.iGetExpPerHour / 1800.0f * fRatio * _Sec);
                     }
 
                     if (kGrowT.iSumExp <= _kCatSlot.iExp_Cur)
