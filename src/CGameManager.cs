@@ -1034,7 +1034,7 @@ public class CGameManager : MonoBehaviour
 
                     InsertWaitRoom(kRewardCat, kMain.InserRoomRefresh);
 
-                    CGameManager.Instance.kSndManager.PlaySound(20113);
+                    CGameManager.Instance.kSndManager.PlaySound(SOUND_INDEX.UI_REWARD);
                 }
                 break;
         }
@@ -3445,7 +3445,7 @@ public class CGameManager : MonoBehaviour
 
             WorkDownCat(kRoom);
 
-            CGameManager.Instance.kSndManager.PlaySound(20114);
+            CGameManager.Instance.kSndManager.PlaySound(SOUND_INDEX.UI_CASH);
         }
         else
         {
