@@ -360,14 +360,12 @@ public class CGameManager : MonoBehaviour
 
     public Texture2D GetRes_map_img_cutin_cilent(string _name)
     {
-        Texture2D _image = (Texture2D)Resources.Load(_name, typeof(Texture2D));   ///  img
-        return _image;
+        return (Texture2D)Resources.Load(_name, typeof(Texture2D));   ///  img
     }
 
     public Texture2D GetRes_card_img_cilent(string _name)
     {
-        Texture2D _image = (Texture2D)Resources.Load("character/" + _name, typeof(Texture2D));   ///  img
-        return _image;
+        return (Texture2D)Resources.Load("character/" + _name, typeof(Texture2D));   ///  img
     }
 
     public void AutoSaveCloudData()
@@ -450,7 +448,7 @@ public class CGameManager : MonoBehaviour
     /// </summary>
     public void StartWorkRoutine()
     {
-        StartCoroutine("Coroutine_Work_10Sec");
+        StartCoroutine("Coroutine_Work_2Sec");
         StartCoroutine("Coroutine_Work_Sec");
     }
 
@@ -512,15 +510,15 @@ public class CGameManager : MonoBehaviour
     // 퀘스트를 풀수 있는 상황인지 확인.
     public bool ISQuestSuccess()
     {
-        bool binstant = false;
         bool bItem01 = false;
         bool bItem02 = false;
+        bool bItem03 = false;
 
-        binstant = ISQuestSuccess_01();
-        bItem01 = ISQuestSuccess_02();
-        bItem02 = ISQuestSuccess_03();
+        bItem01 = ISQuestSuccess_01();
+        bItem02 = ISQuestSuccess_02();
+        bItem03 = ISQuestSuccess_03();
 
-        if (binstant && bItem01 && bItem02)
+        if (bItem01 && bItem02 && bItem03)
         {
             return true;
         }
@@ -1036,7 +1034,7 @@ public class CGameManager : MonoBehaviour
 
                     InsertWaitRoom(kRewardCat, kMain.InserRoomRefresh);
 
-                    CGameManager.Instance.kSndManager.PlaySound(20113);
+                    CGameManager.Instance.kSndManager.PlaySound(SOUND_INDEX.UI_REWARD);
                 }
                 break;
         }
@@ -1781,7 +1779,7 @@ public class CGameManager : MonoBehaviour
     /////////////////////////////////////////////////////////////
 
     // 재생 코루틴
-    IEnumerator Coroutine_Work_10Sec()
+    IEnumerator Coroutine_Work_2Sec()
     {
         yield return new WaitForSeconds(1.0f);
 
@@ -2323,9 +2321,7 @@ public class CGameManager : MonoBehaviour
 
         if (System.DateTime.Compare(System.DateTime.Parse(kCat.sHappyCoolTime), System.DateTime.Now) > 0)
         {
-            int iTotalSec = (int)(System.DateTime.Parse(kCat.sHappyCoolTime) - System.DateTime.Now).TotalSeconds;
-
-            kCat.iHappyCount = iTotalSec;
+            kCat.iHappyCount = (int)(System.DateTime.Parse(kCat.sHappyCoolTime) - System.DateTime.Now).TotalSeconds;
 
             return;
         }
@@ -2425,11 +2421,11 @@ public class CGameManager : MonoBehaviour
                     if (_kCatSlot.iSameBuff % 10 == 1)
                     {
                         // 궁합 버프가 걸린 경우다.
-                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((double)(((float)kRoom.iGetExpPerHour + ((float)kRoom.iGetExpPerHour * kSysT.fCoupleBonusExp)) / 1800.0f * fRatio * _Sec));
+                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((kRoom.iGetExpPerHour + (kRoom.iGetExpPerHour * kSysT.fCoupleBonusExp)) / 1800.0f * fRatio * _Sec);
                     }
                     else
                     {
-                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((double)((float)kRoom.iGetExpPerHour / 1800.0f * fRatio * _Sec));
+                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate(kRoom.iGetExpPerHour / 1800.0f * fRatio * _Sec);
                     }
 
                     if (kGrowT.iSumExp <= _kCatSlot.iExp_Cur)
@@ -2611,7 +2607,7 @@ public class CGameManager : MonoBehaviour
             if (kRoom.iAccumulatedGoods < kRoom.iAccumulated_Max)
             {
                 // 증가 값.
-                kRoom.iAccumulatedGoods += (ulong)((float)_kCatSlot.iProduceCoinHour_Cur * fRatio * (uint)_Sec);
+                kRoom.iAccumulatedGoods += (ulong)(_kCatSlot.iProduceCoinHour_Cur * fRatio * (uint)_Sec);
 
                 if (_kCatSlot.iHappyCount <= 0)
                 {
@@ -2643,11 +2639,11 @@ public class CGameManager : MonoBehaviour
                     if (_kCatSlot.iSameBuff % 10 == 1)
                     {
                         // 궁합 버프가 걸린 경우다.
-                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((double)(((float)kRoom.iGetExpPerHour + ((float)kRoom.iGetExpPerHour * kSysT.fCoupleBonusExp)) / 1800.0f * fRatio * _Sec));
+                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((kRoom.iGetExpPerHour + (kRoom.iGetExpPerHour * kSysT.fCoupleBonusExp)) / 1800.0f * fRatio * _Sec);
                     }
                     else
                     {
-                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate((double)((float)kRoom.iGetExpPerHour / 1800.0f * fRatio * _Sec));
+                        _kCatSlot.iExp_Cur += (ulong)Math.Truncate(kRoom.iGetExpPerHour / 1800.0f * fRatio * _Sec);
                     }
 
                     if (kGrowT.iSumExp <= _kCatSlot.iExp_Cur)
@@ -3449,7 +3445,7 @@ public class CGameManager : MonoBehaviour
 
             WorkDownCat(kRoom);
 
-            CGameManager.Instance.kSndManager.PlaySound(20114);
+            CGameManager.Instance.kSndManager.PlaySound(SOUND_INDEX.UI_CASH);
         }
         else
         {
