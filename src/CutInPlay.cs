@@ -76,12 +76,12 @@ public class CutInPlay : MonoBehaviour
 		this.cutin_text = base.gameObject.transform.FindChild("text").GetComponent<UILabel>();
 		this.btn_skip = base.gameObject.transform.FindChild("btn_skip").gameObject;
 		this.kImageB = base.gameObject.transform.FindChild("bg").GetComponent<UITexture>();
-		UIEventListener expr_8F = UIEventListener.Get(this.btn_skip.gameObject);
+		UIEventListener kListener_remove = UIEventListener.Get(this.btn_skip.gameObject);
 		// Removing the handler before adding it means repeated Awake calls leave only one click
 		// handler on the skip button.
-		expr_8F.onClick = (UIEventListener.VoidDelegate)Delegate.Remove(expr_8F.onClick, new UIEventListener.VoidDelegate(this.Invoke_skip));
-		UIEventListener expr_B4 = UIEventListener.Get(this.btn_skip.gameObject);
-		expr_B4.onClick = (UIEventListener.VoidDelegate)Delegate.Combine(expr_B4.onClick, new UIEventListener.VoidDelegate(this.Invoke_skip));
+		kListener_remove.onClick = (UIEventListener.VoidDelegate)Delegate.Remove(kListener_remove.onClick, new UIEventListener.VoidDelegate(this.Invoke_skip));
+		UIEventListener kListener_add = UIEventListener.Get(this.btn_skip.gameObject);
+		kListener_add.onClick = (UIEventListener.VoidDelegate)Delegate.Combine(kListener_add.onClick, new UIEventListener.VoidDelegate(this.Invoke_skip));
 		this.text_name_02 = base.gameObject.transform.FindChild("text_name").GetComponent<UILabel>();
 		this.kImageL = base.gameObject.transform.FindChild("img_character1").GetComponent<UITexture>();
 		this.kImageC = base.gameObject.transform.FindChild("img_character2").GetComponent<UITexture>();
@@ -222,29 +222,29 @@ public class CutInPlay : MonoBehaviour
 				break;
 			case "fadeout_l":
 			{
-				string[] array2 = tableInfo_cutin.sParam1.Split(new char[]
+				string[] array = tableInfo_cutin.sParam1.Split(new char[]
 				{
 					"|"[0]
 				});
-				long time2 = long.Parse(array2[0]);
-				this.FadeOut_long(time2);
+				long time = long.Parse(array[0]);
+				this.FadeOut_long(time);
 				break;
 			}
 			case "fx":
 			{
 				// Format is "fxId|x|y|size". The offset is applied relative to this object, and z
 				// -0.4 draws the effect in front of the cut-in.
-				string[] array3 = tableInfo_cutin.sParam1.Split(new char[]
+				string[] array = tableInfo_cutin.sParam1.Split(new char[]
 				{
 					"|"[0]
 				});
-				int value = int.Parse(array3[0]);
-				float x = float.Parse(array3[1]);
-				float y = float.Parse(array3[2]);
-				float num = float.Parse(array3[3]);
+				int id = int.Parse(array[0]);
+				float x = float.Parse(array[1]);
+				float y = float.Parse(array[2]);
+				float num = float.Parse(array[3]);
 				Vector3 pos = base.transform.position + new Vector3(x, y, -0.4f);
 				float size = num;
-				CFxManager.Instance.PlayFx_invade(value, pos, size);
+				CFxManager.Instance.PlayFx_invade(id, pos, size);
 				break;
 			}
 			case "fx_off":
@@ -252,21 +252,21 @@ public class CutInPlay : MonoBehaviour
 				break;
 			case "sound":
 			{
-				string[] array4 = tableInfo_cutin.sParam1.Split(new char[]
+				string[] array = tableInfo_cutin.sParam1.Split(new char[]
 				{
 					"|"[0]
 				});
-				int num2 = int.Parse(array4[0]);
-				CSndManager.instance.PlaySound(num2);
+				int id = int.Parse(array[0]);
+				CSndManager.instance.PlaySound(id);
 				break;
 			}
 			case "soundbgm":
 			{
-				string[] array5 = tableInfo_cutin.sParam1.Split(new char[]
+				string[] array = tableInfo_cutin.sParam1.Split(new char[]
 				{
 					"|"[0]
 				});
-				int id = int.Parse(array5[0]);
+				int id = int.Parse(array[0]);
 				CSndManager.instance.PlayBGM(id);
 				break;
 			}
@@ -282,49 +282,49 @@ public class CutInPlay : MonoBehaviour
 			}
 			case "image_l":
 			{
-				Texture2D mainTexture2;
+				Texture2D mainTexture;
 				if (tableInfo_cutin.sParam1.StartsWith("card_img/"))
 				{
 					// Removes the 9-character "card_img/" prefix so that only the file name goes
 					// to the card image loader. Other paths load through Resources.
 					string file = tableInfo_cutin.sParam1.Substring(9);
-					mainTexture2 = CGameManager.Instance.GetRes_card_img_cilent(file);
+					mainTexture = CGameManager.Instance.GetRes_card_img_cilent(file);
 				}
 				else
 				{
-					mainTexture2 = (Texture2D)Resources.Load(tableInfo_cutin.sParam1);
+					mainTexture = (Texture2D)Resources.Load(tableInfo_cutin.sParam1);
 				}
-				this.kImageL.mainTexture = mainTexture2;
+				this.kImageL.mainTexture = mainTexture;
 				break;
 			}
 			case "image_r":
 			{
-				Texture2D mainTexture3;
+				Texture2D mainTexture;
 				if (tableInfo_cutin.sParam1.StartsWith("card_img/"))
 				{
-					string file2 = tableInfo_cutin.sParam1.Substring(9);
-					mainTexture3 = CGameManager.Instance.GetRes_card_img_cilent(file2);
+					string file = tableInfo_cutin.sParam1.Substring(9);
+					mainTexture = CGameManager.Instance.GetRes_card_img_cilent(file);
 				}
 				else
 				{
-					mainTexture3 = (Texture2D)Resources.Load(tableInfo_cutin.sParam1);
+					mainTexture = (Texture2D)Resources.Load(tableInfo_cutin.sParam1);
 				}
-				this.kImageR.mainTexture = mainTexture3;
+				this.kImageR.mainTexture = mainTexture;
 				break;
 			}
 			case "image_c":
 			{
-				Texture2D mainTexture4;
+				Texture2D mainTexture;
 				if (tableInfo_cutin.sParam1.StartsWith("card_img/"))
 				{
-					string file3 = tableInfo_cutin.sParam1.Substring(9);
-					mainTexture4 = CGameManager.Instance.GetRes_card_img_cilent(file3);
+					string file = tableInfo_cutin.sParam1.Substring(9);
+					mainTexture = CGameManager.Instance.GetRes_card_img_cilent(file);
 				}
 				else
 				{
-					mainTexture4 = (Texture2D)Resources.Load(tableInfo_cutin.sParam1);
+					mainTexture = (Texture2D)Resources.Load(tableInfo_cutin.sParam1);
 				}
-				this.kImageC.mainTexture = mainTexture4;
+				this.kImageC.mainTexture = mainTexture;
 				break;
 			}
 			case "focus_no":
@@ -339,33 +339,33 @@ public class CutInPlay : MonoBehaviour
 			{
 				// Grey 0.2 darkens the portraits that are not in focus, and the focused one scales
 				// to 0.9 instead of 0.8.
-				Color gray_24 = new Color(0.2f, 0.2f, 0.2f, 1f);
+				Color gray = new Color(0.2f, 0.2f, 0.2f, 1f);
 				this.kEC_l.Scale(0.2f, 0.8f, 0.9f, EffectControl_End.Do_Nothing);
 				this.kEC_l.SetColor(Color.white);
 				this.kEC_r.Scale(0.2f, 0.8f, 0.8f, EffectControl_End.Do_Nothing);
-				this.kEC_r.SetColor(gray_24);
+				this.kEC_r.SetColor(gray);
 				this.kEC_c.Scale(0.2f, 0.8f, 0.8f, EffectControl_End.Do_Nothing);
-				this.kEC_c.SetColor(gray_24);
+				this.kEC_c.SetColor(gray);
 				break;
 			}
 			case "focus_r":
 			{
-				Color gray_25 = new Color(0.2f, 0.2f, 0.2f, 1f);
+				Color gray = new Color(0.2f, 0.2f, 0.2f, 1f);
 				this.kEC_l.Scale(0.2f, 0.8f, 0.8f, EffectControl_End.Do_Nothing);
-				this.kEC_l.SetColor(gray_25);
+				this.kEC_l.SetColor(gray);
 				this.kEC_r.Scale(0.2f, 0.8f, 0.9f, EffectControl_End.Do_Nothing);
 				this.kEC_r.SetColor(Color.white);
 				this.kEC_c.Scale(0.2f, 0.8f, 0.8f, EffectControl_End.Do_Nothing);
-				this.kEC_c.SetColor(gray_25);
+				this.kEC_c.SetColor(gray);
 				break;
 			}
 			case "focus_c":
 			{
-				Color gray_26 = new Color(0.2f, 0.2f, 0.2f, 1f);
+				Color gray = new Color(0.2f, 0.2f, 0.2f, 1f);
 				this.kEC_l.Scale(0.2f, 0.8f, 0.8f, EffectControl_End.Do_Nothing);
-				this.kEC_l.SetColor(gray_26);
+				this.kEC_l.SetColor(gray);
 				this.kEC_r.Scale(0.2f, 0.8f, 0.8f, EffectControl_End.Do_Nothing);
-				this.kEC_r.SetColor(gray_26);
+				this.kEC_r.SetColor(gray);
 				this.kEC_c.Scale(0.2f, 0.8f, 0.9f, EffectControl_End.Do_Nothing);
 				this.kEC_c.SetColor(Color.white);
 				break;
@@ -704,26 +704,26 @@ public class CutInPlay : MonoBehaviour
 	/// </summary>
 	private void FadeIn()
 	{
-		EffectControl componentInChildren = base.gameObject.GetComponent<EffectControl>();
-		componentInChildren.Fade(1f, Color.clear, Color.white, EffectControl_End.Do_Nothing, 2);
+		EffectControl kEC = base.gameObject.GetComponent<EffectControl>();
+		kEC.Fade(1f, Color.clear, Color.white, EffectControl_End.Do_Nothing, 2);
 	}
 
 	private void FadeIn_long(long _time)
 	{
-		EffectControl componentInChildren = base.gameObject.GetComponent<EffectControl>();
-		componentInChildren.Fade(_time, Color.clear, Color.white, EffectControl_End.Do_Nothing, 2);
+		EffectControl kEC = base.gameObject.GetComponent<EffectControl>();
+		kEC.Fade(_time, Color.clear, Color.white, EffectControl_End.Do_Nothing, 2);
 	}
 
 	private void FadeOut()
 	{
-		EffectControl componentInChildren = base.gameObject.GetComponent<EffectControl>();
-		componentInChildren.Fade(1f, Color.white, Color.clear, EffectControl_End.Do_Nothing, 2);
+		EffectControl kEC = base.gameObject.GetComponent<EffectControl>();
+		kEC.Fade(1f, Color.white, Color.clear, EffectControl_End.Do_Nothing, 2);
 	}
 
 	private void FadeOut_long(long _time)
 	{
-		EffectControl componentInChildren = base.gameObject.GetComponent<EffectControl>();
-		componentInChildren.Fade(_time, Color.white, Color.clear, EffectControl_End.Do_Nothing, 2);
+		EffectControl kEC = base.gameObject.GetComponent<EffectControl>();
+		kEC.Fade(_time, Color.white, Color.clear, EffectControl_End.Do_Nothing, 2);
 	}
 
 	/// <summary>
@@ -731,9 +731,9 @@ public class CutInPlay : MonoBehaviour
 	/// </summary>
 	private void SetAllgrey()
 	{
-		EffectControl componentInChildren = base.gameObject.GetComponent<EffectControl>();
-		Color black = new Color(0.7f, 0.7f, 0.7f, 1f);
-		componentInChildren.Fade(1f, Color.white, black, EffectControl_End.Do_Nothing, 2);
+		EffectControl kEC = base.gameObject.GetComponent<EffectControl>();
+		Color gray = new Color(0.7f, 0.7f, 0.7f, 1f);
+		kEC.Fade(1f, Color.white, gray, EffectControl_End.Do_Nothing, 2);
 	}
 
 	private void SetAllWhite()
