@@ -311,9 +311,7 @@ public class CFxManager : MonoBehaviour
 
     public GameObject PlayFx(int iSourceId, Vector3 pos, float _lifetime)
     {
-        GameObject kObject;
-        kObject = PlayFx(iSourceId, pos,_lifetime, 0);
-        return kObject;
+        return PlayFx(iSourceId, pos,_lifetime, 0);
     }
 
 }

@@ -283,8 +283,7 @@ public class CSndManager : MonoBehaviour
         // The last character of the table file name is removed, and the clip is loaded from
         // Resources/sound.
         strFileName = table.sSoundFileName.Remove(table.sSoundFileName.Length - 1, 1);
-        AudioClip source = (AudioClip)Resources.Load("sound/" + strFileName, typeof(AudioClip));
-        p.GetComponent<AudioSource>().clip = source;
+        p.GetComponent<AudioSource>().clip = (AudioClip)Resources.Load("sound/" + strFileName, typeof(AudioClip));
         // A missing clip returns null, and callers then play nothing.
         if (p.GetComponent<AudioSource>().clip == null)
         {

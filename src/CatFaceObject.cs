@@ -44,8 +44,7 @@ public class CatFaceObject : MonoBehaviour
 		int iface_unit_key = iface_unit % 10 * 1000  + kCat.iModelID_02 % 10 * 10 + 1;
 		TableInfo_catface kTable = CGameManager.Instance.kTable.GetTableInfo_catface(iface_unit_key);
 		// Assumes a catface row exists for the key; a missing row throws.
-		Texture2D kTexture = (Texture2D)Resources.Load("cat_face/" + kTable.sFaceName);
-		img_face.mainTexture = kTexture;
+		img_face.mainTexture = (Texture2D)Resources.Load("cat_face/" + kTable.sFaceName);
 		
 		int ihead_unit = 0;
 		// A custom headgear overrides the model's; with neither, 101 is the default.

@@ -185,21 +185,16 @@ public class CutInPlay : MonoBehaviour
 			// next call resumes at the following row.
 			TableInfo_cutin tableInfo_cutin = this.kCutinTable[this.iPlayCount];
 			this.iPlayCount++;
-			string sControl;
-			switch (sControl = tableInfo_cutin.sControl)
+			switch (tableInfo_cutin.sControl)
 			{
 			case "bg":
 			{
-				Texture2D realMainTexture = null;
-				realMainTexture = CGameManager.Instance.GetRes_map_img_cutin_cilent(tableInfo_cutin.sParam1);
-				this.kImageB.mainTexture = realMainTexture;
+				this.kImageB.mainTexture = CGameManager.Instance.GetRes_map_img_cutin_cilent(tableInfo_cutin.sParam1);
 				break;
 			}
 			case "textbg":
 			{
-				Texture2D mainTexture = null;
-				mainTexture = CGameManager.Instance.GetRes_map_img_cutin_cilent(tableInfo_cutin.sParam1);
-				this.bg_text_l.mainTexture = mainTexture;
+				this.bg_text_l.mainTexture = CGameManager.Instance.GetRes_map_img_cutin_cilent(tableInfo_cutin.sParam1);
 				break;
 			}
 			case "fadein":
@@ -241,9 +236,8 @@ public class CutInPlay : MonoBehaviour
 				int id = int.Parse(array[0]);
 				float x = float.Parse(array[1]);
 				float y = float.Parse(array[2]);
-				float num = float.Parse(array[3]);
+				float size = float.Parse(array[3]);
 				Vector3 pos = base.transform.position + new Vector3(x, y, -0.4f);
-				float size = num;
 				CFxManager.Instance.PlayFx_invade(id, pos, size);
 				break;
 			}
@@ -275,9 +269,7 @@ public class CutInPlay : MonoBehaviour
 				break;
 			case "image_b":
 			{
-				Texture2D realMainTexture2 = null;
-				realMainTexture2 = CGameManager.Instance.GetRes_map_img_cutin_cilent(tableInfo_cutin.sParam1);
-				this.kImageB.mainTexture = realMainTexture2;
+				this.kImageB.mainTexture = CGameManager.Instance.GetRes_map_img_cutin_cilent(tableInfo_cutin.sParam1);
 				break;
 			}
 			case "image_l":
@@ -684,8 +676,7 @@ public class CutInPlay : MonoBehaviour
 
 	private void SetImage(string _image)
 	{
-		Texture2D mainTexture = (Texture2D)Resources.Load(_image);
-		this.kImageB.mainTexture = mainTexture;
+		this.kImageB.mainTexture = (Texture2D)Resources.Load(_image);
 	}
 
 	private void SetImageColor(Color _color)

@@ -95,8 +95,7 @@ public class ResourceGet_NGUI : FollowNgui {
 			count_cat_sprite.gameObject.SetActive ( true );
 			text_count_get.gameObject.SetActive ( true );
 			count_cat_sprite.spriteName = "img_icon_coin";
-			ulong lText = (ulong)(kCat.iProduceCoinHour_Cur*fWeight);
-			text_count_get.text = "+" + CGame.ConvertToString (lText);
+			text_count_get.text = "+" + CGame.ConvertToString ((ulong)(kCat.iProduceCoinHour_Cur*fWeight));
 			if ( kCat.iLevel >= 5 ) {
 				icon_xp.SetActive(false);
 				text_count_food.gameObject.SetActive(false);
@@ -164,8 +163,7 @@ public class ResourceGet_NGUI : FollowNgui {
 			count_cat_sprite.gameObject.SetActive ( true );
 			text_count_get.gameObject.SetActive ( true );
 			count_cat_sprite.spriteName = "img_icon_coin";
-			ulong lText = (ulong)(kCat.iProduceCoinHour_Cur*fWeight);
-			text_count_get.text = "+" + CGame.ConvertToString (lText);
+			text_count_get.text = "+" + CGame.ConvertToString ((ulong)(kCat.iProduceCoinHour_Cur*fWeight));
 			if ( kCat.iLevel >= 5 ) {
 				icon_xp.SetActive(false);
 				text_count_food.gameObject.SetActive(false);

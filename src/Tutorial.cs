@@ -144,9 +144,7 @@ public class Tutorial : MonoBehaviour {
 	}
 
 	Texture ImgLoader(string _resource){
-		Texture resource;
 		// Loads from the tuto folder under Resources; an unknown name yields null.
-		resource = (Texture)Resources.Load("tuto/" + _resource);
-		return resource;
+		return (Texture)Resources.Load("tuto/" + _resource);
 	}
 }
