@@ -175,7 +175,7 @@ public class CFxManager : MonoBehaviour
         {
             // The clone copies the source's CFxInfo and parent, then its fields are reset so it is
             // tracked as its own object.
-            GameObject kGo = (GameObject)GameObject.Instantiate(kSource);
+            GameObject kGo = GameObject.Instantiate(kSource);
             CFxInfo kInfo = (CFxInfo)kGo.GetComponent("CFxInfo");
             kInfo.iID = kGo.GetInstanceID();
             kInfo.iSourceId = iSourceId;

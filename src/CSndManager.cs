@@ -349,7 +349,7 @@ public class CSndManager : MonoBehaviour
         if (source)
         {
             // 눼쉔賈痰寧몸綾
-            GameObject clone = GameObject.Instantiate(source) as GameObject;
+            GameObject clone = GameObject.Instantiate(source);
 			
 			
 			clone.transform.position = pos;

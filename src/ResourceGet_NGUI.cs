@@ -74,12 +74,12 @@ public class ResourceGet_NGUI : FollowNgui {
 				text_count_get.color = Color.white;
 				// Integer division happens before the float cast, so experience under 1800 per
 				// hour shows as +0; e.g. 3000/1800 gives 1, times 0.5 gives 0.
-				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((float)(kRoom1st.iGetExpPerHour/1800)*fWeight)));
+				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((kRoom1st.iGetExpPerHour/1800)*fWeight)));
 			} else {
 				text_count_get.color = Color.green;
 				// Here the division is done in float after adding the couple bonus; e.g. 3600 with
 				// bonus 0.5 gives 5400/1800 = 3, halved to 1.5, truncated to 1.
-				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate((((float)kRoom1st.iGetExpPerHour + (float)kRoom1st.iGetExpPerHour*CGame.kSysT.fCoupleBonusExp))/1800.0f*fWeight));
+				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((kRoom1st.iGetExpPerHour + kRoom1st.iGetExpPerHour*CGame.kSysT.fCoupleBonusExp))/1800.0f*fWeight));
 			}
 		}
 		else if ( kCat.iLocation == 3 ) {
@@ -106,10 +106,10 @@ public class ResourceGet_NGUI : FollowNgui {
 			}
 			if ( kCat.iSameBuff == 0 ) {
 				text_count_get.color = Color.white;
-				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((float)(kRoom2nd.iGetExpPerHour/1800)*fWeight)));
+				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((kRoom2nd.iGetExpPerHour/1800)*fWeight)));
 			} else {
 				text_count_get.color = Color.green;
-				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate((((float)kRoom2nd.iGetExpPerHour + (float)kRoom2nd.iGetExpPerHour*CGame.kSysT.fCoupleBonusExp))/1800.0f*fWeight));
+				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((kRoom2nd.iGetExpPerHour + kRoom2nd.iGetExpPerHour*CGame.kSysT.fCoupleBonusExp))/1800.0f*fWeight));
 			}
 		}
 	}
@@ -144,10 +144,10 @@ public class ResourceGet_NGUI : FollowNgui {
 
 			if ( _kCat.iSameBuff == 0 ) {
 				text_count_get.color = Color.white;
-				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((float)(kRoom1st.iGetExpPerHour/1800)*fWeight)));
+				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((kRoom1st.iGetExpPerHour/1800)*fWeight)));
 			} else {
 				text_count_get.color = Color.green;
-				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate((((float)kRoom1st.iGetExpPerHour + (float)kRoom1st.iGetExpPerHour*CGame.kSysT.fCoupleBonusExp))/1800.0f*fWeight));
+				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((kRoom1st.iGetExpPerHour + kRoom1st.iGetExpPerHour*CGame.kSysT.fCoupleBonusExp))/1800.0f*fWeight));
 			}
 		}
 		else if ( kCat.iLocation == 3 ) {
@@ -174,10 +174,10 @@ public class ResourceGet_NGUI : FollowNgui {
 			}
 			if ( _kCat.iSameBuff == 0 ) {
 				text_count_get.color = Color.white;
-				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((float)(kRoom2nd.iGetExpPerHour/1800)*fWeight)));
+				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((kRoom2nd.iGetExpPerHour/1800)*fWeight)));
 			} else {
 				text_count_get.color = Color.green;
-				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate((((float)kRoom2nd.iGetExpPerHour + (float)kRoom2nd.iGetExpPerHour*CGame.kSysT.fCoupleBonusExp))/1800.0f*fWeight));
+				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((kRoom2nd.iGetExpPerHour + kRoom2nd.iGetExpPerHour*CGame.kSysT.fCoupleBonusExp))/1800.0f*fWeight));
 			}
 		}
 		else if ( kCat.iLocation == 4 ) {
