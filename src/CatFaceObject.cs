@@ -158,7 +158,7 @@ public class CatFaceObject : MonoBehaviour
 	
 	public void NewCatAni()
 	{
-        CGameManager.Instance.kSndManager.PlaySound(20113);
+        CGameManager.Instance.kSndManager.PlaySound(SOUND_INDEX.UI_REWARD);
 		//새고양이 표시해주기
 		kAniFace.Play("cat_face_new");
 		// fx_new is never switched off here, so the marker remains until something else hides it.
