@@ -175,7 +175,7 @@ public class CFxManager : MonoBehaviour
         {
             // The clone copies the source's CFxInfo and parent, then its fields are reset so it is
             // tracked as its own object.
-            GameObject kGo = (GameObject)GameObject.Instantiate(kSource);
+            GameObject kGo = GameObject.Instantiate(kSource);
             CFxInfo kInfo = (CFxInfo)kGo.GetComponent("CFxInfo");
             kInfo.iID = kGo.GetInstanceID();
             kInfo.iSourceId = iSourceId;
@@ -311,9 +311,7 @@ public class CFxManager : MonoBehaviour
 
     public GameObject PlayFx(int iSourceId, Vector3 pos, float _lifetime)
     {
-        GameObject kObject;
-        kObject = PlayFx(iSourceId, pos,_lifetime, 0);
-        return kObject;
+        return PlayFx(iSourceId, pos,_lifetime, 0);
     }
 
 }

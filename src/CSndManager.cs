@@ -283,8 +283,7 @@ public class CSndManager : MonoBehaviour
         // The last character of the table file name is removed, and the clip is loaded from
         // Resources/sound.
         strFileName = table.sSoundFileName.Remove(table.sSoundFileName.Length - 1, 1);
-        AudioClip source = (AudioClip)Resources.Load("sound/" + strFileName, typeof(AudioClip));
-        p.GetComponent<AudioSource>().clip = source;
+        p.GetComponent<AudioSource>().clip = (AudioClip)Resources.Load("sound/" + strFileName, typeof(AudioClip));
         // A missing clip returns null, and callers then play nothing.
         if (p.GetComponent<AudioSource>().clip == null)
         {
@@ -350,7 +349,7 @@ public class CSndManager : MonoBehaviour
         if (source)
         {
             // 눼쉔賈痰寧몸綾
-            GameObject clone = GameObject.Instantiate(source) as GameObject;
+            GameObject clone = GameObject.Instantiate(source);
 			
 			
 			clone.transform.position = pos;

@@ -74,12 +74,12 @@ public class ResourceGet_NGUI : FollowNgui {
 				text_count_get.color = Color.white;
 				// Integer division happens before the float cast, so experience under 1800 per
 				// hour shows as +0; e.g. 3000/1800 gives 1, times 0.5 gives 0.
-				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((float)(kRoom1st.iGetExpPerHour/1800)*fWeight)));
+				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((kRoom1st.iGetExpPerHour/1800)*fWeight)));
 			} else {
 				text_count_get.color = Color.green;
 				// Here the division is done in float after adding the couple bonus; e.g. 3600 with
 				// bonus 0.5 gives 5400/1800 = 3, halved to 1.5, truncated to 1.
-				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate((((float)kRoom1st.iGetExpPerHour + (float)kRoom1st.iGetExpPerHour*CGame.kSysT.fCoupleBonusExp))/1800.0f*fWeight));
+				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((kRoom1st.iGetExpPerHour + kRoom1st.iGetExpPerHour*CGame.kSysT.fCoupleBonusExp))/1800.0f*fWeight));
 			}
 		}
 		else if ( kCat.iLocation == 3 ) {
@@ -95,8 +95,7 @@ public class ResourceGet_NGUI : FollowNgui {
 			count_cat_sprite.gameObject.SetActive ( true );
 			text_count_get.gameObject.SetActive ( true );
 			count_cat_sprite.spriteName = "img_icon_coin";
-			ulong lText = (ulong)(kCat.iProduceCoinHour_Cur*fWeight);
-			text_count_get.text = "+" + CGame.ConvertToString (lText);
+			text_count_get.text = "+" + CGame.ConvertToString ((ulong)(kCat.iProduceCoinHour_Cur*fWeight));
 			if ( kCat.iLevel >= 5 ) {
 				icon_xp.SetActive(false);
 				text_count_food.gameObject.SetActive(false);
@@ -107,10 +106,10 @@ public class ResourceGet_NGUI : FollowNgui {
 			}
 			if ( kCat.iSameBuff == 0 ) {
 				text_count_get.color = Color.white;
-				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((float)(kRoom2nd.iGetExpPerHour/1800)*fWeight)));
+				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((kRoom2nd.iGetExpPerHour/1800)*fWeight)));
 			} else {
 				text_count_get.color = Color.green;
-				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate((((float)kRoom2nd.iGetExpPerHour + (float)kRoom2nd.iGetExpPerHour*CGame.kSysT.fCoupleBonusExp))/1800.0f*fWeight));
+				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((kRoom2nd.iGetExpPerHour + kRoom2nd.iGetExpPerHour*CGame.kSysT.fCoupleBonusExp))/1800.0f*fWeight));
 			}
 		}
 	}
@@ -145,10 +144,10 @@ public class ResourceGet_NGUI : FollowNgui {
 
 			if ( _kCat.iSameBuff == 0 ) {
 				text_count_get.color = Color.white;
-				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((float)(kRoom1st.iGetExpPerHour/1800)*fWeight)));
+				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((kRoom1st.iGetExpPerHour/1800)*fWeight)));
 			} else {
 				text_count_get.color = Color.green;
-				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate((((float)kRoom1st.iGetExpPerHour + (float)kRoom1st.iGetExpPerHour*CGame.kSysT.fCoupleBonusExp))/1800.0f*fWeight));
+				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((kRoom1st.iGetExpPerHour + kRoom1st.iGetExpPerHour*CGame.kSysT.fCoupleBonusExp))/1800.0f*fWeight));
 			}
 		}
 		else if ( kCat.iLocation == 3 ) {
@@ -164,8 +163,7 @@ public class ResourceGet_NGUI : FollowNgui {
 			count_cat_sprite.gameObject.SetActive ( true );
 			text_count_get.gameObject.SetActive ( true );
 			count_cat_sprite.spriteName = "img_icon_coin";
-			ulong lText = (ulong)(kCat.iProduceCoinHour_Cur*fWeight);
-			text_count_get.text = "+" + CGame.ConvertToString (lText);
+			text_count_get.text = "+" + CGame.ConvertToString ((ulong)(kCat.iProduceCoinHour_Cur*fWeight));
 			if ( kCat.iLevel >= 5 ) {
 				icon_xp.SetActive(false);
 				text_count_food.gameObject.SetActive(false);
@@ -176,10 +174,10 @@ public class ResourceGet_NGUI : FollowNgui {
 			}
 			if ( _kCat.iSameBuff == 0 ) {
 				text_count_get.color = Color.white;
-				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((float)(kRoom2nd.iGetExpPerHour/1800)*fWeight)));
+				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((kRoom2nd.iGetExpPerHour/1800)*fWeight)));
 			} else {
 				text_count_get.color = Color.green;
-				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate((((float)kRoom2nd.iGetExpPerHour + (float)kRoom2nd.iGetExpPerHour*CGame.kSysT.fCoupleBonusExp))/1800.0f*fWeight));
+				text_count_food.text = "+" + CGame.ConvertToString((ulong)System.Math.Truncate(((kRoom2nd.iGetExpPerHour + kRoom2nd.iGetExpPerHour*CGame.kSysT.fCoupleBonusExp))/1800.0f*fWeight));
 			}
 		}
 		else if ( kCat.iLocation == 4 ) {
