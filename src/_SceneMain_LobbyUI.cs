@@ -11,7 +11,7 @@ public partial class _SceneMain : MonoBehaviour
 	/// handler is removed before it is added, so calling this again leaves exactly one subscription
 	/// per button instead of firing twice per click.
 	/// </summary>
-	private void InitLobbyUI() // ---- 初始化按鈕邏輯 ---- ^^a
+	private void InitLobbyUI() // ---- 初始化按鈕邏輯 ----
 	{
 		// 尋找 UI Lobby
 		UI_Main = nGui_Root.FindChild("UI_main");
