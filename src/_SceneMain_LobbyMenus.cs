@@ -75,7 +75,7 @@ public partial class _SceneMain : MonoBehaviour
         bPopup = true;
 
         ani_popup.Play("popup_on");
-        CGame.kSndManager.PlaySound(20101);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 
         if (kDef.iLanguage == 1)
         {
@@ -190,26 +190,26 @@ public partial class _SceneMain : MonoBehaviour
     }
     void CancelOptionPopup()
     {
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         popup_option.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.1f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_option");
 
         BackButtonManager.Instance.kVoidCallbackFunction = null;
     }
     void Invoke_option_btn_x(GameObject kGo)
     {
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         popup_option.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.1f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_option");
 
         BackButtonManager.Instance.kVoidCallbackFunction = null;
@@ -282,7 +282,7 @@ public partial class _SceneMain : MonoBehaviour
         bPopup = true;
 
         ani_popup.Play("popup_on");
-        CGame.kSndManager.PlaySound(20101);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
         popup_bg_02.SetActive(true);
         SetShopPopupPage(1);
     }
@@ -412,26 +412,26 @@ public partial class _SceneMain : MonoBehaviour
     }
     void Invoke_shop_close(GameObject kGo)
     {
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         popup_shop.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.1f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_shop");
         BackButtonManager.Instance.kVoidCallbackFunction = null;
     }
 
     void CancelShop()
     {
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         popup_shop.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.1f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_shop");
         BackButtonManager.Instance.kVoidCallbackFunction = null;
     }
@@ -453,7 +453,7 @@ public partial class _SceneMain : MonoBehaviour
         bPopup = true;
 
         ani_popup.Play("popup_on");
-        CGame.kSndManager.PlaySound(20101);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 
         popup_bg_01.SetActive(true);
     }
@@ -466,20 +466,20 @@ public partial class _SceneMain : MonoBehaviour
         bPopup = true;
 
         ani_popup.Play("popup_on");
-        CGame.kSndManager.PlaySound(20101);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 
         popup_bg_01.SetActive(true);
     }
 
     void Invoke_btn_levelup_yes(GameObject kGo)
     {
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         m_popup_levelup.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.9f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_levelup");
 
 		CGame.kAdshelper.ShowRewardedAd(new UnityAdsHelper.VoidCallbackFunction(Callback_Level_AD));
@@ -487,13 +487,13 @@ public partial class _SceneMain : MonoBehaviour
 
     void Invoke_btn_levelup_no(GameObject kGo)
     {
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         m_popup_levelup.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.9f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_levelup");
 
         if (kDef.iUserLevel == 16)
@@ -517,26 +517,26 @@ public partial class _SceneMain : MonoBehaviour
     }
     void Invoke_btn_review_yes(GameObject kGo)
     {
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         m_popup_review.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.9f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_review");
         Callback_Review();
     }
 
     void Invoke_btn_review_no(GameObject kGo)
     {
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         m_popup_review.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.9f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_review");
     }
 
@@ -550,7 +550,7 @@ public partial class _SceneMain : MonoBehaviour
         bPopup = true;
 
         ani_popup.Play("popup_on");
-        CGame.kSndManager.PlaySound(20101);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 
         popup_bg_01.SetActive(true);
     }
@@ -558,13 +558,13 @@ public partial class _SceneMain : MonoBehaviour
     void Invoke_btn_gift_yes(GameObject kGo)
     {
         BackButtonManager.Instance.kVoidCallbackFunction = null;
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         popup_gift.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.9f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_gift");
 
 		CGame.kAdshelper.ShowRewardedAd(new UnityAdsHelper.VoidCallbackFunction(Callback_gift_AD));
@@ -586,13 +586,13 @@ public partial class _SceneMain : MonoBehaviour
     void Invoke_btn_gift_no(GameObject kGo)
     {
         BackButtonManager.Instance.kVoidCallbackFunction = null;
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         popup_gift.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.9f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_gift");
 
         bADEvent = false;
@@ -602,13 +602,13 @@ public partial class _SceneMain : MonoBehaviour
     void CancelGift()
     {
         BackButtonManager.Instance.kVoidCallbackFunction = null;
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         popup_gift.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.1f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_gift");
         bADEvent = false;
         bADEvent_CoolTime = false;

@@ -149,7 +149,7 @@ public partial class _SceneMain : MonoBehaviour
 		this.popup_bg_02.SetActive( false );
 		popup_black.SetActive( true );
 		this.ani_popup.Play("popup_on");
-		CGame.kSndManager.PlaySound(20101);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 		
 		SetLegendGrid();
 	}
@@ -374,7 +374,7 @@ public partial class _SceneMain : MonoBehaviour
 		popup_black.SetActive( true );
 		this.bPopup = true;
 		this.ani_popup.Play("popup_on");
-		CGame.kSndManager.PlaySound(20101);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 		this.popup_bg_02.SetActive( false );
 	}
 	
@@ -395,14 +395,14 @@ public partial class _SceneMain : MonoBehaviour
 
 	void Invoke_btn_no_quest(GameObject kGo)
 	{
-		CGame.kSndManager.PlaySound( 20103 );
+		CGame.kSndManager.PlaySound( eSoundID.ePopup_03 );
 		this.popup_quest_ask.SetActive( false );
 		this.popup_bg.SetActive( false );
 		// bPopup is cleared 0.9 s later so the close animation can finish before other input is
 		// accepted.
 		this.Invoke("bPopupDelay", 0.9f );
 		this.ani_popup.Play("popup_off");
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 		this.ani_popup_grp.Play("popup_off_active_09");
 	}
 }
