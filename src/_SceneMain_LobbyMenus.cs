@@ -174,7 +174,7 @@ public partial class _SceneMain : MonoBehaviour
 
     void CallBackEventChecker()
     {
-        if (CGame.kCloudSave.GetEventCheck() != 100)
+        if (CGame.kCloudSave.GetEventCheck() != GoogleCloudSave.iEventClaimed)
         {
             CGame.kCloudSave.SaveToCloud_Event();
             CGame.DisplaySystemPop("Get Event");
