@@ -751,21 +751,21 @@ public partial class _SceneMain : MonoBehaviour
 
         switch (iView_Current)
         {
-            case 1: // Lobby
+            case iView_Lobby: // Lobby
                 return;
-            case 2: // Produce_Fish .. ie. ProductionRoom
+            case iView_Fish: // Produce_Fish .. ie. ProductionRoom
                 kCheckArray = GetAutoSelectArray(FishRoom);
                 kCurrentRoom = FishRoom;
                 break;
-            case 3: // Promote_a Neko
+            case iView_Temple: // Promote_a Neko
                 kCheckArray = GetAutoSelectArray(TempleRoom);
                 kCurrentRoom = TempleRoom;
                 break;
-            case 4: // ClassEnhance
+            case iView_Dinner: // ClassEnhance
                 kCheckArray = GetAutoSelectArray(DinnerRoom);
                 kCurrentRoom = DinnerRoom;
                 break;
-            case 5: // KungFunSchool_Kwoon
+            case iView_Estimate: // KungFunSchool_Kwoon
                 return;
 
             default:
@@ -871,35 +871,35 @@ public partial class _SceneMain : MonoBehaviour
         DisplayCoverRight();
         yield return kWait_05sec;
         CatActiveFalse();
-        if (GetCurrentView() == 2) SetCurrentView(5);
+        if (GetCurrentView() == iView_Fish) SetCurrentView(iView_Estimate);
         else SetCurrentView(iView_Current - 1);
         bPopup = false;
     }
 
     void Invoke_btn_main_produce(GameObject kGo)
     {
-        SetCurrentView(2);
+        SetCurrentView(iView_Fish);
         StartCoroutine(FadeController());
         // Fade in
     }
 
     void Invoke_btn_main_promote(GameObject kGo)
     {
-        SetCurrentView(5);
+        SetCurrentView(iView_Estimate);
         StartCoroutine(FadeController());
         // Fade in
     }
 
     void Invoke_btn_main_enhance(GameObject kGo)
     {
-        SetCurrentView(4);
+        SetCurrentView(iView_Dinner);
         StartCoroutine(FadeController());
         // Fade in
     }
 
     void Invoke_btn_main_explorer(GameObject kGo)
     {
-        SetCurrentView(3);
+        SetCurrentView(iView_Temple);
         StartCoroutine(FadeController());
         // Fade in
     }
@@ -910,21 +910,21 @@ public partial class _SceneMain : MonoBehaviour
 
         switch (iView_Current)
         {
-            case 2: // Produce_Fish
+            case iView_Fish: // Produce_Fish
                     // Move To LOBBY
-                SetCurrentView(1);
+                SetCurrentView(iView_Lobby);
                 break;
-            case 3: // Promote_a Neko
-                SetCurrentView(1);
+            case iView_Temple: // Promote_a Neko
+                SetCurrentView(iView_Lobby);
                 break;
-            case 4: // ClassEnhance
-                SetCurrentView(1);
+            case iView_Dinner: // ClassEnhance
+                SetCurrentView(iView_Lobby);
                 break;
-            case 5: // KungFunSchool_Kwoon
-                SetCurrentView(1);
+            case iView_Estimate: // KungFunSchool_Kwoon
+                SetCurrentView(iView_Lobby);
                 break;
-            case 6: // KungFunSchool_Eight
-                SetCurrentView(1);
+            case iView_Event: // KungFunSchool_Eight
+                SetCurrentView(iView_Lobby);
                 break;
         }
         CGameManager.Instance.kSndManager.PlaySound(20114);

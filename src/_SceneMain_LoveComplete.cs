@@ -231,7 +231,7 @@ public partial class _SceneMain : MonoBehaviour
 
 				// The completion animation only plays on view 5, and only when the cat's floor is
 				// on the floor group currently shown.
-				if( GetCurrentView() == 5 )
+				if( GetCurrentView() == iView_Estimate )
 				{
 					if( this.CGame.FindFloor_Cat( _kCat ) <= 3 && FloorStance == 1 )
 					{

@@ -295,12 +295,12 @@ public partial class _SceneMain : MonoBehaviour
 		
 		CatSlot kCat  = null;
 		
-		if( iView_Current == 1 )
+		if( iView_Current == iView_Lobby )
 		{
 			SetBtnScout();
 		}
 	
-		if( iView_Current == 4 || iView_Current == 5 ) img_btn_auto_lock.SetActive(true);
+		if( iView_Current == iView_Dinner || iView_Current == iView_Estimate ) img_btn_auto_lock.SetActive(true);
 		else img_btn_auto_lock.SetActive(false);
 			
 		switch( _mode )
