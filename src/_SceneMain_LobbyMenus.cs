@@ -624,7 +624,7 @@ public partial class _SceneMain : MonoBehaviour
     IEnumerator Coroutine_EventAction(int _sec)
     {
         bADEvent_CoolTime = true;
-        yield return new WaitForSeconds((float)_sec);
+        yield return new WaitForSeconds(_sec);
         btn_gift.SetActive(true);
         btn_gift_ani.Play("gift_on");
         yield return kWait_05sec;

@@ -583,7 +583,7 @@ public partial class _SceneMain : MonoBehaviour
 					continue;
 			}
 				
-			GameObject kAO = (GameObject)Instantiate( WaitFaceCatClone );
+			GameObject kAO = Instantiate( WaitFaceCatClone );
 			// Names follow the index in the sorted array, so skipped cats leave gaps in the names.
 			kAO.name = i.ToString();
 

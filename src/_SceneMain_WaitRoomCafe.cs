@@ -990,7 +990,7 @@ public partial class _SceneMain : MonoBehaviour
 	/// </summary>
 	IEnumerator Coroutine_LevelUpFx(int _fx_off_number)
 	{
-		GameObject kFxLevelup = GameObject.Instantiate(levelup_obj) as GameObject;
+		GameObject kFxLevelup = GameObject.Instantiate(levelup_obj);
 		kFxLevelup.SetActive(true);
 		
 		Vector3 pos = new Vector3(0,0,0);
