@@ -103,8 +103,7 @@ public partial class _SceneMain : MonoBehaviour
 		// keep that depth. Floors are 1-based and rooms are 0-based, so floor 1 maps to
 		// kLoveRoomArray[0].
 		int iFloor = kGo.transform.parent.parent.parent.GetComponent<CFloorObject>().GetFloor();
-		int iFloorTemp = iFloor - 1;
-		this.Current_Active_LoveRoom = iFloorTemp;
+		this.Current_Active_LoveRoom = iFloor - 1;
 
 		// Step 1 is a pending room. Pressing the button pays to finish it at once, and any other
 		// step opens the list of cats the room can produce.

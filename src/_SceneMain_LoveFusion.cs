@@ -372,8 +372,7 @@ public partial class _SceneMain : MonoBehaviour
 
 		// The UID comes from the incremented last ID and is set before the new cat is inserted
 		// into the collection.
-		int iNewUID = ++kDef.iLastCatID;
-		kNew.iUID = iNewUID;
+		kNew.iUID = ++kDef.iLastCatID;
 
 		kDef.InsertCatArray(kNew);
 		// 고양이 일단 지운다.

@@ -865,9 +865,7 @@ public partial class _SceneMain : MonoBehaviour
 			}
 		}
 		
-		int cnt_mod = cnt % 6;
-		
-		switch( cnt_mod )
+		switch( cnt % 6 )
 		{
 		case 0:
 			fx_make_01.SetActive(false);
