@@ -59,7 +59,7 @@ public partial class _SceneMain : MonoBehaviour
 	/// </summary>
 	private float CalcLoveBarValue()
 	{
-		int getLeatestCatFlag = 0;
+		int completeCatCnt = 0;
 		int hadCatCnt = 0;
 		for( int i = 0; i < 9; i++ )
 		{
@@ -69,7 +69,7 @@ public partial class _SceneMain : MonoBehaviour
 				
 				if( kLoveRoomArray[i].iStep == 4 )
 				{
-					getLeatestCatFlag++;
+					completeCatCnt++;
 				}
 			}
 		}
@@ -77,7 +77,7 @@ public partial class _SceneMain : MonoBehaviour
 		if( hadCatCnt == 0 )
 			return 0.0f;
 
-		return (float)getLeatestCatFlag / (float)hadCatCnt;
+		return (float)completeCatCnt / (float)hadCatCnt;
 	}
 
 	/// <summary>
@@ -918,64 +918,64 @@ public partial class _SceneMain : MonoBehaviour
 	/// <summary>
 	/// Slot index 0 to 11 maps to Cat_01 through Cat_12. Any other value does nothing.
 	/// </summary>
-	void LevelMaxFxOn(int _fx_off_number)
+	void LevelMaxFxOn(int _slot_number)
 	{
-		if( _fx_off_number == 0 )
+		if( _slot_number == 0 )
 		{
 			Cat_01.GetComponent<cCatController>().LvMaxFx_Control();
 		}
 		
-		if( _fx_off_number == 1 )
+		if( _slot_number == 1 )
 		{
 			Cat_02.GetComponent<cCatController>().LvMaxFx_Control();
 		}
 		
-		if( _fx_off_number == 2 )
+		if( _slot_number == 2 )
 		{
 			Cat_03.GetComponent<cCatController>().LvMaxFx_Control();
 		}
 		
-		if( _fx_off_number == 3 )
+		if( _slot_number == 3 )
 		{
 			Cat_04.GetComponent<cCatController>().LvMaxFx_Control();
 		}
 		
-		if( _fx_off_number == 4 )
+		if( _slot_number == 4 )
 		{
 			Cat_05.GetComponent<cCatController>().LvMaxFx_Control();
 		}
 		
-		if( _fx_off_number == 5 )
+		if( _slot_number == 5 )
 		{
 			Cat_06.GetComponent<cCatController>().LvMaxFx_Control();
 		}
 		
-		if( _fx_off_number == 6 )
+		if( _slot_number == 6 )
 		{
 			Cat_07.GetComponent<cCatController>().LvMaxFx_Control();
 		}
 		
-		if( _fx_off_number == 7 )
+		if( _slot_number == 7 )
 		{
 			Cat_08.GetComponent<cCatController>().LvMaxFx_Control();
 		}
 		
-		if( _fx_off_number == 8 )
+		if( _slot_number == 8 )
 		{
 			Cat_09.GetComponent<cCatController>().LvMaxFx_Control();
 		}
 		
-		if( _fx_off_number == 9 )
+		if( _slot_number == 9 )
 		{
 			Cat_10.GetComponent<cCatController>().LvMaxFx_Control();
 		}
 		
-		if( _fx_off_number == 10 )
+		if( _slot_number == 10 )
 		{
 			Cat_11.GetComponent<cCatController>().LvMaxFx_Control();
 		}
 		
-		if( _fx_off_number == 11 )
+		if( _slot_number == 11 )
 		{
 			Cat_12.GetComponent<cCatController>().LvMaxFx_Control();
 		}
@@ -986,69 +986,69 @@ public partial class _SceneMain : MonoBehaviour
 	/// Attaches a level-up effect slightly above the cat in the given slot, then destroys it after
 	/// four kWait_05sec waits. For an out-of-range slot the effect stays unparented.
 	/// </summary>
-	IEnumerator Coroutine_LevelUpFx(int _fx_off_number)
+	IEnumerator Coroutine_LevelUpFx(int _slot_number)
 	{
 		GameObject kFxLevelup = GameObject.Instantiate(levelup_obj);
 		kFxLevelup.SetActive(true);
 		
 		Vector3 pos = new Vector3(0,0,0);
 		
-		if( _fx_off_number == 0 )
+		if( _slot_number == 0 )
 		{
 			kFxLevelup.transform.parent = Cat_01.transform;
 		}
 		
-		if( _fx_off_number == 1 )
+		if( _slot_number == 1 )
 		{
 			kFxLevelup.transform.parent = Cat_02.transform;
 		}
 		
-		if( _fx_off_number == 2 )
+		if( _slot_number == 2 )
 		{
 			kFxLevelup.transform.parent = Cat_03.transform;
 		}
 		
-		if( _fx_off_number == 3 )
+		if( _slot_number == 3 )
 		{
 			kFxLevelup.transform.parent = Cat_04.transform;
 		}
 		
-		if( _fx_off_number == 4 )
+		if( _slot_number == 4 )
 		{
 			kFxLevelup.transform.parent = Cat_05.transform;
 		}
 		
-		if( _fx_off_number == 5 )
+		if( _slot_number == 5 )
 		{
 			kFxLevelup.transform.parent = Cat_06.transform;
 		}
 		
-		if( _fx_off_number == 6 )
+		if( _slot_number == 6 )
 		{
 			kFxLevelup.transform.parent = Cat_07.transform;
 		}
 		
-		if( _fx_off_number == 7 )
+		if( _slot_number == 7 )
 		{
 			kFxLevelup.transform.parent = Cat_08.transform;
 		}
 		
-		if( _fx_off_number == 8 )
+		if( _slot_number == 8 )
 		{
 			kFxLevelup.transform.parent = Cat_09.transform;
 		}
 		
-		if( _fx_off_number == 9 )
+		if( _slot_number == 9 )
 		{
 			kFxLevelup.transform.parent = Cat_10.transform;
 		}
 		
-		if( _fx_off_number == 10 )
+		if( _slot_number == 10 )
 		{
 			kFxLevelup.transform.parent = Cat_11.transform;
 		}
 		
-		if( _fx_off_number == 11 )
+		if( _slot_number == 11 )
 		{
 			kFxLevelup.transform.parent = Cat_12.transform;
 		}
