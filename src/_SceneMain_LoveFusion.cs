@@ -342,7 +342,7 @@ public partial class _SceneMain : MonoBehaviour
 		TableInfo_cat kPromoteCat = CGame.kTable.GetTableInfo_cat(kLoveRoomArray[Current_Active_LoveRoom].kPromoteCat.iCatID);
 		// The hero flag is taken before the old cat is kicked, so the legend animation can compare
 		// the old and new cats afterwards.
-		int iPromoteCatHeroMoney = kPromoteCat.iHero;
+		int iPromoteCatHero = kPromoteCat.iHero;
 		
 		CatSlot kNew = kDef.CreateCat(CGame.SelectCatID_ParamTable(CGame.kTable.GetTableInfo_cast_param_array(iLookID)));
 		
@@ -368,7 +368,7 @@ public partial class _SceneMain : MonoBehaviour
 		}
 
 		TableInfo_cat kNewCat = CGame.kTable.GetTableInfo_cat(kNew.iCatID);
-		int iNewCatHeroMoney = kNewCat.iHero;
+		int iNewCatHero = kNewCat.iHero;
 
 		// The UID comes from the incremented last ID and is set before the new cat is inserted
 		// into the collection.
@@ -401,7 +401,7 @@ public partial class _SceneMain : MonoBehaviour
 			Cat_02.SetActive(false);
 
 			// The legend floor animation plays only when a non-hero cat yields a hero cat.
-			if (iPromoteCatHeroMoney == 0 && iNewCatHeroMoney == 1)
+			if (iPromoteCatHero == 0 && iNewCatHero == 1)
 			{
 				kAniLoveFloor_01.Play("love_end_legend");
 			}
@@ -432,7 +432,7 @@ public partial class _SceneMain : MonoBehaviour
 			kAniCatObj.SetActive(true);
 			Cat_04.SetActive(false);
 
-			if (iPromoteCatHeroMoney == 0 && iNewCatHeroMoney == 1)
+			if (iPromoteCatHero == 0 && iNewCatHero == 1)
 			{
 				kAniLoveFloor_02.Play("love_end_legend");
 			}
@@ -463,7 +463,7 @@ public partial class _SceneMain : MonoBehaviour
 			kAniCatObj.SetActive(true);
 			Cat_06.SetActive(false);
 
-			if (iPromoteCatHeroMoney == 0 && iNewCatHeroMoney == 1)
+			if (iPromoteCatHero == 0 && iNewCatHero == 1)
 			{
 				kAniLoveFloor_03.Play("love_end_legend");
 			}
@@ -794,7 +794,7 @@ public partial class _SceneMain : MonoBehaviour
 			kLoveRoomArray[i].LeftTime = new CTimeUnit();
 		}
 		
-		int iDWordCount = 0;
+		int iRoomIndex = 0;
 		
 		CatSlot kPromoteCatSlot = null;
 		CatSlot kMaterialCatSlot = null;
@@ -808,29 +808,29 @@ public partial class _SceneMain : MonoBehaviour
 			kPromoteCatSlot = kDef.FindCatSlot(EstinateRoom.iUserCatID[i]);
 			kMaterialCatSlot = kDef.FindCatSlot(EstinateRoom.iUserCatID[i+1]);
 			
-			iDWordCount = i/2;
+			iRoomIndex = i/2;
 			
-			kLoveRoomArray[iDWordCount].LeftTime.CreateTime_To_String(kPromoteCatSlot.sEstimatedTimeLeft);
+			kLoveRoomArray[iRoomIndex].LeftTime.CreateTime_To_String(kPromoteCatSlot.sEstimatedTimeLeft);
 			
 			// A timer that ran out while the game was closed puts the room straight into step 4,
 			// ready to finish.
-			if (kLoveRoomArray[iDWordCount].LeftTime.GetRemainTime() <= 0)
+			if (kLoveRoomArray[iRoomIndex].LeftTime.GetRemainTime() <= 0)
 			{
-				kLoveRoomArray[iDWordCount].iStep = 4;
-				kLoveRoomArray[iDWordCount].bComplete = true;
+				kLoveRoomArray[iRoomIndex].iStep = 4;
+				kLoveRoomArray[iRoomIndex].bComplete = true;
 			}
 			else
 			{
-				kLoveRoomArray[iDWordCount].iStep = 3;
-				kLoveRoomArray[iDWordCount].bComplete = false;
+				kLoveRoomArray[iRoomIndex].iStep = 3;
+				kLoveRoomArray[iRoomIndex].bComplete = false;
 			}
 			
 			// Skips the material entry that was just read as i+1.
 			i++;
 			
-			kLoveRoomArray[iDWordCount].kPromoteCat = kPromoteCatSlot;
-			kLoveRoomArray[iDWordCount].kMaterialCat = kMaterialCatSlot;
-			kLoveRoomArray[iDWordCount].iPromoteMode = kPromoteCatSlot.iLoveMode;
+			kLoveRoomArray[iRoomIndex].kPromoteCat = kPromoteCatSlot;
+			kLoveRoomArray[iRoomIndex].kMaterialCat = kMaterialCatSlot;
+			kLoveRoomArray[iRoomIndex].iPromoteMode = kPromoteCatSlot.iLoveMode;
 		}
 	}
 
