@@ -260,7 +260,7 @@ public partial class _SceneMain : MonoBehaviour
 	/// </summary>
 	IEnumerator Coroutine_LoveStep4( int array_num )
 	{
-		GameObject iGo = null;
+		GameObject kGo = null;
 		LoveRoom _room = this.kLoveRoomArray[ array_num ];
 		int _sucess = 0;
 
@@ -270,26 +270,26 @@ public partial class _SceneMain : MonoBehaviour
 		if( array_num % 3 == 0 )
 		{
 			kAniLoveFloor_01.Play("love_complete");
-			iGo = this.complete_floor_01;
+			kGo = this.complete_floor_01;
 
-			complete_finish = iGo.transform.FindChild("finish").gameObject;
-			complete_quest = iGo.transform.FindChild("quest").gameObject;
+			complete_finish = kGo.transform.FindChild("finish").gameObject;
+			complete_quest = kGo.transform.FindChild("quest").gameObject;
 		}
 		else if( array_num % 3 == 1 )
 		{
 			kAniLoveFloor_02.Play("love_complete");
-			iGo = this.complete_floor_02;
+			kGo = this.complete_floor_02;
 
-			complete_finish = iGo.transform.FindChild("finish").gameObject;
-			complete_quest = iGo.transform.FindChild("quest").gameObject;
+			complete_finish = kGo.transform.FindChild("finish").gameObject;
+			complete_quest = kGo.transform.FindChild("quest").gameObject;
 		}
 		else if( array_num % 3 == 2 )
 		{
 			kAniLoveFloor_03.Play("love_complete");
-			iGo = this.complete_floor_03;
+			kGo = this.complete_floor_03;
 
-			complete_finish = iGo.transform.FindChild("finish").gameObject;
-			complete_quest = iGo.transform.FindChild("quest").gameObject;
+			complete_finish = kGo.transform.FindChild("finish").gameObject;
+			complete_quest = kGo.transform.FindChild("quest").gameObject;
 		}
 
 		switch( array_num )
