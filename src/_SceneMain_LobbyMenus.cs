@@ -75,7 +75,7 @@ public partial class _SceneMain : MonoBehaviour
         bPopup = true;
 
         ani_popup.Play("popup_on");
-        CGame.kSndManager.PlaySound(20101);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 
         if (kDef.iLanguage == 1)
         {
@@ -174,7 +174,7 @@ public partial class _SceneMain : MonoBehaviour
 
     void CallBackEventChecker()
     {
-        if (CGame.kCloudSave.GetEventCheck() != 100)
+        if (CGame.kCloudSave.GetEventCheck() != GoogleCloudSave.iEventClaimed)
         {
             CGame.kCloudSave.SaveToCloud_Event();
             CGame.DisplaySystemPop("Get Event");
@@ -190,26 +190,26 @@ public partial class _SceneMain : MonoBehaviour
     }
     void CancelOptionPopup()
     {
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         popup_option.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.1f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_option");
 
         BackButtonManager.Instance.kVoidCallbackFunction = null;
     }
     void Invoke_option_btn_x(GameObject kGo)
     {
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         popup_option.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.1f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_option");
 
         BackButtonManager.Instance.kVoidCallbackFunction = null;
@@ -282,7 +282,7 @@ public partial class _SceneMain : MonoBehaviour
         bPopup = true;
 
         ani_popup.Play("popup_on");
-        CGame.kSndManager.PlaySound(20101);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
         popup_bg_02.SetActive(true);
         SetShopPopupPage(1);
     }
@@ -412,26 +412,26 @@ public partial class _SceneMain : MonoBehaviour
     }
     void Invoke_shop_close(GameObject kGo)
     {
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         popup_shop.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.1f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_shop");
         BackButtonManager.Instance.kVoidCallbackFunction = null;
     }
 
     void CancelShop()
     {
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         popup_shop.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.1f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_shop");
         BackButtonManager.Instance.kVoidCallbackFunction = null;
     }
@@ -453,7 +453,7 @@ public partial class _SceneMain : MonoBehaviour
         bPopup = true;
 
         ani_popup.Play("popup_on");
-        CGame.kSndManager.PlaySound(20101);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 
         popup_bg_01.SetActive(true);
     }
@@ -466,20 +466,20 @@ public partial class _SceneMain : MonoBehaviour
         bPopup = true;
 
         ani_popup.Play("popup_on");
-        CGame.kSndManager.PlaySound(20101);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 
         popup_bg_01.SetActive(true);
     }
 
     void Invoke_btn_levelup_yes(GameObject kGo)
     {
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         m_popup_levelup.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.9f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_levelup");
 
 		CGame.kAdshelper.ShowRewardedAd(new UnityAdsHelper.VoidCallbackFunction(Callback_Level_AD));
@@ -487,13 +487,13 @@ public partial class _SceneMain : MonoBehaviour
 
     void Invoke_btn_levelup_no(GameObject kGo)
     {
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         m_popup_levelup.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.9f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_levelup");
 
         if (kDef.iUserLevel == 16)
@@ -517,26 +517,26 @@ public partial class _SceneMain : MonoBehaviour
     }
     void Invoke_btn_review_yes(GameObject kGo)
     {
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         m_popup_review.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.9f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_review");
         Callback_Review();
     }
 
     void Invoke_btn_review_no(GameObject kGo)
     {
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         m_popup_review.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.9f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_review");
     }
 
@@ -550,7 +550,7 @@ public partial class _SceneMain : MonoBehaviour
         bPopup = true;
 
         ani_popup.Play("popup_on");
-        CGame.kSndManager.PlaySound(20101);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 
         popup_bg_01.SetActive(true);
     }
@@ -558,13 +558,13 @@ public partial class _SceneMain : MonoBehaviour
     void Invoke_btn_gift_yes(GameObject kGo)
     {
         BackButtonManager.Instance.kVoidCallbackFunction = null;
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         popup_gift.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.9f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_gift");
 
 		CGame.kAdshelper.ShowRewardedAd(new UnityAdsHelper.VoidCallbackFunction(Callback_gift_AD));
@@ -586,13 +586,13 @@ public partial class _SceneMain : MonoBehaviour
     void Invoke_btn_gift_no(GameObject kGo)
     {
         BackButtonManager.Instance.kVoidCallbackFunction = null;
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         popup_gift.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.9f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_gift");
 
         bADEvent = false;
@@ -602,13 +602,13 @@ public partial class _SceneMain : MonoBehaviour
     void CancelGift()
     {
         BackButtonManager.Instance.kVoidCallbackFunction = null;
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         popup_gift.SetActive(false);
         popup_bg.SetActive(false);
         Invoke("bPopupDelay", 0.1f);
         ani_popup.Play("popup_off");
 
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         ani_popup_grp.Play("popup_off_active_gift");
         bADEvent = false;
         bADEvent_CoolTime = false;
@@ -624,7 +624,7 @@ public partial class _SceneMain : MonoBehaviour
     IEnumerator Coroutine_EventAction(int _sec)
     {
         bADEvent_CoolTime = true;
-        yield return new WaitForSeconds((float)_sec);
+        yield return new WaitForSeconds(_sec);
         btn_gift.SetActive(true);
         btn_gift_ani.Play("gift_on");
         yield return kWait_05sec;
@@ -751,21 +751,21 @@ public partial class _SceneMain : MonoBehaviour
 
         switch (iView_Current)
         {
-            case 1: // Lobby
+            case iView_Lobby: // Lobby
                 return;
-            case 2: // Produce_Fish .. ie. ProductionRoom
+            case iView_Fish: // Produce_Fish .. ie. ProductionRoom
                 kCheckArray = GetAutoSelectArray(FishRoom);
                 kCurrentRoom = FishRoom;
                 break;
-            case 3: // Promote_a Neko
+            case iView_Temple: // Promote_a Neko
                 kCheckArray = GetAutoSelectArray(TempleRoom);
                 kCurrentRoom = TempleRoom;
                 break;
-            case 4: // ClassEnhance
+            case iView_Dinner: // ClassEnhance
                 kCheckArray = GetAutoSelectArray(DinnerRoom);
                 kCurrentRoom = DinnerRoom;
                 break;
-            case 5: // KungFunSchool_Kwoon
+            case iView_Estimate: // KungFunSchool_Kwoon
                 return;
 
             default:
@@ -871,35 +871,35 @@ public partial class _SceneMain : MonoBehaviour
         DisplayCoverRight();
         yield return kWait_05sec;
         CatActiveFalse();
-        if (GetCurrentView() == 2) SetCurrentView(5);
+        if (GetCurrentView() == iView_Fish) SetCurrentView(iView_Estimate);
         else SetCurrentView(iView_Current - 1);
         bPopup = false;
     }
 
     void Invoke_btn_main_produce(GameObject kGo)
     {
-        SetCurrentView(2);
+        SetCurrentView(iView_Fish);
         StartCoroutine(FadeController());
         // Fade in
     }
 
     void Invoke_btn_main_promote(GameObject kGo)
     {
-        SetCurrentView(5);
+        SetCurrentView(iView_Estimate);
         StartCoroutine(FadeController());
         // Fade in
     }
 
     void Invoke_btn_main_enhance(GameObject kGo)
     {
-        SetCurrentView(4);
+        SetCurrentView(iView_Dinner);
         StartCoroutine(FadeController());
         // Fade in
     }
 
     void Invoke_btn_main_explorer(GameObject kGo)
     {
-        SetCurrentView(3);
+        SetCurrentView(iView_Temple);
         StartCoroutine(FadeController());
         // Fade in
     }
@@ -910,21 +910,21 @@ public partial class _SceneMain : MonoBehaviour
 
         switch (iView_Current)
         {
-            case 2: // Produce_Fish
+            case iView_Fish: // Produce_Fish
                     // Move To LOBBY
-                SetCurrentView(1);
+                SetCurrentView(iView_Lobby);
                 break;
-            case 3: // Promote_a Neko
-                SetCurrentView(1);
+            case iView_Temple: // Promote_a Neko
+                SetCurrentView(iView_Lobby);
                 break;
-            case 4: // ClassEnhance
-                SetCurrentView(1);
+            case iView_Dinner: // ClassEnhance
+                SetCurrentView(iView_Lobby);
                 break;
-            case 5: // KungFunSchool_Kwoon
-                SetCurrentView(1);
+            case iView_Estimate: // KungFunSchool_Kwoon
+                SetCurrentView(iView_Lobby);
                 break;
-            case 6: // KungFunSchool_Eight
-                SetCurrentView(1);
+            case iView_Event: // KungFunSchool_Eight
+                SetCurrentView(iView_Lobby);
                 break;
         }
         CGameManager.Instance.kSndManager.PlaySound(20114);

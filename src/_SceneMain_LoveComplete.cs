@@ -103,8 +103,7 @@ public partial class _SceneMain : MonoBehaviour
 		// keep that depth. Floors are 1-based and rooms are 0-based, so floor 1 maps to
 		// kLoveRoomArray[0].
 		int iFloor = kGo.transform.parent.parent.parent.GetComponent<CFloorObject>().GetFloor();
-		int iFloorTemp = iFloor - 1;
-		this.Current_Active_LoveRoom = iFloorTemp;
+		this.Current_Active_LoveRoom = iFloor - 1;
 
 		// Step 1 is a pending room. Pressing the button pays to finish it at once, and any other
 		// step opens the list of cats the room can produce.
@@ -149,7 +148,7 @@ public partial class _SceneMain : MonoBehaviour
 		this.popup_bg_02.SetActive( false );
 		popup_black.SetActive( true );
 		this.ani_popup.Play("popup_on");
-		CGame.kSndManager.PlaySound(20101);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 		
 		SetLegendGrid();
 	}
@@ -231,7 +230,7 @@ public partial class _SceneMain : MonoBehaviour
 
 				// The completion animation only plays on view 5, and only when the cat's floor is
 				// on the floor group currently shown.
-				if( GetCurrentView() == 5 )
+				if( GetCurrentView() == iView_Estimate )
 				{
 					if( this.CGame.FindFloor_Cat( _kCat ) <= 3 && FloorStance == 1 )
 					{
@@ -261,7 +260,7 @@ public partial class _SceneMain : MonoBehaviour
 	/// </summary>
 	IEnumerator Coroutine_LoveStep4( int array_num )
 	{
-		GameObject iGo = null;
+		GameObject kGo = null;
 		LoveRoom _room = this.kLoveRoomArray[ array_num ];
 		int _sucess = 0;
 
@@ -271,26 +270,26 @@ public partial class _SceneMain : MonoBehaviour
 		if( array_num % 3 == 0 )
 		{
 			kAniLoveFloor_01.Play("love_complete");
-			iGo = this.complete_floor_01;
+			kGo = this.complete_floor_01;
 
-			complete_finish = iGo.transform.FindChild("finish").gameObject;
-			complete_quest = iGo.transform.FindChild("quest").gameObject;
+			complete_finish = kGo.transform.FindChild("finish").gameObject;
+			complete_quest = kGo.transform.FindChild("quest").gameObject;
 		}
 		else if( array_num % 3 == 1 )
 		{
 			kAniLoveFloor_02.Play("love_complete");
-			iGo = this.complete_floor_02;
+			kGo = this.complete_floor_02;
 
-			complete_finish = iGo.transform.FindChild("finish").gameObject;
-			complete_quest = iGo.transform.FindChild("quest").gameObject;
+			complete_finish = kGo.transform.FindChild("finish").gameObject;
+			complete_quest = kGo.transform.FindChild("quest").gameObject;
 		}
 		else if( array_num % 3 == 2 )
 		{
 			kAniLoveFloor_03.Play("love_complete");
-			iGo = this.complete_floor_03;
+			kGo = this.complete_floor_03;
 
-			complete_finish = iGo.transform.FindChild("finish").gameObject;
-			complete_quest = iGo.transform.FindChild("quest").gameObject;
+			complete_finish = kGo.transform.FindChild("finish").gameObject;
+			complete_quest = kGo.transform.FindChild("quest").gameObject;
 		}
 
 		switch( array_num )
@@ -374,7 +373,7 @@ public partial class _SceneMain : MonoBehaviour
 		popup_black.SetActive( true );
 		this.bPopup = true;
 		this.ani_popup.Play("popup_on");
-		CGame.kSndManager.PlaySound(20101);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 		this.popup_bg_02.SetActive( false );
 	}
 	
@@ -395,14 +394,14 @@ public partial class _SceneMain : MonoBehaviour
 
 	void Invoke_btn_no_quest(GameObject kGo)
 	{
-		CGame.kSndManager.PlaySound( 20103 );
+		CGame.kSndManager.PlaySound( eSoundID.ePopup_03 );
 		this.popup_quest_ask.SetActive( false );
 		this.popup_bg.SetActive( false );
 		// bPopup is cleared 0.9 s later so the close animation can finish before other input is
 		// accepted.
 		this.Invoke("bPopupDelay", 0.9f );
 		this.ani_popup.Play("popup_off");
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 		this.ani_popup_grp.Play("popup_off_active_09");
 	}
 }
