@@ -807,7 +807,7 @@ public partial class _SceneMain : MonoBehaviour {
 		text_count_custom_unlock.text = iCustomUnlock +"/" + iCustomMax;
 	}
 	
-	void timerererer() {
+	void EnableCustomGrid() {
 		kCustom_Grid.enabled = true;
 	}
 	#endregion POPUP

@@ -551,7 +551,7 @@ public partial class _SceneMain : MonoBehaviour
             img_cat_icon_star.gameObject.SetActive(true);
             CGame.kSndManager.PlaySound(20702);
             // Delayed slightly so the star object is active before its animation plays.
-            Invoke("Timmeee", 0.01f);
+            Invoke("PlayLegendStarAnimation", 0.01f);
         }
         this.text_cat_info_desc.text = tale;
 
@@ -736,7 +736,7 @@ public partial class _SceneMain : MonoBehaviour
         popup_bg_02.SetActive(true);
     }
 
-    void Timmeee()
+    void PlayLegendStarAnimation()
     {
         UnityEngine.Animation ani = img_cat_icon_star.transform.FindChild("ani").GetComponent<UnityEngine.Animation>();
         ani.Play("popup_legend_star");
