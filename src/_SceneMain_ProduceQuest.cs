@@ -372,7 +372,7 @@ public partial class _SceneMain : MonoBehaviour
 
         int story_rearrange = 0;
 
-        int fa = 0;
+        int iNotWorkCnt = 0;
 
         GameObject kCat_01 = null;
         GameObject kCat_02 = null;
@@ -500,10 +500,10 @@ public partial class _SceneMain : MonoBehaviour
                 kCat_01.transform.localRotation = LookFoward;
             }
 
-            // fa counts the cats on this floor whose status is not WORK. This count drives the
+            // iNotWorkCnt counts the cats on this floor whose status is not WORK. This count drives the
             // couple image and the particle strength below.
             if (first.iCatStatus != (byte)CAT_STATUS.WORK)
-                fa++;
+                iNotWorkCnt++;
 
         }
         else
@@ -535,7 +535,7 @@ public partial class _SceneMain : MonoBehaviour
             }
 
             if (second.iCatStatus != (byte)CAT_STATUS.WORK)
-                fa++;
+                iNotWorkCnt++;
         }
         else
         {
@@ -634,21 +634,21 @@ public partial class _SceneMain : MonoBehaviour
         }
 
 
-        // Particle rates step up with fa: 0.5 for one cat and 1 for two. Two cats whose first slot
+        // Particle rates step up with iNotWorkCnt: 0.5 for one cat and 1 for two. Two cats whose first slot
         // has iSameBuff above zero get 1.5 and the couple image.
-        if (fa == 0)
+        if (iNotWorkCnt == 0)
         {
             kCouple.SetActive(false);
             kParticleParent.SetActive(false);
         }
-        else if (fa == 1)
+        else if (iNotWorkCnt == 1)
         {
             kCouple.SetActive(false);
             kParticleParent.SetActive(true);
             kParti_01.emissionRate = 0.5f;
             kParti_02.emissionRate = 0.5f;
         }
-        else if (fa == 2)
+        else if (iNotWorkCnt == 2)
         {
             if (first.iSameBuff > 0)
             {

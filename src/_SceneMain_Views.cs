@@ -19,11 +19,11 @@ public partial class _SceneMain : MonoBehaviour
 		case 2:
 		{
 			TableInfo_room tableInfo_room = CGame.kTable.GetTableInfo_room(FishRoom.iRoomID);
-			TableInfo_room tableInfo_room3 = CGame.kTable.GetTableInfo_room(FishRoom.iRoomID + 1);
-			if (tableInfo_room3 != null)
+			TableInfo_room tableInfo_room_next = CGame.kTable.GetTableInfo_room(FishRoom.iRoomID + 1);
+			if (tableInfo_room_next != null)
 			{
 				text_expand_count_01.text = CGame.ConvertToString(tableInfo_room.iEntryCapacity);
-				text_expand_count_02.text = CGame.ConvertToString(tableInfo_room3.iEntryCapacity);
+				text_expand_count_02.text = CGame.ConvertToString(tableInfo_room_next.iEntryCapacity);
 				// Cost types other than 1 and 2 leave the money icon as it was from a previous
 				// opening.
 				if (tableInfo_room.iCostType == 1)
@@ -55,11 +55,11 @@ public partial class _SceneMain : MonoBehaviour
 		case 3:
 		{
 			TableInfo_room tableInfo_room = CGame.kTable.GetTableInfo_room(TempleRoom.iRoomID);
-			TableInfo_room tableInfo_room3 = CGame.kTable.GetTableInfo_room(TempleRoom.iRoomID + 1);
-			if (tableInfo_room3 != null)
+			TableInfo_room tableInfo_room_next = CGame.kTable.GetTableInfo_room(TempleRoom.iRoomID + 1);
+			if (tableInfo_room_next != null)
 			{
 				text_expand_count_01.text = CGame.ConvertToString(tableInfo_room.iEntryCapacity);
-				text_expand_count_02.text = CGame.ConvertToString(tableInfo_room3.iEntryCapacity);
+				text_expand_count_02.text = CGame.ConvertToString(tableInfo_room_next.iEntryCapacity);
 				if (tableInfo_room.iCostType == 1)
 				{
 					img_expand_money.spriteName = "img_icon_coin";
@@ -89,11 +89,11 @@ public partial class _SceneMain : MonoBehaviour
 		case 4:
 		{
 			TableInfo_room tableInfo_room = CGame.kTable.GetTableInfo_room(DinnerRoom.iRoomID);
-			TableInfo_room tableInfo_room3 = CGame.kTable.GetTableInfo_room(DinnerRoom.iRoomID + 1);
-			if (tableInfo_room3 != null)
+			TableInfo_room tableInfo_room_next = CGame.kTable.GetTableInfo_room(DinnerRoom.iRoomID + 1);
+			if (tableInfo_room_next != null)
 			{
 				text_expand_count_01.text = CGame.ConvertToString(tableInfo_room.iEntryCapacity);
-				text_expand_count_02.text = CGame.ConvertToString(tableInfo_room3.iEntryCapacity);
+				text_expand_count_02.text = CGame.ConvertToString(tableInfo_room_next.iEntryCapacity);
 				text_expand_money.text = CGame.ConvertToString(tableInfo_room.iUpgradeCost);
 				if (tableInfo_room.iCostType == 1)
 				{
@@ -123,11 +123,11 @@ public partial class _SceneMain : MonoBehaviour
 		case 5:
 		{
 			TableInfo_room tableInfo_room = CGame.kTable.GetTableInfo_room(EstinateRoom.iRoomID);
-			TableInfo_room tableInfo_room3 = CGame.kTable.GetTableInfo_room(EstinateRoom.iRoomID + 1);
-			if (tableInfo_room3 != null)
+			TableInfo_room tableInfo_room_next = CGame.kTable.GetTableInfo_room(EstinateRoom.iRoomID + 1);
+			if (tableInfo_room_next != null)
 			{
 				text_expand_count_01.text = CGame.ConvertToString(tableInfo_room.iEntryCapacity);
-				text_expand_count_02.text = CGame.ConvertToString(tableInfo_room3.iEntryCapacity);
+				text_expand_count_02.text = CGame.ConvertToString(tableInfo_room_next.iEntryCapacity);
 				if (tableInfo_room.iCostType == 1)
 				{
 					img_expand_money.spriteName = "img_icon_coin";
@@ -165,74 +165,74 @@ public partial class _SceneMain : MonoBehaviour
     /// </summary>
     private void ZoomCatOffActive(GameObject kCatObj)
 	{
-		int num = 0;
-		int num2 = 0;
-		GameObject gameObject = null;
+		int iStart = 0;
+		int iEnd = 0;
+		GameObject kObj = null;
 		if (FloorStance == 1)
 		{
-			num = 0;
-			num2 = 6;
+			iStart = 0;
+			iEnd = 6;
 		}
 		else
 		{
-			num = 6;
-			num2 = 12;
+			iStart = 6;
+			iEnd = 12;
 		}
-		for (int i = num; i < num2; i++)
+		for (int i = iStart; i < iEnd; i++)
 		{
 			if (i == 0)
 			{
-				gameObject = Cat_01;
+				kObj = Cat_01;
 			}
 			else if (i == 1)
 			{
-				gameObject = Cat_02;
+				kObj = Cat_02;
 			}
 			else if (i == 2)
 			{
-				gameObject = Cat_03;
+				kObj = Cat_03;
 			}
 			else if (i == 3)
 			{
-				gameObject = Cat_04;
+				kObj = Cat_04;
 			}
 			else if (i == 4)
 			{
-				gameObject = Cat_05;
+				kObj = Cat_05;
 			}
 			else if (i == 5)
 			{
-				gameObject = Cat_06;
+				kObj = Cat_06;
 			}
 			else if (i == 6)
 			{
-				gameObject = Cat_07;
+				kObj = Cat_07;
 			}
 			else if (i == 7)
 			{
-				gameObject = Cat_08;
+				kObj = Cat_08;
 			}
 			else if (i == 8)
 			{
-				gameObject = Cat_09;
+				kObj = Cat_09;
 			}
 			else if (i == 9)
 			{
-				gameObject = Cat_10;
+				kObj = Cat_10;
 			}
 			else if (i == 10)
 			{
-				gameObject = Cat_11;
+				kObj = Cat_11;
 			}
 			else if (i == 11)
 			{
-				gameObject = Cat_12;
+				kObj = Cat_12;
 			}
 			// Only cats that were active are recorded. Inactive slots are left out so zooming out
 			// does not start cats that were never shown.
-			if (!(gameObject == kCatObj) && gameObject.activeSelf)
+			if (!(kObj == kCatObj) && kObj.activeSelf)
 			{
-				kZoomOffArray.Add(gameObject);
+				kZoomOffArray.Add(kObj);
 			}
 		}
 		for (int j = 0; j < kZoomOffArray.Count; j++)
@@ -983,12 +983,12 @@ public partial class _SceneMain : MonoBehaviour
 		// or higher starts the tutorial once, and the flag is saved before it runs.
 		if (kDef.iTuto_Mine == 0)
 		{
-			int num = 0;
+			int i = 0;
 			while (true)
 			{
-				if (num < kDef.GetCatCount())
+				if (i < kDef.GetCatCount())
 				{
-					if (kDef.kCatArray[num].iGrade == 4 && kDef.kCatArray[num].iLevel >= 5)
+					if (kDef.kCatArray[i].iGrade == 4 && kDef.kCatArray[i].iLevel >= 5)
 					{
 						kDef.iTuto_Mine = 1;
 						kDef.SaveDatabase();
@@ -996,7 +996,7 @@ public partial class _SceneMain : MonoBehaviour
 						kTuto.SetTutorial(70001, Tutorial_end);
 						break;
 					}
-					num++;
+					i++;
 					continue;
 				}
 				break;

@@ -1006,9 +1006,9 @@ public partial class _SceneMain : MonoBehaviour
 		GameObject kPopupExpansionInfoBtn = null;
 
 		int need_gold = 0;
-		int iRemainFloor = 0;
+		int iCost = 0;
 		// Each unexpanded floor counts 250. For example, ex_floor 1 gives 250*3 = 750.
-		iRemainFloor = 250 * (4 - ex_floor);
+		iCost = 250 * (4 - ex_floor);
 
 		// ex_floor is the number of floors already expanded. Values 0 to 2 show only the next
 		// floor's expansion button. At 3, all floors are open and there is no lock button, so no
