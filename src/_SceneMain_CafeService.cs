@@ -519,7 +519,7 @@ public partial class _SceneMain : MonoBehaviour {
 
 			text_time_01.text = kTimeUnit_01.GetString_remain_time();
 
-			time_bar_01.value = 1.0F - (float)(kCafeCatslot_01.iStopCount)/fMaxTime;
+			time_bar_01.value = 1.0F - kCafeCatslot_01.iStopCount/fMaxTime;
 
 			// At zero or below the bar is full and the max-time effect is shown.
 			if(kCafeCatslot_01.iStopCount <= 0)fx_time_max_01.SetActive(true);
@@ -532,7 +532,7 @@ public partial class _SceneMain : MonoBehaviour {
 			
 			text_time_02.text = kTimeUnit_02.GetString_remain_time();
 
-			time_bar_02.value = 1.0F - (float)(kCafeCatslot_02.iStopCount)/fMaxTime;
+			time_bar_02.value = 1.0F - kCafeCatslot_02.iStopCount/fMaxTime;
 			
 			if(kCafeCatslot_02.iStopCount <= 0)fx_time_max_02.SetActive(true);
 			else fx_time_max_02.SetActive(false);
@@ -544,7 +544,7 @@ public partial class _SceneMain : MonoBehaviour {
 			
 			text_time_03.text = kTimeUnit_03.GetString_remain_time();
 
-			time_bar_03.value = 1.0F - (float)(kCafeCatslot_03.iStopCount)/fMaxTime;
+			time_bar_03.value = 1.0F - kCafeCatslot_03.iStopCount/fMaxTime;
 			
 			if(kCafeCatslot_03.iStopCount <= 0)fx_time_max_03.SetActive(true);
 			else fx_time_max_03.SetActive(false);
@@ -556,7 +556,7 @@ public partial class _SceneMain : MonoBehaviour {
 			
 			text_time_04.text = kTimeUnit_04.GetString_remain_time();
 
-			time_bar_04.value = 1.0F - (float)(kCafeCatslot_04.iStopCount)/fMaxTime;
+			time_bar_04.value = 1.0F - kCafeCatslot_04.iStopCount/fMaxTime;
 			
 			if(kCafeCatslot_04.iStopCount <= 0)fx_time_max_04.SetActive(true);
 			else fx_time_max_04.SetActive(false);
@@ -567,7 +567,7 @@ public partial class _SceneMain : MonoBehaviour {
 			
 			text_time_05.text = kTimeUnit_05.GetString_remain_time();
 
-			time_bar_05.value = 1.0F - (float)(kCafeCatslot_05.iStopCount)/fMaxTime;
+			time_bar_05.value = 1.0F - kCafeCatslot_05.iStopCount/fMaxTime;
 			
 			if(kCafeCatslot_05.iStopCount <= 0)fx_time_max_05.SetActive(true);
 			else fx_time_max_05.SetActive(false);
@@ -579,7 +579,7 @@ public partial class _SceneMain : MonoBehaviour {
 			
 			text_time_06.text = kTimeUnit_06.GetString_remain_time();
 
-			time_bar_06.value = 1.0F - (float)(kCafeCatslot_06.iStopCount)/fMaxTime;
+			time_bar_06.value = 1.0F - kCafeCatslot_06.iStopCount/fMaxTime;
 
 			if(kCafeCatslot_06.iStopCount <= 0)fx_time_max_06.SetActive(true);
 			else fx_time_max_06.SetActive(false);

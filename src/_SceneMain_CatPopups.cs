@@ -909,7 +909,7 @@ public partial class _SceneMain : MonoBehaviour {
 			// Recovery price scales with the remaining stop count against the accident cool time
 			// in seconds. Example: iStopCount 1800, fAccidentCoolTimeMin 60 gives fDelta 1800 /
 			// 3600 = 0.5, so an iNeedCostFood of 300 costs 150.
-			fDelta = kRefreshCat.iStopCount / (float) (CGame.kSysT.fAccidentCoolTimeMin * 60f);
+			fDelta = kRefreshCat.iStopCount / (CGame.kSysT.fAccidentCoolTimeMin * 60f);
 			// Truncation drops the fraction, so a price below one unit becomes zero and the
 			// recovery is free.
 			iCashPrice = (ulong)System.Math.Truncate(_TableInfo.iNeedCostFood * fDelta);

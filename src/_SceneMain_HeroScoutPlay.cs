@@ -56,9 +56,9 @@ public partial class _SceneMain : MonoBehaviour
 		// The fee scales with how much of the accident cooldown, in seconds, the stop count
 		// covers; with a stop count of 300 and a 10-minute cooldown the rate is 0.5, so half the
 		// growth food cost is charged, truncated.
-		fMinRate2 = (float)kCat.iStopCount / (CGame.kSysT.fAccidentCoolTimeMin * 60);
+		fMinRate2 = kCat.iStopCount / (CGame.kSysT.fAccidentCoolTimeMin * 60);
 		iCost2 = (ulong)Math.Truncate(
-			(float)kGrowTable2.iNeedCostFood * fMinRate2);
+			kGrowTable2.iNeedCostFood * fMinRate2);
 
 		text_full_question.text = CGame.GetText(400075);
 		text_full_cost.text = CGame.ConvertToString(iCost2);
@@ -1135,17 +1135,17 @@ public partial class _SceneMain : MonoBehaviour
 		{
 			// Cooldowns are stored as local-time strings and read back with Convert.ToDateTime, so
 			// reading and writing must use the same culture format.
-			kCat.sStopCoolTime = ((DateTime)DateTime.Now.AddMinutes(CGame.kSysT.fAccidentCoolTimeMin)).ToString();
+			kCat.sStopCoolTime = DateTime.Now.AddMinutes(CGame.kSysT.fAccidentCoolTimeMin).ToString();
 			kCat.iCatStatus = (int)CAT_STATUS.STOP;
 			return;
 		}
 		else if(_result == (int)PLAY_RESULT.COOL_SUCCESS)
 		{
-			kCat.sHappyCoolTime = ((DateTime)DateTime.Now.AddMinutes(CGame.kSysT.iPlayCoolTimeMin)).ToString();
+			kCat.sHappyCoolTime = DateTime.Now.AddMinutes(CGame.kSysT.iPlayCoolTimeMin).ToString();
 		}
 		else if(_result == (int)PLAY_RESULT.EXCELLENT_SUCCESS)
 		{
-			kCat.sHappyCoolTime = ((DateTime)DateTime.Now.AddMinutes(CGame.kSysT.iPlayCoolTimeMin)).ToString();
+			kCat.sHappyCoolTime = DateTime.Now.AddMinutes(CGame.kSysT.iPlayCoolTimeMin).ToString();
 		}
 
 		print(kCat.sStopCoolTime + "\t" + kCat.sHappyCoolTime);
@@ -1169,7 +1169,7 @@ public partial class _SceneMain : MonoBehaviour
 			{
 				// Each reward pass adds a fraction of the experience needed for the current level;
 				// with iNeedExp 200 and fTouchBonusExpPer 0.1, each pass adds 20, truncated.
-				kCat.iExp_Cur += (ulong)(Math.Truncate((float)kTable_growth.iNeedExp * CGame.kSysT.fTouchBonusExpPer));
+				kCat.iExp_Cur += (ulong)(Math.Truncate(kTable_growth.iNeedExp * CGame.kSysT.fTouchBonusExpPer));
 			}
 
 		}
