@@ -221,9 +221,7 @@ public partial class _SceneMain : MonoBehaviour
 	private void Invoke_btn_buy_heroes(GameObject kGo)
 	{
 		// The buy button's parent row carries the collection ID set by SetHerosPreview.
-		int _Index = kGo.transform.parent.GetComponent<ScrollItem>().ItemData;
-
-		BuyHerosIndex = _Index;
+		BuyHerosIndex = kGo.transform.parent.GetComponent<ScrollItem>().ItemData;
 
 		SetPopup_YesNo(popup_heros, CGame.GetText(400072), BuyHeros);
 		

@@ -760,8 +760,7 @@ public partial class _SceneMain : MonoBehaviour
             m_text_exp.text = (225 - kDef.iFameExp).ToString();
         else
         {
-            int max = 999999;
-            m_text_exp.text = max.ToString();
+            m_text_exp.text = 999999.ToString();
         }
 
         // 리더보드

@@ -771,33 +771,28 @@ public partial class _SceneMain : MonoBehaviour
 
 	private void SetBuildBtn()
 	{
-		string text = string.Empty;
 		switch (iView_Current)
 		{
 		case 2:
-			text = CGame.GetText(400031);
-			building_text_hr.text = text;
+			building_text_hr.text = CGame.GetText(400031);
 			img_icon_room.spriteName = "img_icon_fruit";
 			img_icon_prev_room.spriteName = "img_icon_star";
 			img_icon_next_room.spriteName = "img_icon_coin";
 			break;
 		case 3:
-			text = CGame.GetText(400032);
-			building_text_hr.text = text;
+			building_text_hr.text = CGame.GetText(400032);
 			img_icon_room.spriteName = "img_icon_coin";
 			img_icon_prev_room.spriteName = "img_icon_fruit";
 			img_icon_next_room.spriteName = "img_icon_cafe";
 			break;
 		case 4:
-			text = CGame.GetText(400033);
-			building_text_hr.text = text;
+			building_text_hr.text = CGame.GetText(400033);
 			img_icon_room.spriteName = "img_icon_cafe";
 			img_icon_prev_room.spriteName = "img_icon_coin";
 			img_icon_next_room.spriteName = "img_icon_star";
 			break;
 		case 5:
-			text = CGame.GetText(400034);
-			building_text_hr.text = text;
+			building_text_hr.text = CGame.GetText(400034);
 			img_icon_room.spriteName = "img_icon_star";
 			img_icon_prev_room.spriteName = "img_icon_cafe";
 			img_icon_next_room.spriteName = "img_icon_fruit";

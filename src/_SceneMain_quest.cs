@@ -56,8 +56,7 @@ public partial class _SceneMain : MonoBehaviour
 		}
 		else
 		{
-			int value = 999999;
-			m_text_exp.text = value.ToString();
+			m_text_exp.text = 999999.ToString();
 		}
 			
 	}
@@ -839,8 +838,7 @@ public partial class _SceneMain : MonoBehaviour
 		}
 		else
 		{
-			int value = 999999;
-			m_text_exp.text = value.ToString();
+			m_text_exp.text = 999999.ToString();
 		}
 		
 		// Both branches end on page 1, the goal list. With the flag false, QuestPage 2 followed by
