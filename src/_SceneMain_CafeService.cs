@@ -834,7 +834,7 @@ public partial class _SceneMain : MonoBehaviour {
 
 		ani_popup.Play ("popup_off");
 		
-		CGame.kSndManager.PlaySound (20103);
+		CGame.kSndManager.PlaySound (eSoundID.ePopup_03);
 
 		bDoubleTouch = false;
 

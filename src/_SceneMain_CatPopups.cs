@@ -126,7 +126,7 @@ public partial class _SceneMain : MonoBehaviour {
 		
 		bPopup = true;
 		ani_popup.Play("popup_on");
-		CGame.kSndManager.PlaySound(20101);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 
         popup_bg_02.SetActive(false);
 	}
@@ -145,7 +145,7 @@ public partial class _SceneMain : MonoBehaviour {
 		kDef.KickCat(kKickCat);
 		
 		ani_popup.Play("popup_off");
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 		CGame.kSndManager.PlaySound(20104);
 		Invoke("bPopupDelay",0.7f);
 		
@@ -163,8 +163,8 @@ public partial class _SceneMain : MonoBehaviour {
 
 		ani_popup.Play("popup_off");
 		
-		CGame.kSndManager.PlaySound(20105);
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 		
 		Invoke("bPopupDelay",0.1f);
 		
@@ -180,8 +180,8 @@ public partial class _SceneMain : MonoBehaviour {
 		
 		ani_popup.Play("popup_off");
 		
-		CGame.kSndManager.PlaySound(20105);
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 		
 		Invoke("bPopupDelay",0.1f);
 		
@@ -217,7 +217,7 @@ public partial class _SceneMain : MonoBehaviour {
 		
 		bPopup = true;
 		ani_popup.Play("popup_on");
-		CGame.kSndManager.PlaySound(20101);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
         popup_bg_02.SetActive(false);
         BackButtonManager.Instance.kVoidCallbackFunction = CancelRefresh;
     }
@@ -264,7 +264,7 @@ public partial class _SceneMain : MonoBehaviour {
 		ani_popup.Play("popup_off");
 		
 		Invoke("bPopupDelay",0.1f);
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 		
 		ani_popup_grp.Play("popup_off_active_04");
 	}
@@ -274,13 +274,13 @@ public partial class _SceneMain : MonoBehaviour {
 		if(bDoubleTouch == true) return;
 		bDoubleTouch = true;
 		
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 		
 		ani_popup.Play("popup_off");
 		
 		Invoke("bPopupDelay",0.1f);
 		
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 		
 		ani_popup_grp.Play("popup_off_active_04");
 		kRefreshCat = null;
@@ -292,13 +292,13 @@ public partial class _SceneMain : MonoBehaviour {
 		bDoubleTouch = true;
 		
 		
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 		
 		ani_popup.Play("popup_off");
 		
 		Invoke("bPopupDelay",0.1f);
 		
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 		
 		ani_popup_grp.Play("popup_off_active_04");
 		kRefreshCat = null;
@@ -833,7 +833,7 @@ public partial class _SceneMain : MonoBehaviour {
 			
 			Invoke("bPopupDelay",0.1f);
 			
-			CGame.kSndManager.PlaySound(20105);
+			CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 			ani_popup_grp.Play("popup_off_active_05");
 
 			// The double-touch guard is set only on success, so after the funds message the popup
@@ -853,10 +853,10 @@ public partial class _SceneMain : MonoBehaviour {
 		if(bDoubleTouch == true) return;
 		bDoubleTouch = true;
 
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 		
 		ani_popup.Play("popup_off");
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 		
 		Invoke("bPopupDelay",0.1f);
 		ani_popup_grp.Play("popup_off_active_05");
@@ -868,10 +868,10 @@ public partial class _SceneMain : MonoBehaviour {
 		if(bDoubleTouch == true) return;
 		bDoubleTouch = true;
 
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 		
 		ani_popup.Play("popup_off");
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 		
 		Invoke("bPopupDelay",0.1f);
 		ani_popup_grp.Play("popup_off_active_05");
@@ -884,7 +884,7 @@ public partial class _SceneMain : MonoBehaviour {
 		if(bDoubleTouch == true) return;
 		bDoubleTouch = true;
 
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 		
 		// Views 2, 3 and 4 are the fish room, the temple and the recovery room. Any other view
 		// only closes the popup.
@@ -933,7 +933,7 @@ public partial class _SceneMain : MonoBehaviour {
 		// The popup closes on every path, including when the player cannot afford the recovery,
 		// and no message is shown in that case.
 		ani_popup.Play("popup_off");
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 		
 		Invoke("bPopupDelay",0.1f);
 	
@@ -947,10 +947,10 @@ public partial class _SceneMain : MonoBehaviour {
 		if(bDoubleTouch == true) return;
 		bDoubleTouch = true;
 
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 		
 		ani_popup.Play("popup_off");
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 		
 		Invoke("bPopupDelay",0.1f);
 	

@@ -13,11 +13,11 @@ public partial class _SceneMain : MonoBehaviour
 		bDoubleTouch = true;
 
 
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 
 		ani_popup.Play("popup_off");
 
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 
 		// Clearing the guard with a delay blocks a second tap during the close animation from
 		// running this again.
@@ -67,7 +67,7 @@ public partial class _SceneMain : MonoBehaviour
 
 		ani_popup.Play("popup_on");
 
-		CGame.kSndManager.PlaySound(20101);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 	}
 
 
@@ -118,7 +118,7 @@ public partial class _SceneMain : MonoBehaviour
 
 		ani_popup.Play("popup_on");
 
-		CGame.kSndManager.PlaySound(20101);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 		
 	}
 
@@ -150,7 +150,7 @@ public partial class _SceneMain : MonoBehaviour
 		bPopup = true;
 		ani_popup.Play("popup_on");
 
-		CGame.kSndManager.PlaySound(20101);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 
 		popup_bg_02.SetActive(false);
 	}
@@ -178,7 +178,7 @@ public partial class _SceneMain : MonoBehaviour
 
 		ani_popup.Play("popup_on");
 
-		CGame.kSndManager.PlaySound(20101);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 
 		popup_bg_02.SetActive(true);
 
@@ -499,7 +499,7 @@ public partial class _SceneMain : MonoBehaviour
 		bDoubleTouch = true;
 
 
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 
 		popup_heros.SetActive(false);
 		popup_bg.SetActive(false);
@@ -508,7 +508,7 @@ public partial class _SceneMain : MonoBehaviour
 
 		ani_popup.Play("popup_off");
 
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 
 		ani_popup_grp.Play("popup_off_active_heroes");
 
@@ -522,7 +522,7 @@ public partial class _SceneMain : MonoBehaviour
 
 		bDoubleTouch = true;
 
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 
 		popup_heros.SetActive(false);
 		popup_bg.SetActive(false);
@@ -531,7 +531,7 @@ public partial class _SceneMain : MonoBehaviour
 
 		ani_popup.Play("popup_off");
 
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 
 		ani_popup_grp.Play("popup_off_active_heroes");
 
@@ -589,7 +589,7 @@ public partial class _SceneMain : MonoBehaviour
 			
 			ani_popup.Play("popup_off");
 
-			CGame.kSndManager.PlaySound(20105);
+			CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 
 			// The guard is set only after a successful payment, so a failed payment can be retried
 			// right away.
@@ -618,7 +618,7 @@ public partial class _SceneMain : MonoBehaviour
 		bDoubleTouch = true;
 
 
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 			
 		popup_cash_to_fusion.SetActive(false);
 		popup_bg.SetActive(false);
@@ -627,7 +627,7 @@ public partial class _SceneMain : MonoBehaviour
 			
 		ani_popup.Play("popup_off");
 
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 			
 		ani_popup_grp.Play("popup_off_active_07");
 	}
@@ -661,7 +661,7 @@ public partial class _SceneMain : MonoBehaviour
 		
 		ani_popup.Play("popup_on");
 
-		CGame.kSndManager.PlaySound(20101);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 
 		popup_bg_02.SetActive(false);
 
@@ -784,7 +784,7 @@ public partial class _SceneMain : MonoBehaviour
 			
 		ani_popup.Play("popup_off");
 
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 			
 		Invoke("bPopupDelay", 0.7f);
 
@@ -802,13 +802,13 @@ public partial class _SceneMain : MonoBehaviour
 
 	private void Invoke_btn_scout_no(GameObject kGo)
 	{
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 
 		ani_popup_grp.Play("popup_off_active_new");
 		
 		ani_popup.Play("popup_off");
 		
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 		
 		Invoke("bPopupDelay", 0.1f);
 
@@ -819,13 +819,13 @@ public partial class _SceneMain : MonoBehaviour
 
 	private void CancelScout()
 	{
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 		
 		ani_popup_grp.Play("popup_off_active_new");
 		
 		ani_popup.Play("popup_off");
 		
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 		
 		Invoke("bPopupDelay", 0.1f);
 		
@@ -897,7 +897,7 @@ public partial class _SceneMain : MonoBehaviour
 		
 		ani_popup.Play("popup_on");
 
-		CGame.kSndManager.PlaySound(20101);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 
 		popup_bg_01.SetActive(true);
 	}

@@ -47,7 +47,7 @@ public partial class _SceneMain : MonoBehaviour
 				popup_black.SetActive(true);
 				bPopup = true;
 				ani_popup.Play("popup_on");
-				CGame.kSndManager.PlaySound(20101);
+				CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 				popup_bg_02.SetActive(false);
 			}
 			break;
@@ -81,7 +81,7 @@ public partial class _SceneMain : MonoBehaviour
 				popup_black.SetActive(true);
 				bPopup = true;
 				ani_popup.Play("popup_on");
-				CGame.kSndManager.PlaySound(20101);
+				CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 				popup_bg_02.SetActive(false);
 			}
 			break;
@@ -115,7 +115,7 @@ public partial class _SceneMain : MonoBehaviour
 				popup_black.SetActive(true);
 				bPopup = true;
 				ani_popup.Play("popup_on");
-				CGame.kSndManager.PlaySound(20101);
+				CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 				popup_bg_02.SetActive(false);
 			}
 			break;
@@ -149,7 +149,7 @@ public partial class _SceneMain : MonoBehaviour
 				popup_black.SetActive(true);
 				bPopup = true;
 				ani_popup.Play("popup_on");
-				CGame.kSndManager.PlaySound(20101);
+				CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 				popup_bg_02.SetActive(false);
 			}
 			break;

@@ -260,7 +260,7 @@ public partial class _SceneMain : MonoBehaviour
 
         bDoubleTouch = true;
 
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         this.popup_cat_info.SetActive(false);
 
         this.ani_Catbig_parent.Play("popup_cat_off");
@@ -271,7 +271,7 @@ public partial class _SceneMain : MonoBehaviour
         Invoke("bPopupDelay", 0.1f);
 
         this.ani_popup.Play("popup_off");
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         this.ani_popup_grp.Play("popup_off_active_cat");
 
         // Level-up popup is deferred while this popup is open. It only fires at these exact level
@@ -304,7 +304,7 @@ public partial class _SceneMain : MonoBehaviour
 
         bDoubleTouch = true;
 
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         this.popup_cat_info.SetActive(false);
 
         this.ani_Catbig_parent.Play("popup_cat_off");
@@ -315,7 +315,7 @@ public partial class _SceneMain : MonoBehaviour
         Invoke("bPopupDelay", 0.1f);
 
         this.ani_popup.Play("popup_off");
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         this.ani_popup_grp.Play("popup_off_active_cat");
 
         if ((kDef.iUserLevel == 16 && kDef.iFameExp == 15) ||
@@ -572,7 +572,7 @@ public partial class _SceneMain : MonoBehaviour
         bPopup = true;
 
         ani_popup.Play("popup_on");
-        CGame.kSndManager.PlaySound(20101);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
         popup_bg_02.SetActive(true);
 
         BackButtonManager.Instance.kVoidCallbackFunction = CancelCatInfo;
@@ -732,7 +732,7 @@ public partial class _SceneMain : MonoBehaviour
         bPopup = true;
 
         ani_popup.Play("popup_on");
-        CGame.kSndManager.PlaySound(20101);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
         popup_bg_02.SetActive(true);
     }
 
@@ -794,7 +794,7 @@ public partial class _SceneMain : MonoBehaviour
         bPopup = true;
 
         this.ani_popup.Play("popup_on");
-        CGame.kSndManager.PlaySound(20101);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
         popup_bg_02.SetActive(false);
 
         BackButtonManager.Instance.kVoidCallbackFunction = CancelIncrease;
@@ -813,7 +813,7 @@ public partial class _SceneMain : MonoBehaviour
                 this.text_produce_max.text = CGame.ConvertToString(FishRoom.iAccumulated_Max);
 
                 this.ani_popup.Play("popup_off");
-                CGame.kSndManager.PlaySound(20105);
+                CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
                 // bDoubleTouch is set only on a successful upgrade. A failed upgrade leaves the
                 // popup open and still accepts taps.
                 bDoubleTouch = true;
@@ -829,7 +829,7 @@ public partial class _SceneMain : MonoBehaviour
                 this.under_text_max.text = CGame.ConvertToString(TempleRoom.iAccumulated_Max);
 
                 this.ani_popup.Play("popup_off");
-                CGame.kSndManager.PlaySound(20105);
+                CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
                 bDoubleTouch = true;
                 Invoke("bPopupDelay", 0.1f);
                 this.ani_popup_grp.Play("popup_off_active_02");
@@ -843,11 +843,11 @@ public partial class _SceneMain : MonoBehaviour
     {
         if (bDoubleTouch) return;
         bDoubleTouch = true;
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         this.ani_popup.Play("popup_off");
         Invoke("bPopupDelay", 0.1f);
         this.ani_popup_grp.Play("popup_off_active_02");
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 
         BackButtonManager.Instance.kVoidCallbackFunction = null;
 
@@ -856,11 +856,11 @@ public partial class _SceneMain : MonoBehaviour
     {
         if (bDoubleTouch) return;
         bDoubleTouch = true;
-        CGame.kSndManager.PlaySound(20103);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
         this.ani_popup.Play("popup_off");
         Invoke("bPopupDelay", 0.1f);
         this.ani_popup_grp.Play("popup_off_active_02");
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
         BackButtonManager.Instance.kVoidCallbackFunction = null;
     }
     void Invoke_btn_expand_yes(GameObject kGo)
@@ -904,7 +904,7 @@ public partial class _SceneMain : MonoBehaviour
                         kVoidCallbackFunction();
                     }
                     this.ani_popup_grp.Play("popup_off_active_03");
-                    CGame.kSndManager.PlaySound(20105);
+                    CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
                     bDoubleTouch = true;
                 }
                 break;
@@ -927,7 +927,7 @@ public partial class _SceneMain : MonoBehaviour
                         kVoidCallbackFunction();
                     }
                     ani_popup_grp.Play("popup_off_active_03");
-                    CGame.kSndManager.PlaySound(20105);
+                    CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
                     bDoubleTouch = true;
                 }
                 break;
@@ -950,7 +950,7 @@ public partial class _SceneMain : MonoBehaviour
                         kVoidCallbackFunction();
                     }
                     this.ani_popup_grp.Play("popup_off_active_03");
-                    CGame.kSndManager.PlaySound(20105);
+                    CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
                     bDoubleTouch = true;
                 }
                 break;
@@ -973,7 +973,7 @@ public partial class _SceneMain : MonoBehaviour
                         kVoidCallbackFunction();
                     }
                     this.ani_popup_grp.Play("popup_off_active_03");
-                    CGame.kSndManager.PlaySound(20105);
+                    CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
                     bDoubleTouch = true;
                 }
                 break;
@@ -1008,8 +1008,8 @@ public partial class _SceneMain : MonoBehaviour
         this.ani_popup.Play("popup_off");
         this.ani_popup_grp.Play("popup_off_active_03");
         Invoke("bPopupDelay", 0.1f);
-        CGame.kSndManager.PlaySound(20103);
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 
         BackButtonManager.Instance.kVoidCallbackFunction = null;
     }
@@ -1019,8 +1019,8 @@ public partial class _SceneMain : MonoBehaviour
         this.ani_popup.Play("popup_off");
         this.ani_popup_grp.Play("popup_off_active_03");
         Invoke("bPopupDelay", 0.1f);
-        CGame.kSndManager.PlaySound(20103);
-        CGame.kSndManager.PlaySound(20105);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 
         BackButtonManager.Instance.kVoidCallbackFunction = null;
     }
@@ -1041,7 +1041,7 @@ public partial class _SceneMain : MonoBehaviour
         bPopup = true;
 
         this.ani_popup.Play("popup_on");
-        CGame.kSndManager.PlaySound(20101);
+        CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
         popup_bg_02.SetActive(false);
 
         BackButtonManager.Instance.kVoidCallbackFunction = CancelIncrease;

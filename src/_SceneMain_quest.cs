@@ -939,7 +939,7 @@ public partial class _SceneMain : MonoBehaviour
 		// Taps are ignored while the gather effect is still showing, which lasts 2.1s.
 		if(bGaterDisplay) return;
 		
-		CGame.kSndManager.PlaySound(20304);
+		CGame.kSndManager.PlaySound(SOUND_INDEX.DROP_MONEY);
 		
 		// The coroutine runs up to its first yield right away, so it reads iAccumulatedGoods
 		// before Gather_Resource collects it.
