@@ -781,7 +781,7 @@ public partial class _SceneMain : MonoBehaviour {
 		int iCustomUnlock = 0;
 
 		for(int i=0; i<kLTS.Length ; i++) {
-			GameObject kObj = (GameObject)Instantiate(kCustom_Scroll_item);
+			GameObject kObj = Instantiate(kCustom_Scroll_item);
 			customizeItem kParent = kObj.GetComponent<customizeItem>();
 			kParent.ItemData = kLTS[i].iModelID;
 			kTableModel = CGame.kTable.GetTableInfo_model(kLTS[i].iModelID);

@@ -369,7 +369,7 @@ public partial class _SceneMain : MonoBehaviour
     /// </summary>
     IEnumerator Coroutine_TouchEvent(cCatController kCatController)
     {
-        GameObject cat_count_up = Instantiate(this.count_cat_material) as GameObject;
+        GameObject cat_count_up = Instantiate(this.count_cat_material);
         string icon_obj_name = string.Empty;
 
         CatSlot kCat = kCatController.GetCatSlot();
