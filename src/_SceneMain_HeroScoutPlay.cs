@@ -13,11 +13,11 @@ public partial class _SceneMain : MonoBehaviour
 		bDoubleTouch = true;
 
 
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 
 		ani_popup.Play("popup_off");
 
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 
 		// Clearing the guard with a delay blocks a second tap during the close animation from
 		// running this again.
@@ -56,9 +56,9 @@ public partial class _SceneMain : MonoBehaviour
 		// The fee scales with how much of the accident cooldown, in seconds, the stop count
 		// covers; with a stop count of 300 and a 10-minute cooldown the rate is 0.5, so half the
 		// growth food cost is charged, truncated.
-		fMinRate2 = (float)kCat.iStopCount / (CGame.kSysT.fAccidentCoolTimeMin * 60);
+		fMinRate2 = kCat.iStopCount / (CGame.kSysT.fAccidentCoolTimeMin * 60);
 		iCost2 = (ulong)Math.Truncate(
-			(float)kGrowTable2.iNeedCostFood * fMinRate2);
+			kGrowTable2.iNeedCostFood * fMinRate2);
 
 		text_full_question.text = CGame.GetText(400075);
 		text_full_cost.text = CGame.ConvertToString(iCost2);
@@ -67,7 +67,7 @@ public partial class _SceneMain : MonoBehaviour
 
 		ani_popup.Play("popup_on");
 
-		CGame.kSndManager.PlaySound(20101);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 	}
 
 
@@ -118,7 +118,7 @@ public partial class _SceneMain : MonoBehaviour
 
 		ani_popup.Play("popup_on");
 
-		CGame.kSndManager.PlaySound(20101);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 		
 	}
 
@@ -150,7 +150,7 @@ public partial class _SceneMain : MonoBehaviour
 		bPopup = true;
 		ani_popup.Play("popup_on");
 
-		CGame.kSndManager.PlaySound(20101);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 
 		popup_bg_02.SetActive(false);
 	}
@@ -178,7 +178,7 @@ public partial class _SceneMain : MonoBehaviour
 
 		ani_popup.Play("popup_on");
 
-		CGame.kSndManager.PlaySound(20101);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 
 		popup_bg_02.SetActive(true);
 
@@ -221,9 +221,7 @@ public partial class _SceneMain : MonoBehaviour
 	private void Invoke_btn_buy_heroes(GameObject kGo)
 	{
 		// The buy button's parent row carries the collection ID set by SetHerosPreview.
-		int _Index = kGo.transform.parent.GetComponent<ScrollItem>().ItemData;
-
-		BuyHerosIndex = _Index;
+		BuyHerosIndex = kGo.transform.parent.GetComponent<ScrollItem>().ItemData;
 
 		SetPopup_YesNo(popup_heros, CGame.GetText(400072), BuyHeros);
 		
@@ -501,7 +499,7 @@ public partial class _SceneMain : MonoBehaviour
 		bDoubleTouch = true;
 
 
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 
 		popup_heros.SetActive(false);
 		popup_bg.SetActive(false);
@@ -510,7 +508,7 @@ public partial class _SceneMain : MonoBehaviour
 
 		ani_popup.Play("popup_off");
 
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 
 		ani_popup_grp.Play("popup_off_active_heroes");
 
@@ -524,7 +522,7 @@ public partial class _SceneMain : MonoBehaviour
 
 		bDoubleTouch = true;
 
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 
 		popup_heros.SetActive(false);
 		popup_bg.SetActive(false);
@@ -533,7 +531,7 @@ public partial class _SceneMain : MonoBehaviour
 
 		ani_popup.Play("popup_off");
 
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 
 		ani_popup_grp.Play("popup_off_active_heroes");
 
@@ -591,7 +589,7 @@ public partial class _SceneMain : MonoBehaviour
 			
 			ani_popup.Play("popup_off");
 
-			CGame.kSndManager.PlaySound(20105);
+			CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 
 			// The guard is set only after a successful payment, so a failed payment can be retried
 			// right away.
@@ -620,7 +618,7 @@ public partial class _SceneMain : MonoBehaviour
 		bDoubleTouch = true;
 
 
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 			
 		popup_cash_to_fusion.SetActive(false);
 		popup_bg.SetActive(false);
@@ -629,7 +627,7 @@ public partial class _SceneMain : MonoBehaviour
 			
 		ani_popup.Play("popup_off");
 
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 			
 		ani_popup_grp.Play("popup_off_active_07");
 	}
@@ -663,7 +661,7 @@ public partial class _SceneMain : MonoBehaviour
 		
 		ani_popup.Play("popup_on");
 
-		CGame.kSndManager.PlaySound(20101);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 
 		popup_bg_02.SetActive(false);
 
@@ -786,7 +784,7 @@ public partial class _SceneMain : MonoBehaviour
 			
 		ani_popup.Play("popup_off");
 
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 			
 		Invoke("bPopupDelay", 0.7f);
 
@@ -804,13 +802,13 @@ public partial class _SceneMain : MonoBehaviour
 
 	private void Invoke_btn_scout_no(GameObject kGo)
 	{
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 
 		ani_popup_grp.Play("popup_off_active_new");
 		
 		ani_popup.Play("popup_off");
 		
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 		
 		Invoke("bPopupDelay", 0.1f);
 
@@ -821,13 +819,13 @@ public partial class _SceneMain : MonoBehaviour
 
 	private void CancelScout()
 	{
-		CGame.kSndManager.PlaySound(20103);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_03);
 		
 		ani_popup_grp.Play("popup_off_active_new");
 		
 		ani_popup.Play("popup_off");
 		
-		CGame.kSndManager.PlaySound(20105);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_05);
 		
 		Invoke("bPopupDelay", 0.1f);
 		
@@ -899,7 +897,7 @@ public partial class _SceneMain : MonoBehaviour
 		
 		ani_popup.Play("popup_on");
 
-		CGame.kSndManager.PlaySound(20101);
+		CGame.kSndManager.PlaySound(eSoundID.ePopup_01);
 
 		popup_bg_01.SetActive(true);
 	}
@@ -1135,17 +1133,17 @@ public partial class _SceneMain : MonoBehaviour
 		{
 			// Cooldowns are stored as local-time strings and read back with Convert.ToDateTime, so
 			// reading and writing must use the same culture format.
-			kCat.sStopCoolTime = ((DateTime)DateTime.Now.AddMinutes(CGame.kSysT.fAccidentCoolTimeMin)).ToString();
+			kCat.sStopCoolTime = DateTime.Now.AddMinutes(CGame.kSysT.fAccidentCoolTimeMin).ToString();
 			kCat.iCatStatus = (int)CAT_STATUS.STOP;
 			return;
 		}
 		else if(_result == (int)PLAY_RESULT.COOL_SUCCESS)
 		{
-			kCat.sHappyCoolTime = ((DateTime)DateTime.Now.AddMinutes(CGame.kSysT.iPlayCoolTimeMin)).ToString();
+			kCat.sHappyCoolTime = DateTime.Now.AddMinutes(CGame.kSysT.iPlayCoolTimeMin).ToString();
 		}
 		else if(_result == (int)PLAY_RESULT.EXCELLENT_SUCCESS)
 		{
-			kCat.sHappyCoolTime = ((DateTime)DateTime.Now.AddMinutes(CGame.kSysT.iPlayCoolTimeMin)).ToString();
+			kCat.sHappyCoolTime = DateTime.Now.AddMinutes(CGame.kSysT.iPlayCoolTimeMin).ToString();
 		}
 
 		print(kCat.sStopCoolTime + "\t" + kCat.sHappyCoolTime);
@@ -1169,7 +1167,7 @@ public partial class _SceneMain : MonoBehaviour
 			{
 				// Each reward pass adds a fraction of the experience needed for the current level;
 				// with iNeedExp 200 and fTouchBonusExpPer 0.1, each pass adds 20, truncated.
-				kCat.iExp_Cur += (ulong)(Math.Truncate((float)kTable_growth.iNeedExp * CGame.kSysT.fTouchBonusExpPer));
+				kCat.iExp_Cur += (ulong)(Math.Truncate(kTable_growth.iNeedExp * CGame.kSysT.fTouchBonusExpPer));
 			}
 
 		}

@@ -56,8 +56,7 @@ public partial class _SceneMain : MonoBehaviour
 		}
 		else
 		{
-			int value = 999999;
-			m_text_exp.text = value.ToString();
+			m_text_exp.text = 999999.ToString();
 		}
 			
 	}
@@ -839,8 +838,7 @@ public partial class _SceneMain : MonoBehaviour
 		}
 		else
 		{
-			int value = 999999;
-			m_text_exp.text = value.ToString();
+			m_text_exp.text = 999999.ToString();
 		}
 		
 		// Both branches end on page 1, the goal list. With the flag false, QuestPage 2 followed by
@@ -941,7 +939,7 @@ public partial class _SceneMain : MonoBehaviour
 		// Taps are ignored while the gather effect is still showing, which lasts 2.1s.
 		if(bGaterDisplay) return;
 		
-		CGame.kSndManager.PlaySound(20304);
+		CGame.kSndManager.PlaySound(SOUND_INDEX.DROP_MONEY);
 		
 		// The coroutine runs up to its first yield right away, so it reads iAccumulatedGoods
 		// before Gather_Resource collects it.
@@ -1006,9 +1004,9 @@ public partial class _SceneMain : MonoBehaviour
 		GameObject kPopupExpansionInfoBtn = null;
 
 		int need_gold = 0;
-		int iRemainFloor = 0;
+		int iCost = 0;
 		// Each unexpanded floor counts 250. For example, ex_floor 1 gives 250*3 = 750.
-		iRemainFloor = 250 * (4 - ex_floor);
+		iCost = 250 * (4 - ex_floor);
 
 		// ex_floor is the number of floors already expanded. Values 0 to 2 show only the next
 		// floor's expansion button. At 3, all floors are open and there is no lock button, so no
