@@ -455,10 +455,10 @@ public partial class _SceneMain : MonoBehaviour {
 		// View 1 is always opened first. When an event slot is set, view 5 is opened straight
 		// after it, so whatever view 1 sets up still runs before view 5 is shown.
 		if(CGame.iCurrentEventSlot == 0) {
-			SetCurrentView(1);
+			SetCurrentView(iView_Lobby);
 		}else {
-			SetCurrentView(1);
-			SetCurrentView(5);
+			SetCurrentView(iView_Lobby);
+			SetCurrentView(iView_Estimate);
 		}
 
 		// Pending pack flags are granted last, once the UI and the current view exist, so

@@ -92,13 +92,13 @@ public partial class _SceneMain : MonoBehaviour {
 		Feel_06.DisplayGet();
 		
 		switch(GetCurrentView()) {
-		case 2: // 낚시터
+		case iView_Fish: // 낚시터
 			break;
-		case 3: // 사원
+		case iView_Temple: // 사원
 			break;
-		case 4: // 요양소
+		case iView_Dinner: // 요양소
 			break;
-		case 5: // 선물 이벤트
+		case iView_Estimate: // 선물 이벤트
 			break;
 			
 		default:
@@ -888,16 +888,16 @@ public partial class _SceneMain : MonoBehaviour {
 		
 		// Views 2, 3 and 4 are the fish room, the temple and the recovery room. Any other view
 		// only closes the popup.
-		if(GetCurrentView() == 2) {
+		if(GetCurrentView() == iView_Fish) {
 			// 낚시터 고치기
 			CGame.RoomFullCapacity(FishRoom);
 		}
-		else if(GetCurrentView() == 3) {
+		else if(GetCurrentView() == iView_Temple) {
 			// 사원 고치기
 			CGame.RoomFullCapacity(TempleRoom);
 			
 		}
-		else if(GetCurrentView() == 4) {
+		else if(GetCurrentView() == iView_Dinner) {
 			// 회복실 고치기
 			
 			// StopCount를 이용해서 대기시간을 소진해야된다.

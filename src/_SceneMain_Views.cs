@@ -16,7 +16,7 @@ public partial class _SceneMain : MonoBehaviour
 		kVoidCallbackFunction = _func;
 		switch (iView_Current)
 		{
-		case 2:
+		case iView_Fish:
 		{
 			TableInfo_room tableInfo_room = CGame.kTable.GetTableInfo_room(FishRoom.iRoomID);
 			TableInfo_room tableInfo_room_next = CGame.kTable.GetTableInfo_room(FishRoom.iRoomID + 1);
@@ -52,7 +52,7 @@ public partial class _SceneMain : MonoBehaviour
 			}
 			break;
 		}
-		case 3:
+		case iView_Temple:
 		{
 			TableInfo_room tableInfo_room = CGame.kTable.GetTableInfo_room(TempleRoom.iRoomID);
 			TableInfo_room tableInfo_room_next = CGame.kTable.GetTableInfo_room(TempleRoom.iRoomID + 1);
@@ -86,7 +86,7 @@ public partial class _SceneMain : MonoBehaviour
 			}
 			break;
 		}
-		case 4:
+		case iView_Dinner:
 		{
 			TableInfo_room tableInfo_room = CGame.kTable.GetTableInfo_room(DinnerRoom.iRoomID);
 			TableInfo_room tableInfo_room_next = CGame.kTable.GetTableInfo_room(DinnerRoom.iRoomID + 1);
@@ -120,7 +120,7 @@ public partial class _SceneMain : MonoBehaviour
 			}
 			break;
 		}
-		case 5:
+		case iView_Estimate:
 		{
 			TableInfo_room tableInfo_room = CGame.kTable.GetTableInfo_room(EstinateRoom.iRoomID);
 			TableInfo_room tableInfo_room_next = CGame.kTable.GetTableInfo_room(EstinateRoom.iRoomID + 1);
@@ -343,16 +343,16 @@ public partial class _SceneMain : MonoBehaviour
 	{
 		switch (_type)
 		{
-		case 2:
+		case iView_Fish:
 			kCover_Render.material.mainTexture = (Texture)Resources.Load("cover_img/img_cover_grove");
 			break;
-		case 3:
+		case iView_Temple:
 			kCover_Render.material.mainTexture = (Texture)Resources.Load("cover_img/img_cover_under");
 			break;
-		case 4:
+		case iView_Dinner:
 			kCover_Render.material.mainTexture = (Texture)Resources.Load("cover_img/img_cover_cafe");
 			break;
-		case 5:
+		case iView_Estimate:
 			kCover_Render.material.mainTexture = (Texture)Resources.Load("cover_img/img_cover_love");
 			break;
 		}
@@ -386,24 +386,24 @@ public partial class _SceneMain : MonoBehaviour
 		SetCoverImg(iView_Current);
 		switch (iView_Current)
 		{
-		case 1:
+		case iView_Lobby:
 			FloorStanceUp_Lobby();
 			break;
-		case 2:
+		case iView_Fish:
 			FloorStanceUp_Fish();
 			break;
-		case 3:
+		case iView_Temple:
 			// For the temple view an up request moves to a lower floor stance, so its arrows in
 			// SetImgArrow are also inverted.
 			FloorStanceDown_Temple();
 			break;
-		case 4:
+		case iView_Dinner:
 			FloorStanceUp_Dinner();
 			break;
-		case 5:
+		case iView_Estimate:
 			FloorStanceUp_Estimate();
 			break;
-		case 6:
+		case iView_Event:
 			FloorStanceUp_Event();
 			break;
 		}
@@ -523,22 +523,22 @@ public partial class _SceneMain : MonoBehaviour
 		SetCoverImg(iView_Current);
 		switch (iView_Current)
 		{
-		case 1:
+		case iView_Lobby:
 			FloorStanceDown_Lobby();
 			break;
-		case 2:
+		case iView_Fish:
 			FloorStanceDown_Fish();
 			break;
-		case 3:
+		case iView_Temple:
 			FloorStanceUp_Temple();
 			break;
-		case 4:
+		case iView_Dinner:
 			FloorStanceDown_Dinner();
 			break;
-		case 5:
+		case iView_Estimate:
 			FloorStanceDown_Estimate();
 			break;
-		case 6:
+		case iView_Event:
 			FloorStanceDown_Event();
 			break;
 		}
@@ -680,21 +680,21 @@ public partial class _SceneMain : MonoBehaviour
     private void SetCurrentView(int Current)
 	{
 		ADViewCount++;
-		if (iLastView > 1 && Current == 1 && kDef.iTuto_QuestIcon == 0 && !bPopup)
+		if (iLastView > iView_Lobby && Current == iView_Lobby && kDef.iTuto_QuestIcon == 0 && !bPopup)
 		{
 			kDef.iTuto_QuestIcon = 1;
 			Tutorial_start();
 			kTuto.SetTutorial(100001, Tutorial_end);
 		}
 		// View 6 has no layout of its own and is shown as view 2.
-		if (Current == 6)
+		if (Current == iView_Event)
 		{
-			Current = 2;
+			Current = iView_Fish;
 		}
 		// iLastView briefly holds the view being left so its UI group can be hidden. It is then
 		// set to the new view once iView_Current is updated.
 		iLastView = iView_Current;
-		if (iLastView == 1)
+		if (iLastView == iView_Lobby)
 		{
 			UI_Main.gameObject.SetActive(false);
 			lobby_btn_grp.SetActive(false);
@@ -702,19 +702,19 @@ public partial class _SceneMain : MonoBehaviour
 			btn_exit.SetActive(true);
 			btn_help.SetActive(false);
 		}
-		else if (iLastView == 2)
+		else if (iLastView == iView_Fish)
 		{
 			UI_grove.gameObject.SetActive(false);
 		}
-		else if (iLastView == 3)
+		else if (iLastView == iView_Temple)
 		{
 			UI_under.gameObject.SetActive(false);
 		}
-		else if (iLastView == 4)
+		else if (iLastView == iView_Dinner)
 		{
 			UI_cafe.gameObject.SetActive(false);
 		}
-		else if (iLastView == 5)
+		else if (iLastView == iView_Estimate)
 		{
 			UI_love.gameObject.SetActive(false);
 		}
@@ -724,7 +724,7 @@ public partial class _SceneMain : MonoBehaviour
 		FloorStance = 1;
 		switch (iView_Current)
 		{
-		case 1:
+		case iView_Lobby:
 			btn_quest.SetActive(true);
 			ViewLobby();
 			// The counter rises on every view change and is reset only on a lobby visit after it
@@ -734,19 +734,19 @@ public partial class _SceneMain : MonoBehaviour
 				ADViewCount = 0;
 			}
 			break;
-		case 2:
+		case iView_Fish:
 			btn_quest.SetActive(false);
 			ViewFish();
 			break;
-		case 3:
+		case iView_Temple:
 			btn_quest.SetActive(false);
 			ViewTemple();
 			break;
-		case 4:
+		case iView_Dinner:
 			btn_quest.SetActive(false);
 			ViewDinner();
 			break;
-		case 5:
+		case iView_Estimate:
 			btn_quest.SetActive(false);
 			ViewEstimate();
 			break;
@@ -755,7 +755,7 @@ public partial class _SceneMain : MonoBehaviour
 		SetBuildBtn();
 		// In rooms the quest button is shown only while a quest is complete. In the lobby it is
 		// always shown, as set in the switch above.
-		if (iView_Current > 1)
+		if (iView_Current > iView_Lobby)
 		{
 			if (CGame.ISQuestSuccess())
 			{
@@ -773,25 +773,25 @@ public partial class _SceneMain : MonoBehaviour
 	{
 		switch (iView_Current)
 		{
-		case 2:
+		case iView_Fish:
 			building_text_hr.text = CGame.GetText(400031);
 			img_icon_room.spriteName = "img_icon_fruit";
 			img_icon_prev_room.spriteName = "img_icon_star";
 			img_icon_next_room.spriteName = "img_icon_coin";
 			break;
-		case 3:
+		case iView_Temple:
 			building_text_hr.text = CGame.GetText(400032);
 			img_icon_room.spriteName = "img_icon_coin";
 			img_icon_prev_room.spriteName = "img_icon_fruit";
 			img_icon_next_room.spriteName = "img_icon_cafe";
 			break;
-		case 4:
+		case iView_Dinner:
 			building_text_hr.text = CGame.GetText(400033);
 			img_icon_room.spriteName = "img_icon_cafe";
 			img_icon_prev_room.spriteName = "img_icon_coin";
 			img_icon_next_room.spriteName = "img_icon_star";
 			break;
-		case 5:
+		case iView_Estimate:
 			building_text_hr.text = CGame.GetText(400034);
 			img_icon_room.spriteName = "img_icon_star";
 			img_icon_prev_room.spriteName = "img_icon_cafe";
@@ -814,7 +814,7 @@ public partial class _SceneMain : MonoBehaviour
 	/// </summary>
 	private void SetImgArrow()
 	{
-		if (FloorStance_Max == 1 || GetCurrentView() == 1)
+		if (FloorStance_Max == 1 || GetCurrentView() == iView_Lobby)
 		{
 			img_arrow_up.SetActive(false);
 			img_arrow_down.SetActive(false);
@@ -824,19 +824,19 @@ public partial class _SceneMain : MonoBehaviour
 		{
 			switch (GetCurrentView())
 			{
-			case 2:
+			case iView_Fish:
 				img_arrow_up.SetActive(true);
 				img_arrow_down.SetActive(false);
 				break;
-			case 3:
+			case iView_Temple:
 				img_arrow_down.SetActive(true);
 				img_arrow_up.SetActive(false);
 				break;
-			case 4:
+			case iView_Dinner:
 				img_arrow_up.SetActive(true);
 				img_arrow_down.SetActive(false);
 				break;
-			case 5:
+			case iView_Estimate:
 				img_arrow_up.SetActive(true);
 				img_arrow_down.SetActive(false);
 				break;
@@ -847,19 +847,19 @@ public partial class _SceneMain : MonoBehaviour
 		{
 			switch (GetCurrentView())
 			{
-			case 2:
+			case iView_Fish:
 				img_arrow_down.SetActive(true);
 				img_arrow_up.SetActive(false);
 				break;
-			case 3:
+			case iView_Temple:
 				img_arrow_up.SetActive(true);
 				img_arrow_down.SetActive(false);
 				break;
-			case 4:
+			case iView_Dinner:
 				img_arrow_down.SetActive(true);
 				img_arrow_up.SetActive(false);
 				break;
-			case 5:
+			case iView_Estimate:
 				img_arrow_down.SetActive(true);
 				img_arrow_up.SetActive(false);
 				break;
@@ -1020,20 +1020,20 @@ public partial class _SceneMain : MonoBehaviour
 		}
 		switch (iView_Current)
 		{
-		case 1:
+		case iView_Lobby:
 			iScrollMode = 0;
 			SetFaceGrid(iScrollMode, iSortMode, iSortMode2);
 			break;
-		case 2:
+		case iView_Fish:
 			SetProduceRoom();
 			break;
-		case 3:
+		case iView_Temple:
 			SetUnderRoom();
 			break;
-		case 4:
+		case iView_Dinner:
 			SetCafeRoom();
 			break;
-		case 5:
+		case iView_Estimate:
 			SetLoveRoom();
 			break;
 		}
@@ -1067,7 +1067,7 @@ public partial class _SceneMain : MonoBehaviour
 		{
 			return;
 		}
-		if (iView_Current == 1)
+		if (iView_Current == iView_Lobby)
 		{
 			if (Input.GetKeyDown(KeyCode.Escape))
 			{
@@ -1134,7 +1134,7 @@ public partial class _SceneMain : MonoBehaviour
 	{
 		// Both max values must be non-zero before the fill check, so a room that has not loaded
 		// yet does not count as full when its goods are 0.
-		if (kDef.iTuto_SlotFull == 0 && !bZoom && FishRoom.iAccumulated_Max != 0L && TempleRoom.iAccumulated_Max != 0L && (GetCurrentView() == 2 || GetCurrentView() == 3) && (FishRoom.iAccumulatedGoods >= FishRoom.iAccumulated_Max || TempleRoom.iAccumulatedGoods >= TempleRoom.iAccumulated_Max))
+		if (kDef.iTuto_SlotFull == 0 && !bZoom && FishRoom.iAccumulated_Max != 0L && TempleRoom.iAccumulated_Max != 0L && (GetCurrentView() == iView_Fish || GetCurrentView() == iView_Temple) && (FishRoom.iAccumulatedGoods >= FishRoom.iAccumulated_Max || TempleRoom.iAccumulatedGoods >= TempleRoom.iAccumulated_Max))
 		{
 			kDef.iTuto_SlotFull = 1;
 			Tutorial_start();
@@ -1142,16 +1142,16 @@ public partial class _SceneMain : MonoBehaviour
 		}
 		switch (iView_Current)
 		{
-		case 1:
+		case iView_Lobby:
 			UpdateLobbyStats();
 			break;
-		case 2:
+		case iView_Fish:
 			Update_produce_bar();
 			break;
-		case 3:
+		case iView_Temple:
 			Update_under_bar();
 			break;
-		case 4:
+		case iView_Dinner:
 			Update_cafe_info();
 			break;
 		}

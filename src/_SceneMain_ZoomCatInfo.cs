@@ -170,24 +170,24 @@ public partial class _SceneMain : MonoBehaviour
     {
         switch (iView_Current)
         {
-            case 1:
+            case iView_Lobby:
                 break;
 
 
-            case 2:
+            case iView_Fish:
                 this.produce_ui_grp.gameObject.SetActive(false);
                 break;
 
 
-            case 3:
+            case iView_Temple:
                 this.under_ui_grp.gameObject.SetActive(false);
                 break;
 
 
-            case 4:
+            case iView_Dinner:
                 this.cafe_ui_grp.gameObject.SetActive(false);
                 break;
-            case 5:
+            case iView_Estimate:
                 this.love_ui_grp.gameObject.SetActive(false);
                 break;
         }
@@ -198,18 +198,18 @@ public partial class _SceneMain : MonoBehaviour
         switch (iView_Current)
         {
 
-            case 1:
+            case iView_Lobby:
                 break;
-            case 2:
+            case iView_Fish:
                 this.produce_ui_grp.gameObject.SetActive(true);
                 break;
-            case 3:
+            case iView_Temple:
                 this.under_ui_grp.gameObject.SetActive(true);
                 break;
-            case 4:
+            case iView_Dinner:
                 this.cafe_ui_grp.gameObject.SetActive(true);
                 break;
-            case 5:
+            case iView_Estimate:
                 this.love_ui_grp.gameObject.SetActive(true);
                 break;
         }
@@ -806,7 +806,7 @@ public partial class _SceneMain : MonoBehaviour
         CGame.kSndManager.PlaySound(20104);
         // Only views 2 and 3 have a storage to increase. In any other view the popup stays open,
         // but the back-button callback is still cleared below.
-        if (iView_Current == 2)
+        if (iView_Current == iView_Fish)
         { 
             if(CGame.Upgrade_Room_Goods(FishRoom))
             {
@@ -822,7 +822,7 @@ public partial class _SceneMain : MonoBehaviour
 
             }
         }
-        else if (iView_Current == 3)
+        else if (iView_Current == iView_Temple)
         { 
             if(CGame.Upgrade_Room_Goods(TempleRoom))
             {
@@ -874,10 +874,10 @@ public partial class _SceneMain : MonoBehaviour
 
         switch (iView_Current)
         {
-            case 1:
+            case iView_Lobby:
 
                 break;
-            case 2:
+            case iView_Fish:
                 // Upgrade_Room_Member runs before the table lookup, so the lookup uses whatever
                 // iRoomID the room holds after the call.
                 bool k = CGame.Upgrade_Room_Member(FishRoom);
@@ -908,7 +908,7 @@ public partial class _SceneMain : MonoBehaviour
                     bDoubleTouch = true;
                 }
                 break;
-            case 3:
+            case iView_Temple:
                 bool n = CGame.Upgrade_Room_Member(TempleRoom);
                 TableInfo_room temple_Next = CGame.kTable.GetTableInfo_room(TempleRoom.iRoomID);
 
@@ -931,7 +931,7 @@ public partial class _SceneMain : MonoBehaviour
                     bDoubleTouch = true;
                 }
                 break;
-            case 4:
+            case iView_Dinner:
                 bool t = CGame.Upgrade_Room_Member(DinnerRoom);
                 TableInfo_room dinner_Next = CGame.kTable.GetTableInfo_room(DinnerRoom.iRoomID);
 
@@ -954,7 +954,7 @@ public partial class _SceneMain : MonoBehaviour
                     bDoubleTouch = true;
                 }
                 break;
-            case 5:
+            case iView_Estimate:
                 bool m = CGame.Upgrade_Room_Member(EstinateRoom);
                 TableInfo_room estinate_Next = CGame.kTable.GetTableInfo_room(EstinateRoom.iRoomID);
 
@@ -977,7 +977,7 @@ public partial class _SceneMain : MonoBehaviour
                     bDoubleTouch = true;
                 }
                 break;
-            case 6:
+            case iView_Event:
 
 
                 break;
